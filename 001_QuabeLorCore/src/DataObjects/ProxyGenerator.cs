@@ -1,0 +1,9 @@
+using System.Reflection.Emit;
+
+
+namespace QuabeLor.Core.DataObjects
+{
+    public class ProxyGenerator
+    {
+    }
+}

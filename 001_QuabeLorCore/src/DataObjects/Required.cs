@@ -1,0 +1,11 @@
+using System;
+
+namespace QuabeLor.Core.DataObjects
+{
+    public class Required : Attribute
+    {
+        public Required()
+        {
+        }
+    }
+}

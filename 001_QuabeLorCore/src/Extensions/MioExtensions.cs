@@ -1,0 +1,20 @@
+using System;
+
+namespace QuabeLor.Core.Extensions
+{
+    public static class MioExtensions
+    {
+        public static Int64 IDOrDefault(this Interfaces.IEntitySige i)
+        {
+            // Null gives 0, so 0 must never be a real ID.
+            return i == null ? 0 : i.ID;
+        }
+
+        public static bool IsNull(this Interfaces.IEntitySige i)
+        {
+            return i == null;
+        }
+
+
+    }
+}

@@ -1,0 +1,14 @@
+namespace QuabeLor.Core.Interfaces
+{
+    public interface IReport
+    {
+        /// <summary>
+        /// Report metadata record.
+        /// </summary>
+        long ID { set; get; }
+        string SecurityKey { set; get; }
+        string Location { set; get; }
+        string Description { set; get; }
+        string FileName { set; get; }
+    }
+}

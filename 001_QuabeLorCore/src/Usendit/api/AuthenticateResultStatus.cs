@@ -1,0 +1,24 @@
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace QuabeLor.Core.Usendit.api
+{
+    /// <remarks/>
+    [GeneratedCodeAttribute("System.Xml", "4.8.4084.0")]
+    [System.Serializable()]
+    [XmlTypeAttribute(Namespace = "http://api.usendit.pt/v2/")]
+    public enum AuthenticateResultStatus
+    {
+        /// <remarks/>
+        SUCCESS = 0,
+
+        /// <remarks/>
+        USER_UNKNOWN = 1,
+
+        /// <remarks/>
+        PENDING_SMS_CONFIRMATION_CODE = 2,
+
+        /// <remarks/>
+        GENERIC_ERROR = 3,
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuabeLor.Pages.DynamicForms
+{
+    public enum ButtonType
+    {
+        Url,
+        JavaScript
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuabeLor.Pages.Enums
+{
+    public enum CandidaturaTipos
+    {
+        ASE,
+        MAF,
+        TE
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuabeLor.Pages.Enums
+{
+    public enum EstadoCandidaturaTipos
+    {
+        Submetida,
+        EmAnalise,
+        Aprovada,
+        Rejeitada
+    }
+}

@@ -1,0 +1,10 @@
+namespace QuabeLor.Pages.Enums
+{
+    public enum EstadoFaturacaoAAAF
+    {
+        SemProdutosFaturar,
+        Pendente,
+        Faturado,
+        Pago
+    }
+}

@@ -1,0 +1,11 @@
+namespace QuabeLor.Pages.Enums
+{
+    public enum TiposTransporte
+    {
+        Autocarro,
+        Comboio,
+        Metropolitano,
+        TransporteEspecial,
+        Outro
+    }
+}

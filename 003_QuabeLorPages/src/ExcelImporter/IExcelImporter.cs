@@ -1,0 +1,9 @@
+namespace QuabeLor.Pages.ExcelImporter
+{
+    interface IExcelImporter
+    {
+        string FilePath { get; set; }
+
+        void  Import();
+    }
+}

@@ -1,0 +1,92 @@
+using System.IO;
+using System.Reflection;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
+
+namespace QuabeLor.Pages.HtmlHelpers
+{
+    /// <summary>
+    /// Renders Razor views to text where no live request exists, by borrowing a controller whose
+    /// context is built in memory.
+    /// </summary>
+    public class MvcUtils
+    {
+        /// <summary>
+        /// The view is found with FindPartialView and the model becomes its ViewData.Model; see
+        /// ControllerExtensions.RenderViewToString.
+        /// </summary>
+        public static string RenderViewToStringWithoutContext(string viewName, object model)
+        {
+            //create a FakeController instance to
+            //access the Controller.RenderViewToString(..) extension method
+            var fakeController = new MockHelper.FakeController();
+
+            //use the extension method
+            return Extensions.ControllerExtensions.RenderViewToString(fakeController, viewName, model);
+        }
+        public class MockHelper
+        {
+            /// <summary>
+            /// Create a mock Http context and request object.
+            /// Real HttpContext cannot be instantiated outside the ASP.NET runtime.
+            /// Reflection is used to create the session state attached to the context.
+            /// </summary>
+            public static HttpContext FakeHttpContext()
+            {
+                // Anything written to this response goes into stringWriter, never to a client.
+                var httpRequest = new HttpRequest(string.Empty, "http://app.example/", string.Empty);
+                var stringWriter = new StringWriter();
+                var httpResponse = new HttpResponse(stringWriter);
+                var httpContext = new HttpContext(httpRequest, httpResponse);
+
+                // Arguments in order: session id "id", a 10-minute timeout, a new session, cookie
+                // mode AutoDetect, in-process mode, not read-only.
+                var sessionContainer =
+                    new HttpSessionStateContainer("id",
+                                                   new SessionStateItemCollection(),
+                                                   new HttpStaticObjectsCollection(),
+                                                   10,
+                                                   true,
+                                                   HttpCookieMode.AutoDetect,
+                                                   SessionStateMode.InProc,
+                                                   false);
+                // HttpSessionState has no public constructor, so its non-public one is invoked by
+                // reflection. Storing the result under "AspSession" is what makes
+                // HttpContext.Session return it.
+                httpContext.Items["AspSession"] =
+                    typeof(HttpSessionState).GetConstructor(
+                                                BindingFlags.NonPublic | BindingFlags.Instance,
+                                                null,
+                                                CallingConventions.Standard,
+                                                new[] { typeof(HttpSessionStateContainer) },
+                                                null).Invoke(new object[] { sessionContainer });
+
+                return httpContext;
+            }
+
+            /// <summary>
+            /// A simple controller that lets us render a RazorView without an action
+            /// </summary>
+            public class FakeController : Controller
+            {
+                /// <summary>
+                /// The route data is left empty, so the context has no controller or action values.
+                /// </summary>
+                public FakeController()
+                {
+                    var httpContext = FakeHttpContext();
+                    var contextWrapper = new HttpContextWrapper(httpContext);
+
+                    //finally - the routedata
+                    var routeData = new RouteData();
+
+                    //pass everything to this class context
+                    this.ControllerContext = new ControllerContext(new RequestContext(contextWrapper, routeData), this);
+                }
+            }
+        }
+
+    }
+}

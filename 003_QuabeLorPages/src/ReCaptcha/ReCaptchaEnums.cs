@@ -1,0 +1,14 @@
+namespace QuabeLor.Pages.ReCaptcha
+{
+    public enum CaptchaTheme
+    {
+        Dark,
+        Light,
+    }
+
+    public enum CaptchaType
+    {
+        Audio,
+        Image
+    }
+} 

@@ -1,0 +1,37 @@
+#pragma warning disable CS1591
+
+namespace QuabeLor.Pages.ViewModels
+{
+    /// <summary>
+    /// Class ListaTurmasVM.
+    /// </summary>
+    public class ListaTurmasVM
+    {
+        /// <summary>
+        /// Gets or sets the identifier.
+        /// </summary>
+        /// <value>The identifier.</value>
+        public long ID { get; set; }
+        /// <summary>
+        /// Gets or sets the name.
+        /// </summary>
+        /// <value>The name.</value>
+        public string Name { get; set; }
+        /// <summary>
+        /// Gets or sets the ref estabelecimento.
+        /// </summary>
+        /// <value>The ref estabelecimento.</value>
+        public long? refEstabelecimento { get; set; }
+        /// <summary>
+        /// Gets or sets the ref ano.
+        /// </summary>
+        /// <value>The ref ano.</value>
+        public long? refAno { get; set; }
+        /// <summary>
+        /// Gets or sets the ref ano letivo.
+        /// </summary>
+        /// <value>The ref ano letivo.</value>
+        public long? refAnoLectivo { get; set; }
+
+    }
+}
