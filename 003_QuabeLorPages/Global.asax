@@ -1,0 +1,1 @@
+<%@ Application Inherits="QuabeLor.Pages.MvcApplication" Language="C#" %>
