@@ -1,5 +1,3 @@
-using Kendo.Mvc.UI;
-using QuabeLor.Core.MicroGeneral;
 using QuabeLor.Core.Utils;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using QuabeLor.Core.FuncWrapper;
-using QuabeLor.Core.Types.Attributes;
 using QuabeLor.Core.Utils;
 using Newtonsoft.Json;
 using System.Drawing.Imaging;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Reflection;
 using NLog;
-using QuabeLor.Core.Types.Attributes;
 using QuabeLor.Core.Utils;
 
 namespace QuabeLor.Core.DataObjects

@@ -1,6 +1,3 @@
-using QuabeLor.Core.ORM;
-using QuabeLor.Core.Types.Attributes;
-using QuabeLor.Core.Types.Interfaces;
 using QuabeLor.Core.Utils;
 using QuabeLor.Core.Validation;
 using NLog;

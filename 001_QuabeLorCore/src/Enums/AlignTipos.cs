@@ -7,6 +7,10 @@ namespace QuabeLor.Core.Enums
     {
         Left,
         Center,
-        Right
+        Right,
+
+        ESQUERDA = Left,
+        CENTRADO = Center,
+        DIREITA = Right
     }
 }

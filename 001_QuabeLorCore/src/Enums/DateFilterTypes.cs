@@ -22,6 +22,23 @@ namespace QuabeLor.Core.Enums
         ActualMonth,
         PreviousMonth,
         ActualYear,
-        PreviousYear
+        PreviousYear,
+
+        Dia = Day,
+        EntreDatas = BetweenDates,
+        EntreHoras = BetweenHours,
+        EntreMeses = BetweenMonth,
+        EntreAnos = BetweenYear,
+        Ano = Year,
+        Mes = Month,
+        SemanaAno = Week,
+        HojeApenas = Today,
+
+        HojeAteAgora = 30,
+        HojeAteMeiaNoite = 31,
+        HojeDesdeMeiaNoite = 32,
+        OntemAteAgora = 33,
+        OntemAteMeiaNoite = 34,
+        EsteMomento = 35
     }
 }

@@ -1,4 +1,3 @@
-using QuabeLor.Pages.Resources;
 using System.ComponentModel;
 
 namespace QuabeLor.Core.Enums
@@ -28,7 +27,7 @@ namespace QuabeLor.Core.Enums
     /// </summary>
     public enum HardwareTipos
     {
-        [LocalizedDescription("cardreader_magnetico", typeof(enums))]
+        [Description("cardreader_magnetico")]
         CardReader_Magnetico = 1001,
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace QuabeLor.Core.Extensions
         }
 
 
-        public static IDictionary<string, object> DictionaryFromAnonymousObject(object o)
+        public static IDictionary<string, object> DictionaryFromAnonymousObject(this object o)
         {
             IDictionary<string, object> dictionary = new Dictionary<string, object>();
 
@@ -52,6 +52,27 @@ namespace QuabeLor.Core.Extensions
             if (dc.ContainsKey(key)) return;
 
             dc.Add(key, value);
+        }
+
+        /// <summary>
+        /// Appends value to the key's value, after the separator; adds the key when it is missing.
+        /// </summary>
+        public static void AppendInValue(this IDictionary<string, object> dc, string key, string separator, object value)
+        {
+            object current;
+            if (dc.TryGetValue(key, out current) && current != null && current.ToString() != "")
+                dc[key] = current + separator + value;
+            else
+                dc[key] = value;
+        }
+
+        /// <summary>
+        /// Sets the properties of an anonymous object as keys (existing keys are overwritten).
+        /// </summary>
+        public static void Merge(this IDictionary<string, object> dc, object values)
+        {
+            foreach (var item in values.DictionaryFromAnonymousObject())
+                dc[item.Key] = item.Value;
         }
 
     }

@@ -15,6 +15,12 @@ namespace QuabeLor.Core.Extensions
             return i == null;
         }
 
+        public static long? TryParseLongNullable(this object value)
+        {
+            long result;
+            return value != null && long.TryParse(value.ToString(), out result) ? result : (long?)null;
+        }
+
 
     }
 }

@@ -203,5 +203,19 @@ namespace QuabeLor.Core.Extensions
 			// An empty string is treated like null and replaced by ifNull.
 			return string.IsNullOrEmpty(val) ? ifNull : val;
 		}
+
+		/// <summary>
+		/// Troca os caracteres de controlo por espaços (texto seguro para o log).
+		/// </summary>
+		public static string Sanitize(this string value)
+		{
+			if (value == null) return null;
+			return new string(value.Select(c => char.IsControl(c) ? ' ' : c).ToArray());
+		}
+
+		public static bool EqualsIgnoreCase(this string value, string other)
+		{
+			return string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
+		}
 	}
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using QuabeLor.Core.Attributes;
-using QuabeLor.Core.Models.DB;
 
 
 namespace QuabeLor.Core.Models

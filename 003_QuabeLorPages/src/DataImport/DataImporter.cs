@@ -5,7 +5,7 @@ using System.Reflection;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Utils;
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 
 namespace QuabeLor.Pages.DataImport
 {

@@ -1,4 +1,4 @@
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 using QuabeLor.Core.SqlBuilder;
 using System;
 using System.ComponentModel;

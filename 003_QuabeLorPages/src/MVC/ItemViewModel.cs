@@ -1,4 +1,4 @@
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Utils;
@@ -122,7 +122,7 @@ namespace QuabeLor.Pages.MVC
 		/// steps stay if a later one fails.
 		/// </summary>
 		public Result SaveMultiSelect<T0>(IEnumerable<CKeyValue<long, long>> existentIDs, IEnumerable<long?> newIDs, long parentID,
-			Func<T0, long, Result> setter) where T0 : class, Validation.IValidable, new()
+			Func<T0, long, Result> setter) where T0 : class, QuabeLor.Core.Validation.IValidable, new()
 		{
 			Result result = Result.NewOk("");
 			foreach (CKeyValue<long, long> item in existentIDs)
@@ -151,7 +151,7 @@ namespace QuabeLor.Pages.MVC
 		}
 
 		public Result SaveMultiSelect<T0>(IEnumerable<CKeyValue<long, long>> existentIDs, IEnumerable<long?> newIDs, long parentID,
-			IEnumerable<int?> ordens, Func<T0, long, long, int, Result> setter) where T0 : class, Validation.IValidable, new()
+			IEnumerable<int?> ordens, Func<T0, long, long, int, Result> setter) where T0 : class, QuabeLor.Core.Validation.IValidable, new()
 		{
 			Result result = Result.NewOk("");
 			foreach (CKeyValue<long, long> item in existentIDs)

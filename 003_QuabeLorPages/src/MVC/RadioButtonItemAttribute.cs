@@ -1,4 +1,4 @@
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 using CalteviaResources;
 
 namespace QuabeLor.Pages.ViewModels

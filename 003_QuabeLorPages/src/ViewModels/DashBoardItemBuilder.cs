@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 
 
 namespace QuabeLor.Pages.ViewModels

@@ -1,4 +1,4 @@
-using QuabeLor.Core.CommonServices;
+using QuabeLor.Core;
 using CalteviaResources;
 using SIGE.Business.Exceptions;
 using System;

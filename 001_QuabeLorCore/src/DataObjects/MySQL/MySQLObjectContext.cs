@@ -1,6 +1,5 @@
 using System;
 using System.Data.Common;
-using Kjs.AppLife.Logging;
 using QuabeLor.Core.Validation;
 using MySql.Data.MySqlClient;
 
