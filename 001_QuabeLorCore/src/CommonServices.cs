@@ -29,7 +29,7 @@ namespace QuabeLor.Core
 
         /// <summary>Text shown for an enum value (its Description by default).</summary>
         public static Func<Type, object, string> EnumTranslator { get; set; } =
-            (type, value) => value == null ? "" : value is Enum ? ((Enum)value).GetDescription() : Enum.ToObject(type, value).GetDescription();
+            (type, value) => value == null ? "" : value is Enum ? ((Enum)value).GetDescription() : ((Enum)Enum.ToObject(type, value)).GetDescription();
 
         /// <summary>The rule that allows the security keys; null allows all.</summary>
         public static Func<string[], bool> CanExecuteRule { get; set; }

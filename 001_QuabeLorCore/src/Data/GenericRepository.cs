@@ -8,13 +8,14 @@ using System.Web;
 namespace QuabeLor.Core.Data
 {
 	/// <summary>
-	/// Repository over one ObjectContext; every call goes straight to the context passed in.
+	/// Repository over one context (SQL Server or MySQL); every call goes straight to the context
+	/// passed in.
 	/// </summary>
 	public class GenericRepository<EntityT> where EntityT : class, IEntitySige, new()
 	{
-		internal ObjectContext Context;
+		internal GenericObjectContext Context;
 
-		public GenericRepository(ObjectContext context)
+		public GenericRepository(GenericObjectContext context)
 		{
 			Context = context;
 		}
@@ -103,12 +104,12 @@ namespace QuabeLor.Core.Data
 
 		public void DeleteTable()
 		{
-			Context.Execute("delete * from " + Table.GetName(typeof(EntityT)), null, true);
+			Context.Execute("delete from " + Table.GetName(typeof(EntityT)), null, true);
 		}
 
 		public virtual EntityT EnsureExists(EntityT entity, System.Linq.Expressions.Expression<Func<EntityT, bool>> prop)
 		{
-			var cacheEntity = this.Context.Query<EntityT>().Where(prop).FirstOrDefault();
+			var cacheEntity = this.Context.CreateQuery<EntityT>(this.Context).Where(new PredicateVisitor<EntityT>().Translate(prop.Body)).AsEnumerable().FirstOrDefault();
 			if (cacheEntity != null)
 			{
 				entity = cacheEntity;
@@ -124,11 +125,11 @@ namespace QuabeLor.Core.Data
 		/// <summary>
 		/// Each read starts a fresh query from the context.
 		/// </summary>
-		public BaseQuery<EntityT> All
+		public IQueryBase<EntityT> All
 		{
 			get
 			{
-				return Context.Query<EntityT>();
+				return Context.CreateQuery<EntityT>(Context);
 			}
 
 		}

@@ -658,37 +658,30 @@ namespace QuabeLor.Core.DataObjects
                 refList.ResetID();
 
             var lst = new List<long>();
-            try
+            // All inserts share one transaction scope. Complete runs only after the last item,
+            // so a throw inside the loop leaves the scope uncompleted.
+            using (TransactionScope transaction = DB.GetTransationScope())
             {
-                // All inserts share one transaction scope. Complete runs only after the last item,
-                // so a throw inside the loop leaves the scope uncompleted.
-                using (TransactionScope transaction = DB.GetTransationScope())
+
+
+                ObjectAdapter<T> adapter = AdapterCache.Instance.Get<T>();
+
+                ReflectionCacheProperty<T> prop = adapter.GetAcessor(adapter.KeyPropertyName);
+                foreach (var item in list)
                 {
+                    BeforeInsert(item);
 
+                    var ID = DB.ExecuteScalar<long>(adapter.QueryBuilder.GetInsert(GetDateFunction, GetLastID), adapter.ReadObject(item, null));
 
-                    ObjectAdapter<T> adapter = AdapterCache.Instance.Get<T>();
+                    // Each returned id is in the same order as the input items.
+                    lst.Add(ID);
 
-                    ReflectionCacheProperty<T> prop = adapter.GetAcessor(adapter.KeyPropertyName);
-                    foreach (var item in list)
-                    {
-                        BeforeInsert(item);
-
-                        var ID = DB.ExecuteScalar<long>(adapter.QueryBuilder.GetInsert(GetDateFunction, GetLastID), adapter.ReadObject(item, null));
-
-                        // Each returned id is in the same order as the input items.
-                        lst.Add(ID);
-
-                        prop.Set(item, ID);
-                        item.ChangedProperties.Clear();
-                        AfterInsert(item);
-                    }
-
-                    transaction.Complete();
+                    prop.Set(item, ID);
+                    item.ChangedProperties.Clear();
+                    AfterInsert(item);
                 }
 
-            }
-            catch
-            {
+                transaction.Complete();
             }
 
             return lst;

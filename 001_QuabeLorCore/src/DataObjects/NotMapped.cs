@@ -11,8 +11,9 @@ namespace QuabeLor.Core.DataObjects
         public static bool Exists(PropertyInfo prp)
         {
             // This overload also searches inherited attributes; it is not a one-off exception to
-            // inheritance.
-            return Attribute.GetCustomAttribute(prp, typeof(NotMapped)) != null;
+            // inheritance. DataAnnotations' NotMapped (used by Entity) counts as well.
+            return Attribute.GetCustomAttribute(prp, typeof(NotMapped)) != null
+                || Attribute.GetCustomAttribute(prp, typeof(System.ComponentModel.DataAnnotations.Schema.NotMappedAttribute)) != null;
         }
     }
 }

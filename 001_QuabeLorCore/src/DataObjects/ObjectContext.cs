@@ -102,9 +102,8 @@ namespace QuabeLor.Core.DataObjects
             // parameters are copied because the inner SQL still refers to them by name.
             FinalQuery<T> f = new FinalQuery<T>(this, "(" + query.GetQuery(false, true, true) + ")", alias);
             f.CopyParameters(query.GetParameters());
-            // Only the columns of the derived table are selected, qualified by the alias given
-            // here.
-            f.AddColumns(alias + ".*");
+            // Only the columns of the derived table are selected, qualified by its alias.
+            f.AddColumns(f.Alias + ".*");
             return f;
         }
 

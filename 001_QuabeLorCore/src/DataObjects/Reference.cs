@@ -54,7 +54,7 @@ namespace QuabeLor.Core.DataObjects
 
                     // Key 0 means no reference.
                     if (currentKey == 0) _Value = null;
-                    else if (currentKey != null) _Value = (Context as ObjectContext).FindByKey<T>(currentKey.Value);
+                    else if (currentKey != null) _Value = Context.FindByKey<T>(currentKey.Value);
 
 
                     LastKey = currentKey;

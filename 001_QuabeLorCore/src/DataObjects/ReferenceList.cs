@@ -57,7 +57,7 @@ namespace QuabeLor.Core.DataObjects
                 // A parent ID of 0 gives an empty list without querying.
                 if (parentId != 0)
                 {
-                    var db = (DB.Target as ObjectContext);
+                    var db = (DB.Target as GenericObjectContext);
 
                     internalList.Clear();
                     internalList.AddRange(db.FindByReference<T>(columnName, parentId));
@@ -207,15 +207,17 @@ namespace QuabeLor.Core.DataObjects
 
         private bool containsChanges = false;
 
-        public BaseQuery<T> ToQuery()
+        public IQueryBase<T> ToQuery()
         {
-            return (DB.Target as ObjectContext).Query<T>().ColumnFilter(columnName, IDGetter(Parent.Target));
+            var db = DB.Target as GenericObjectContext;
+            return db.CreateQuery<T>(db).ColumnFilter(columnName).Parameters(columnName, IDGetter(Parent.Target));
         }
 
-        public BaseQuery<T> ToQuery(string filter, object pars = null)
+        public IQueryBase<T> ToQuery(string filter, object pars = null)
         {
-            return (DB.Target as ObjectContext).Query<T>()
-                .ColumnFilter(columnName, IDGetter(Parent.Target))
+            var db = DB.Target as GenericObjectContext;
+            return db.CreateQuery<T>(db)
+                .ColumnFilter(columnName).Parameters(columnName, IDGetter(Parent.Target))
                 .Where(filter)
                 .Parameters(pars);
         }

@@ -46,11 +46,11 @@ namespace QuabeLor.Core.DataViewers
 				}
 				else
 				{
-					query.Replace(item.Name, string.Join(",", ((int[])item.Value)));
+					query = query.Replace("@" + item.Name, string.Join(",", ((int[])item.Value)));
 				}
 			}
 
-			return ((ObjectContext)CommonServices.GetObjectContext()).Read<NamedItem>(Query, null, true, -1).ToList();
+			return ((ObjectContext)CommonServices.GetObjectContext()).Read<NamedItem>(query, values, true, -1).ToList();
 		}
 		/// <summary>
 		/// Numeric binds as Int32; DropDownList and MultiSelect bind as Int64. An unknown type

@@ -94,7 +94,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
 
             if (rowsPerPage == 0)
             {
-                sql = String.Format(@" SELECT * FROM  
+                sql = String.Format(@" SELECT *, COUNT(*) OVER () AS Total__RN FROM  
                                      ( {0}
                                      ) as {1}
                                      {2}",
@@ -104,7 +104,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
             }
             else
             {
-                sql = String.Format(@" SELECT * FROM  
+                sql = String.Format(@" SELECT *, COUNT(*) OVER () AS Total__RN FROM  
                                      ( {0}
                                      ) as {1}
                                      {2} Limit {3},{4}",
@@ -115,7 +115,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
             }
 
             sql = GetPreQueriesText() + " " + sql;
-            return new Page<J>(DB.Read<J>(sql, ParameterList, true, -1));
+            return new Page<J>(DB.ReadComTotal<J>(sql, ParameterList, true, -1));
         }
 
         public override Page<T> Page(int rowsPerPage, int page)
@@ -125,7 +125,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
 
             if (rowsPerPage == 0)
             {
-                sql = String.Format(@" SELECT * FROM  
+                sql = String.Format(@" SELECT *, COUNT(*) OVER () AS Total__RN FROM  
                                      ( {0}
                                      ) as {1}
                                      {2}",
@@ -135,7 +135,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
             }
             else
             {
-                sql = String.Format(@" SELECT * FROM  
+                sql = String.Format(@" SELECT *, COUNT(*) OVER () AS Total__RN FROM  
                                      ( {0}
                                      ) as {1}
                                      {2} Limit {3},{4}",
@@ -144,7 +144,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
                                      this.GetOrderrBys(),
                                      (_Page - 1) * rowsPerPage, rowsPerPage);
             }
-            return new Page<T>(DB.Read<T>(sql, ParameterList, true, -1));
+            return new Page<T>(DB.ReadComTotal<T>(sql, ParameterList, true, -1));
         }
     }
 }

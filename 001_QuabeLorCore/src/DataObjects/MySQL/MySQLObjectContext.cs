@@ -75,5 +75,10 @@ namespace QuabeLor.Core.DataObjects.MySQL
                 return DB.ExecuteScalar<DateTime>("SELECT NOW()");
             }
         }
+
+        public override DateTime NowUtc
+        {
+            get { return DB.ExecuteScalar<DateTime>("SELECT UTC_TIMESTAMP()"); }
+        }
     }
 }
