@@ -1,0 +1,181 @@
+using QuabeLor.Core;
+using QuabeLor.Core.DataObjects;
+using QuabeLor.Core.DataObjects.MySQL;
+using QuabeLor.Tests.Helpers.Data;
+using System;
+using System.Linq;
+using Xunit;
+
+namespace QuabeLor.Tests
+{
+    /// <summary>The MySQL context against the MariaDB of scripts/start.sh (QL_DB_CONN).</summary>
+    public class DataTests
+    {
+        static string Mark() { return "t" + Guid.NewGuid().ToString("N").Substring(0, 10); }
+
+        [Fact]
+        public void Crud_InsertsFindsUpdatesAndDeletesAnEntity()
+        {
+            using (var db = DtContext.Open())
+            {
+                var c = new DtCliente { Nome = Mark(), Idade = 30 };
+                var id = db.Insert(c);
+                Assert.True(id.Ok, id.Message);
+                Assert.Equal(id.Value, c.ID);
+
+                var read = db.FindByKey<DtCliente>(c.ID);
+                Assert.Equal(c.Nome, read.Nome);
+                Assert.NotNull(read.UPD);
+
+                read.Idade = 31;
+                Assert.True(db.Update(read).Ok);
+                Assert.True(db.UpdateProperties<DtCliente>(new { Nome = c.Nome + "x" }, c.ID).Ok);
+                read = db.FindByKey<DtCliente>(c.ID);
+                Assert.Equal(31, read.Idade);
+                Assert.Equal(c.Nome + "x", read.Nome);
+                Assert.Equal(7L, read.USR);
+                Assert.Equal(3L, read.PC);
+
+                Assert.True(db.Delete(read).Ok);
+                Assert.Null(db.FindByKey<DtCliente>(c.ID));
+                Assert.Throws<Exception>(() => db.Delete<DtCliente>(c.ID));
+            }
+        }
+
+        [Fact]
+        public void Insert_OfAnInvalidEntityReturnsTheErrorAndWritesNothing()
+        {
+            using (var db = DtContext.Open())
+            {
+                var before = db.Scalar<long>("SELECT COUNT(*) FROM dt_cliente");
+                var r = db.Insert(new DtCliente { Idade = 1 });
+                Assert.False(r.Ok);
+                Assert.Equal("O nome é obrigatório", r.Message);
+                Assert.Equal(before, db.Scalar<long>("SELECT COUNT(*) FROM dt_cliente"));
+            }
+        }
+
+        [Fact]
+        public void Query_FiltersOrdersAndPagesWithTheTotal()
+        {
+            var m = Mark();
+            using (var db = DtContext.Open())
+            {
+                var ids = db.InsertRange(Enumerable.Range(1, 5).Select(i => new DtCliente { Nome = m + i, Idade = i }).ToList());
+
+                var top = db.Query<DtCliente>().Where("Nome LIKE @m").Parameters(new { m = m + "%" }).OrderByDescending("Idade").Top(2).ToList();
+                Assert.Equal(new[] { 5, 4 }, top.Select(x => x.Idade));
+
+                var page = db.Query<DtCliente>().Where("Nome LIKE @m").Parameters("m", m + "%").OrderBy("Idade").Page(2, 2);
+                Assert.Equal(5, page.Total);
+                Assert.Equal(new[] { 3, 4 }, page.Select(x => x.Idade));
+
+                var q = db.Query<DtCliente>().In("ID", ids.Take(3)).Where(x => x.Idade > 1);
+                Assert.Equal(2, q.Count());
+                Assert.Equal(m + "2", db.Query<DtCliente>().ColumnFilter("ID", ids[1]).FirstOrDefault().Nome);
+            }
+        }
+
+        [Fact]
+        public void SoftDelete_HidesTheRowFromQueriesThatExcludeDeletedOnes()
+        {
+            using (var db = DtContext.Open())
+            {
+                var c = new DtCliente { Nome = Mark(), Idade = 2 };
+                db.Insert(c);
+                Assert.True(db.SoftDelete(c).Ok);
+
+                Assert.Null(db.FindByKey<DtCliente>(c.ID));
+                var all = new MySQLQuery<DtCliente>(db, excludeDeleted: false).ColumnFilter("ID", c.ID).FirstOrDefault();
+                Assert.True(all.deleted);
+            }
+        }
+
+        [Fact]
+        public void Transactions_RollBackUncompletedScopesAndFailedRanges()
+        {
+            var m = Mark();
+            using (var db = DtContext.Open())
+            {
+                using (db.GetTransationScope())
+                    db.Insert(new DtCliente { Nome = m, Idade = 1 });
+
+                var range = new[] { new DtCliente { Nome = m, Idade = 2 }, new DtCliente { Nome = null, Idade = 3 } };
+                Assert.ThrowsAny<Exception>(() => db.InsertRange(range));
+
+                Assert.Equal(0L, db.Scalar<long>("SELECT COUNT(*) FROM dt_cliente WHERE Nome=@m", new { m }));
+            }
+        }
+
+        [Fact]
+        public void GetNamedItemList_ListsIdAndNameOfTheRowsNotDeleted()
+        {
+            var m = Mark();
+            using (var db = DtContext.Open())
+            {
+                var b = new DtGrupo { Nome = m + "b" };
+                var a = new DtGrupo { Nome = m + "a" };
+                var d = new DtGrupo { Nome = m + "c" };
+                db.InsertRange(new[] { b, a, d });
+                db.SoftDelete<DtGrupo>(d.ID);
+
+                var list = db.GetNamedItemList(typeof(DtGrupo), "Nome").Where(n => n.Name.StartsWith(m)).ToList();
+                Assert.Equal(new[] { a.ID, b.ID }, list.Select(n => n.ID));
+            }
+        }
+
+        [Fact]
+        public void SaveByViewModel_InsertsThenUpdatesTheModelsRow()
+        {
+            using (var db = DtContext.Open())
+            {
+                var vm = new DtClienteVM { Nome = Mark(), Idade = 40 };
+                var r = db.SaveByViewModel<DtCliente>(vm);
+                Assert.True(r.Ok, r.Message);
+
+                vm.ID = r.Value;
+                vm.Idade = 41;
+                Assert.True(db.SaveByViewModel<DtCliente>(vm).Ok);
+                var read = db.FindByKey<DtCliente>(r.Value);
+                Assert.Equal(41, read.Idade);
+                Assert.Equal(7L, read.USR);
+
+                Assert.False(db.SaveByViewModel<DtCliente>(new DtClienteVM { Idade = 1 }).Ok);
+            }
+        }
+
+        [Fact]
+        public void References_LoadTheParentAndTheChildrenLazily()
+        {
+            using (var db = DtContext.Open())
+            {
+                var g = new DtGrupo { Nome = Mark() };
+                db.Insert(g);
+                var c1 = new DtCliente { Nome = g.Nome + "1", Idade = 1, IDGrupo = g.ID };
+                var c2 = new DtCliente { Nome = g.Nome + "2", Idade = 2, IDGrupo = g.ID };
+                db.InsertRange(new[] { c1, c2 });
+
+                Assert.Equal(g.Nome, db.FindByKey<DtCliente>(c1.ID).Grupo.Value.Nome);
+                Assert.Equal(new[] { c1.ID, c2.ID }, db.FindByKey<DtGrupo>(g.ID).Clientes.Select(x => x.ID).OrderBy(x => x));
+            }
+        }
+
+        [Fact]
+        public void RawReads_MapRowsTablesDynamicsAndScalars()
+        {
+            using (var db = DtContext.Open())
+            {
+                var c = new DtCliente { Nome = Mark(), Idade = 9 };
+                db.Insert(c);
+                var p = new { id = c.ID };
+
+                Assert.Equal(c.Nome, db.Read<DtCliente>("SELECT * FROM dt_cliente WHERE ID=@id", p).Single().Nome);
+                Assert.Equal(9, (int)db.ReadDynamic("SELECT Idade FROM dt_cliente WHERE ID=@id", p).Single().Idade);
+                Assert.Equal(c.Nome, db.ReadAsDataTable("SELECT Nome FROM dt_cliente WHERE ID=@id", p).Rows[0]["Nome"]);
+                Assert.Equal(new object[] { c.Nome }, db.ReadValues<string>("SELECT Nome FROM dt_cliente WHERE ID=@id", p));
+                Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@id", p));
+                Assert.True(Math.Abs((db.NowUtc - DateTime.UtcNow).TotalMinutes) < 5);
+            }
+        }
+    }
+}
