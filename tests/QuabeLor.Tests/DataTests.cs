@@ -1,9 +1,17 @@
-using QuabeLor.Core;
+using NPOI.XSSF.UserModel;
+using QuabeLor.Core.Data;
 using QuabeLor.Core.DataObjects;
+using QuabeLor.Core.Encryption;
+using QuabeLor.Core.Extensions;
+using QuabeLor.Core.Utils;
 using QuabeLor.Core.DataObjects.MySQL;
 using QuabeLor.Tests.Helpers.Data;
 using System;
+using System.Data;
+using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Xunit;
 
 namespace QuabeLor.Tests
@@ -176,6 +184,72 @@ namespace QuabeLor.Tests
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@id", p));
                 Assert.True(Math.Abs((db.NowUtc - DateTime.UtcNow).TotalMinutes) < 5);
             }
+        }
+
+        [Fact]
+        public void GenericRepository_RunsOnTheMySqlContext()
+        {
+            using (var db = DtContext.Open())
+            {
+                var repo = new GenericRepository<DtNota>(db);
+                repo.DeleteTable();
+                var n = new DtNota { Texto = "a" };
+                repo.InsertOrUpdate(n);
+                Assert.Equal(n.ID, repo.EnsureExists(new DtNota { Texto = "a" }, x => x.Texto == "a").ID);
+                Assert.Single(repo.All.AsEnumerable());
+                repo.DeleteTable();
+                Assert.Empty(repo.All.AsEnumerable());
+            }
+        }
+    }
+
+    public class DataHelpersTests
+    {
+        [Fact]
+        public void Encryption_AesAndRsaRoundTrip()
+        {
+            var aes = new AESEncryption("0123456789abcdef0123456789abcdef");
+            var secret = aes.Encrypt(new DtClienteVM { ID = 4, Nome = "Ana" });
+            Assert.NotEqual(secret, aes.Encrypt(new DtClienteVM { ID = 4, Nome = "Ana" }));
+            Assert.Equal("Ana", aes.Decrypt<DtClienteVM>(secret).Nome);
+
+            using (var rsa = new RSACryptoServiceProvider(1024))
+                Assert.Equal("olá", RSAEncryption.Decrypt(RSAEncryption.Encrypt("olá", rsa.ToXmlString(false)), rsa.ToXmlString(true)));
+        }
+
+        [Fact]
+        public void ValidateNIF_ChecksLengthFirstDigitAndCheckDigit()
+        {
+            Assert.True(Validation.ValidateNIF("123456789"));
+            Assert.False(Validation.ValidateNIF("123456780"));
+            Assert.False(Validation.ValidateNIF("723456789"));
+            Assert.False(Validation.ValidateNIF("12345678"));
+        }
+
+        [Fact]
+        public void DataTable_ExportsToCsvAndExcel()
+        {
+            var dt = new DataTable("Clientes");
+            dt.Columns.Add("ID", typeof(long));
+            dt.Columns.Add("Nome");
+            dt.Rows.Add(1L, "Silva, Ana");
+
+            Assert.Equal("ID,Nome\r\n1,\"Silva, Ana\"\r\n", Encoding.UTF8.GetString(dt.ToCSV()));
+
+            var sheet = new XSSFWorkbook(new MemoryStream(dt.ToExcel())).GetSheet("Clientes");
+            Assert.Equal("Nome", sheet.GetRow(0).GetCell(1).StringCellValue);
+            Assert.Equal("Silva, Ana", sheet.GetRow(1).GetCell(1).StringCellValue);
+        }
+
+        [Fact]
+        public void Mapper_CopiesBetweenModelAndViewModel()
+        {
+            var vm = Mapper.ViewModelFromModel<DtClienteVM>(new DtCliente { ID = 5, Nome = "Ana", Idade = 30 });
+            Assert.Equal(new object[] { 5L, "Ana", 30 }, new object[] { vm.ID, vm.Nome, vm.Idade });
+
+            vm.Idade = 31;
+            var model = Mapper.ModelFromViewModel<DtCliente>(vm);
+            Assert.Equal(new object[] { 5L, "Ana", 31 }, new object[] { model.ID, model.Nome, model.Idade });
         }
     }
 }

@@ -1,5 +1,6 @@
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.DataObjects.MySQL;
+using QuabeLor.Core.Interfaces;
 using QuabeLor.Core.Types;
 using System;
 using System.Collections.Generic;
@@ -25,7 +26,9 @@ namespace QuabeLor.Tests.Helpers.Data
                 db.Execute(@"CREATE TABLE IF NOT EXISTS dt_grupo (ID BIGINT AUTO_INCREMENT PRIMARY KEY, Nome VARCHAR(100) NOT NULL,
                                deleted TINYINT(1) NOT NULL DEFAULT 0, USR BIGINT NULL, PC BIGINT NULL, UPD DATETIME NULL);
                              CREATE TABLE IF NOT EXISTS dt_cliente (ID BIGINT AUTO_INCREMENT PRIMARY KEY, Nome VARCHAR(100) NOT NULL, Idade INT NOT NULL,
-                               IDGrupo BIGINT NULL, deleted TINYINT(1) NOT NULL DEFAULT 0, USR BIGINT NULL, PC BIGINT NULL, UPD DATETIME NULL);");
+                               IDGrupo BIGINT NULL, deleted TINYINT(1) NOT NULL DEFAULT 0, USR BIGINT NULL, PC BIGINT NULL, UPD DATETIME NULL);
+                             CREATE TABLE IF NOT EXISTS dt_nota (ID BIGINT AUTO_INCREMENT PRIMARY KEY, Texto VARCHAR(100) NOT NULL,
+                               deleted TINYINT(1) NOT NULL DEFAULT 0, USR BIGINT NULL, PC BIGINT NULL, UPD DATETIME NULL);");
                 created = true;
             }
             return db;
@@ -50,7 +53,7 @@ namespace QuabeLor.Tests.Helpers.Data
         public override Result SoftDeleteRange<T>(List<long> ids) { return UpdateProperties<T>(new { deleted = true }, ids.ToArray()); }
     }
 
-    public abstract class DtEntity : Entity
+    public abstract class DtEntity : Entity, IEntitySige
     {
         [Key]
         public override long ID { get; set; }
@@ -82,6 +85,14 @@ namespace QuabeLor.Tests.Helpers.Data
         public Reference<DtGrupo> Grupo { get { return Ref<DtGrupo>("IDGrupo"); } }
 
         public override Result IsValid() { return string.IsNullOrEmpty(Nome) ? Result.Error("O nome é obrigatório") : Result.NewOk(""); }
+    }
+
+    [Table("dt_nota")]
+    public class DtNota : DtEntity
+    {
+        public string Texto { get; set; }
+
+        public override Result IsValid() { return Result.NewOk(""); }
     }
 
     public class DtClienteVM
