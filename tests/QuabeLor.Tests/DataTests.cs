@@ -164,7 +164,9 @@ namespace QuabeLor.Tests
                 db.InsertRange(new[] { c1, c2 });
 
                 Assert.Equal(g.Nome, db.FindByKey<DtCliente>(c1.ID).Grupo.Value.Nome);
-                Assert.Equal(new[] { c1.ID, c2.ID }, db.FindByKey<DtGrupo>(g.ID).Clientes.Select(x => x.ID).OrderBy(x => x));
+                var grupo = db.FindByKey<DtGrupo>(g.ID);
+                Assert.Equal(new[] { c1.ID, c2.ID }, grupo.Clientes.Select(x => x.ID).OrderBy(x => x));
+                GC.KeepAlive(grupo); // the list holds its parent weakly
             }
         }
 

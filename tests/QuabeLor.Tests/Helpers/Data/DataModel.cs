@@ -62,7 +62,10 @@ namespace QuabeLor.Tests.Helpers.Data
         public long? PC { get; set; }
         public DateTime? UPD { get; set; }
 
-        protected override GenericObjectContext GetContext() { return new DtContext(); }
+        // References hold their context weakly: it must outlive them.
+        static readonly DtContext Shared = new DtContext();
+
+        protected override GenericObjectContext GetContext() { return Shared; }
     }
 
     [Table("dt_grupo")]
