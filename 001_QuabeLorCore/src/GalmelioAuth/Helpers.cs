@@ -1,4 +1,4 @@
-using QuabeLor.Core.Exceptions;
+using MilaLia.Core.Exceptions;
 
 namespace QuabeLor.Core.GalmelioAuth
 {

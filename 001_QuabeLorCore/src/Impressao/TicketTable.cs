@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using QuabeLor.Core.Enums;
-using QuabeLor.Core.Impressao.Text;
 using QuabeLor.Core.Impressao.Grafic;
 
 namespace QuabeLor.Core.Impressao

@@ -21,8 +21,8 @@ namespace QuabeLor.Core.SMS.Altice
             this._Pass = pass;
             this._Sender = sender;
 
+            // The proxy takes its address from the settings.
             _sms = new SubmissionManagerService();
-            _sms.Url = "https://smsexpress.cloud.altice-empresas.pt/webservices-smsexpress/SubmissionManager2";
             // A timeout of -1 lets the call wait with no time limit, so a stalled gateway blocks
             // the caller.
             _sms.Timeout = -1;

@@ -29,9 +29,10 @@ namespace QuabeLor.Core.SMS.NOS
             this._Identifier = sender;
 
             _sms = new WebServices();
-            // The client name given to the constructor becomes a path segment of the service
-            // address, so each client gets its own endpoint.
-            _sms.Url = $"https://smspro.nos.pt/smspro/{_Cliente}/smsproservices.asmx?WSDL";
+            // The client name given to the constructor replaces the folder of the settings'
+            // service address (.../DEMO/smsproservices.asmx), so each client gets its own endpoint.
+            var url = new System.Uri(_sms.Url);
+            _sms.Url = new System.Uri(url, "../" + _Cliente + "/" + url.Segments[url.Segments.Length - 1]).ToString();
         }
 
         public Result SendSms(string message, string phoneNumber, string extension = "+351")
