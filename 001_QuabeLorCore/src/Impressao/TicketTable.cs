@@ -241,6 +241,10 @@ namespace QuabeLor.Core.Impressao
                     }
                     ;
                 }
+                else if (linha.TipoLine == TipoLinha.LineFullWidth)
+                {
+                    linhaText += new string('-', TotalNumberOfChars);
+                }
                 else
                 {
                     switch (FullWidthAlinhamento)

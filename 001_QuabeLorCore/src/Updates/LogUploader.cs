@@ -48,10 +48,10 @@ namespace QuabeLor.Core.Updates
                 // slow upload therefore never overlaps the next tick, and an exception still
                 // leaves the timer running.
                 timer.Enabled = false;
-                // The resume point is fetched from the server once per instance and reused on
-                // later passes. If Get throws, lastFile stays null and the next tick asks again.
-                if (lastFile == null)
-                    lastFile = Get();
+                // The resume point is asked from the server on every pass, so each pass goes on
+                // from the file and line the server last received. If Get throws, the next tick
+                // asks again.
+                lastFile = Get();
 
                 // Sends every line after the last line the server already holds. When that line is
                 // not found, the whole file is sent.
@@ -60,9 +60,11 @@ namespace QuabeLor.Core.Updates
                     Send(lastMsg, Path.GetFileName(lastFile.Key));
 
                 bool bContinue = true;
+                // The files after the server's last file follow (GetNextFile wants a full path);
+                // with no resume point, all files from the first.
                 string currentFile = null;
-                if (currentFile != null)
-                    currentFile = lastFile.Key;
+                if (lastFile != null && lastFile.Key != null)
+                    currentFile = Path.Combine(IOUtils.GetAppDirectory("Logs"), lastFile.Key);
 
                 while (bContinue)
                 {

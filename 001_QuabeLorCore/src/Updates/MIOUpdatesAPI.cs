@@ -59,7 +59,7 @@ namespace QuabeLor.Core.Updates
 
             using (HttpClient client = new HttpClient())
             {
-                string urlServerUpdates = ConfigUtils.GetValue("LocalUpdatesServerUrl", "https://updates.example/");
+                string urlServerUpdates = ConfigUtils.GetValue("ServerQuabeLorUpdatesUrl", "https://updates.example/");
 
                 if (string.IsNullOrEmpty(urlServerUpdates))
                 {
