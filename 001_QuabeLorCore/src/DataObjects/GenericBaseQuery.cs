@@ -11,7 +11,7 @@ namespace QuabeLor.Core.DataObjects
     /// Provider-neutral SELECT builder. The dialects (BaseQuery for SQL Server, MySQLBaseQuery)
     /// give TOP/LIMIT and paging; ImpT is the dialect's own type, so the fluent calls chain.
     /// </summary>
-    public abstract class GenericBaseQuery<T, ImpT> : IQueryBase<T>
+    public abstract class GenericBaseQuery<T, ImpT> : IQueryBase<T>, IQuery<T, ImpT>
         where T : class, new()
         where ImpT : GenericBaseQuery<T, ImpT>
     {
