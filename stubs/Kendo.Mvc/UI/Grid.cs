@@ -176,9 +176,33 @@ namespace Kendo.Mvc.UI
             return column.Encoded ? HttpUtility.HtmlEncode(text) : text;
         }
 
+        /// <summary>The editor of a bound column in an editable grid: its editor template
+        /// (EditorTemplateName, else by type) rendered for the member, with EditorViewData and, for a
+        /// foreign key column, its items as ViewData["{member}_Data"].</summary>
+        private string EditorHtml(GridColumn<T> column)
+        {
+            var viewData = new ViewDataDictionary<T>();
+            foreach (var pair in Helper.ViewData) viewData[pair.Key] = pair.Value;
+            if (column.Values != null) viewData[column.Member + "_Data"] = column.Values;
+            var writer = new StringWriter();
+            var context = new ViewContext(ViewContext, ViewContext.View, viewData, ViewContext.TempData, writer);
+            var helper = new HtmlHelper<T>(context, new ViewDataContainer { ViewData = viewData });
+            return System.Web.Mvc.Html.EditorExtensions.Editor(helper, column.Member, column.EditorTemplateName, column.EditorViewData).ToHtmlString();
+        }
+
+        private class ViewDataContainer : IViewDataContainer
+        {
+            public ViewDataDictionary ViewData { get; set; }
+        }
+
         protected override void AddSettings(IDictionary<string, object> settings)
         {
-            settings["columns"] = VisibleColumns().Select(c => c.Serialize()).ToList();
+            settings["columns"] = VisibleColumns().Select(c =>
+            {
+                var column = c.Serialize();
+                if (Editable != null && c.Member != null && c.Value != null) column["editor"] = EditorHtml(c);
+                return column;
+            }).ToList();
             if (Editable != null) settings["editable"] = new Dictionary<string, object> { { "mode", Editable.Mode.ToString().ToLowerInvariant() } };
             if (DataSource != null)
             {
