@@ -97,6 +97,8 @@ namespace QuabeLor.Tests
 
             var notContains = Rows.AsQueryable().ToDataSourceResult(Bind("filter", "Name~doesnotcontain~'an'", "sort", "ID-asc"));
             Assert.Equal(new[] { 3, 4 }, notContains.Data.Cast<Row>().Select(r => r.ID));
+            var equal = Rows.ToDataSourceResult(Bind("filter", "Name~eq~'bruno'~or~Name~gt~'k'", "sort", "ID-asc"));
+            Assert.Equal(new[] { 2, 3 }, equal.Data.Cast<Row>().Select(r => r.ID));
 
             var grouped = Rows.ToDataSourceResult(Bind("group", "Active-asc", "sort", "ID-desc"));
             var groups = grouped.Data.Cast<IDictionary<string, object>>().ToList();

@@ -16,7 +16,7 @@ namespace Kendo.Mvc.Infrastructure
         private static readonly MethodInfo StringStartsWith = typeof(string).GetMethod("StartsWith", new[] { typeof(string) });
         private static readonly MethodInfo StringEndsWith = typeof(string).GetMethod("EndsWith", new[] { typeof(string) });
         private static readonly MethodInfo StringToLower = typeof(string).GetMethod("ToLower", Type.EmptyTypes);
-        private static readonly MethodInfo StringCompare = typeof(string).GetMethod("Compare", new[] { typeof(string), typeof(string), typeof(StringComparison) });
+        private static readonly MethodInfo StringCompare = typeof(string).GetMethod("Compare", new[] { typeof(string), typeof(string) });
 
         /// <summary>instance.A.B for member "A.B".</summary>
         public static Expression Member(Expression instance, string member)
@@ -84,12 +84,12 @@ namespace Kendo.Mvc.Infrastructure
                 case FilterOperator.EndsWith: test = Expression.Call(lower, StringEndsWith, value); break;
                 case FilterOperator.IsContainedIn: test = Expression.Call(value, StringContains, lower); break;
                 case FilterOperator.IsNotEqualTo: return Expression.OrElse(Expression.Not(notNull), Expression.NotEqual(lower, value));
+                case FilterOperator.IsEqualTo: test = Expression.Equal(lower, value); break;
                 default:
-                    var compare = Expression.Call(StringCompare, member, Expression.Constant(text), Expression.Constant(StringComparison.OrdinalIgnoreCase));
+                    var compare = Expression.Call(StringCompare, lower, value);
                     var zero = Expression.Constant(0);
                     switch (op)
                     {
-                        case FilterOperator.IsEqualTo: test = Expression.Equal(compare, zero); break;
                         case FilterOperator.IsLessThan: test = Expression.LessThan(compare, zero); break;
                         case FilterOperator.IsLessThanOrEqualTo: test = Expression.LessThanOrEqual(compare, zero); break;
                         case FilterOperator.IsGreaterThan: test = Expression.GreaterThan(compare, zero); break;
