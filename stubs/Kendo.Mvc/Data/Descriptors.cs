@@ -47,14 +47,15 @@ namespace Kendo.Mvc
         }
 
         public string Member { get; set; }
-        public Type MemberType { get; set; }
         public FilterOperator Operator { get; set; }
+        /// <summary>The value as the query sent it: string, int/long/double, bool, DateTime or null.</summary>
         public object Value { get; set; }
 
-        /// <summary>Value converted to MemberType when that is known, else Value as parsed.</summary>
+        /// <summary>The typed value (the parser already types it; converted to the member's type
+        /// when the filter is applied).</summary>
         public object ConvertedValue
         {
-            get { return MemberType == null ? Value : Infrastructure.FilterExpressionBuilder.ConvertTo(Value, MemberType); }
+            get { return Value; }
         }
 
         public Expression CreateFilterExpression(Expression instance)

@@ -11,7 +11,7 @@ using Kendo.Mvc.UI.Fluent.Infrastructure;
 
 namespace Kendo.Mvc.UI
 {
-    public enum GridEditMode { InLine, InCell, PopUp }
+    public enum GridEditMode { InCell }
     public enum GridSelectionMode { Single, Multiple }
     public enum GridSelectionType { Row, Cell }
     public enum GridSortMode { SingleColumn, MultipleColumn, Multiple }

@@ -131,7 +131,7 @@ namespace Kendo.Mvc.UI.Fluent
 
         public GridBuilder<T> Editable(Action<GridEditingSettingsBuilder<T>> configurator)
         {
-            Component.Editable = Component.Editable ?? new GridEditableSettings { Mode = GridEditMode.InLine };
+            Component.Editable = Component.Editable ?? new GridEditableSettings();
             configurator(new GridEditingSettingsBuilder<T>(Component.Editable));
             return this;
         }
@@ -193,11 +193,6 @@ namespace Kendo.Mvc.UI.Fluent
         {
             var compiled = expression.Compile();
             return Add(new GridColumn<T> { Member = ExpressionHelper.GetExpressionText(expression), Value = item => compiled(item) });
-        }
-
-        public GridBoundColumnBuilder<T> Bound(string memberName)
-        {
-            return Add(new GridColumn<T> { Member = memberName, Value = item => Kendo.Mvc.Infrastructure.FilterExpressionBuilder.Read(item, memberName) });
         }
 
         /// <summary>A column showing the text of data's value among the given items.</summary>

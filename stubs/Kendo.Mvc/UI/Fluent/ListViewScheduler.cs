@@ -9,7 +9,7 @@ using Kendo.Mvc.UI.Fluent.Infrastructure;
 
 namespace Kendo.Mvc.UI
 {
-    public enum PagerPosition { Top, Bottom, Both }
+    public enum PagerPosition { Bottom }
 
     /// <summary>Marks a type whose items the Scheduler shows.</summary>
     public interface ISchedulerEvent { }

@@ -8,7 +8,7 @@ using System.Web.Mvc;
 
 namespace Kendo.Mvc.UI
 {
-    public enum PanelBarExpandMode { Single, Multiple }
+    public enum PanelBarExpandMode { Multiple }
 
     public class NavigationItem
     {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Kendo.Mvc.UI
 {
-    public enum CalendarView { Month, Year, Decade, Century }
+    public enum CalendarView { Year, Decade }
 }
 
 namespace Kendo.Mvc.UI.Fluent

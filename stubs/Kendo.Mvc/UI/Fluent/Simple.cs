@@ -8,14 +8,13 @@ using Kendo.Mvc.UI.Fluent.Infrastructure;
 
 namespace Kendo.Mvc.UI
 {
-    public enum ProgressBarType { Value, Percent, Chunk }
-    public enum FadeDirection { In, Out }
+    public enum ProgressBarType { Percent }
+    public enum FadeDirection { In }
 
+    /// <summary>Durations of the popup animations, in milliseconds.</summary>
     public static class AnimationDuration
     {
         public const int Fast = 200;
-        public const int Normal = 400;
-        public const int Slow = 600;
     }
 
     /// <summary>A widget over a container element whose content is given as html.</summary>
