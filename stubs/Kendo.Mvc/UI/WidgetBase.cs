@@ -51,9 +51,9 @@ namespace Kendo.Mvc.UI
         /// <summary>Name, value and metadata of the bound member for the XxxFor forms.</summary>
         public void Bind<TModel, TValue>(Expression<Func<TModel, TValue>> expression)
         {
-            var expressionText = ExpressionHelper.GetExpressionText(expression);
-            Name = Helper.ViewData.TemplateInfo.GetFullHtmlFieldName(expressionText);
-            Metadata = ModelMetadata.FromLambdaExpression(expression, (ViewDataDictionary<TModel>)Helper.ViewData);
+            var viewData = ((HtmlHelper<TModel>)Helper).ViewData;
+            Name = viewData.TemplateInfo.GetFullHtmlFieldName(ExpressionHelper.GetExpressionText(expression));
+            Metadata = ModelMetadata.FromLambdaExpression(expression, viewData);
             Value = Metadata.Model;
         }
 
