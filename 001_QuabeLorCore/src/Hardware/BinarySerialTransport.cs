@@ -1,12 +1,13 @@
 using QuabeLor.Core.Types;
 using System;
 using System.IO.Ports;
+using System.Threading;
 
 namespace QuabeLor.Core.Hardware
 {
     /// <summary>
     /// Collects incoming serial bytes into the shared Buffer and signals DataChanged after each
-    /// read.
+    /// read. The port is polled on a background thread: Mono never raises DataReceived.
     /// </summary>
     public class BinarySerialTransport : Transport<Byte[]>
     {
@@ -18,18 +19,37 @@ namespace QuabeLor.Core.Hardware
         public BinarySerialTransport()
         {
             Port = new SerialPort();
-            Port.DataReceived += Port_DataReceived;
             Enabled = true;
             Buffer = new Byte[] { };
         }
 
-        void Port_DataReceived(object sender, SerialDataReceivedEventArgs e)
+        private Thread reader;
+        private volatile bool running;
+
+        void ReadLoop()
+        {
+            while (running)
+            {
+                if (Enabled && Port.IsOpen && PendingBytes() > 0)
+                    ReadAvailable();
+                else
+                    Thread.Sleep(10);
+            }
+        }
+
+        int PendingBytes()
+        {
+            try { return Port.BytesToRead; }
+            catch (Exception) { return 0; }
+        }
+
+        void ReadAvailable()
         {
             try
             {
                 // Reading stops while disabled, so bytes arriving then stay in the port's own
                 // receive buffer.
-                if (!Enabled || e.EventType == SerialData.Eof)
+                if (!Enabled)
                     return;
 
                 // Appends under Key so the buffer is not resized while another thread reads or
@@ -38,8 +58,8 @@ namespace QuabeLor.Core.Hardware
                 {
                     var d = new Byte[25];
                     var len = 0;
-                    // Reads at most 25 bytes per event; any extra stays queued in the port and
-                    // arrives with a later event.
+                    // Reads at most 25 bytes per pass; any extra stays queued in the port and
+                    // arrives with the next pass.
                     if ((len = Port.Read(d, 0, 25)) > 0)
                     {
                         var oldLen = Buffer.Length;
@@ -53,9 +73,8 @@ namespace QuabeLor.Core.Hardware
             }
             catch (Exception ex)
             {
-                // Exceptions are logged, never rethrown, because this runs on the serial port's
-                // event thread.
-                il.ErrorException(PortName + ":Port_DataReceived", ex);
+                // Exceptions are logged, never rethrown, because this runs on the reading thread.
+                il.ErrorException(PortName + ":ReadAvailable", ex);
             }
         }
 
@@ -65,10 +84,16 @@ namespace QuabeLor.Core.Hardware
             // open.
             Port.PortName = PortName;
             Port.Open();
+            running = true;
+            reader = new Thread(ReadLoop) { IsBackground = true };
+            reader.Start();
         }
 
         protected override void DoStop()
         {
+            running = false;
+            if (reader != null && reader != Thread.CurrentThread)
+                reader.Join(1000);
             Port.Close();
         }
 

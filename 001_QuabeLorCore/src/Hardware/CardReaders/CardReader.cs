@@ -1,4 +1,3 @@
-using QuabeLor.Core.Helpers;
 using System;
 using System.Collections;
 using System.Collections.Generic;
