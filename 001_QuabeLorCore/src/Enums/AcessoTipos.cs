@@ -14,6 +14,24 @@ namespace QuabeLor.Core.Enums
         Touggle = -5,
         Nao_Entrou = -1,
         Nao_saiu = -9,
-        Indevido = -10
+        Indevido = -10,
+
+        /// <summary>
+        /// Names the board drivers use. Entrar/EntrarForcado read the entry code and Sair the exit
+        /// code; a direction the board does not give (or gives as an unknown code) is Indefinido;
+        /// ValidaOffline is the -5 the Mxs3 board tests for ("take no direction from the board").
+        /// </summary>
+        Entrar = Entrada,
+        EntrarForcado = Entrada,
+        Sair = Saida,
+        SentidoPadrao = Indefinido,
+        NaoIdentificado = Indefinido,
+        NaoInformado = Indefinido,
+        Invalido = Indefinido,
+        ValidaOffline = Touggle,
+        /// <summary>
+        /// The Mxs_K board's second exit code.
+        /// </summary>
+        SairParcial = 8
     }
 }

@@ -17,6 +17,30 @@ namespace QuabeLor.Core.Enums
         AcessosCiclo = 5,
         AssiduidadeLocalDia = 6,
         AcessosSalas = 7,
-        RelogioPontoSalas = 8
+        RelogioPontoSalas = 8,
+
+        /// <summary>
+        /// Names the board drivers use for the modes above.
+        /// </summary>
+        Rpnt = RelogioPonto,
+        ControloPresenca = RelogioPonto,
+        Access = Acessos,
+        Acesso = Acessos,
+        Normal = Acessos,
+        ControloAcceso = Acessos,
+        ApenasRefeicoes = Refeitorio,
+        Multi = Refeitorio_Acessos,
+        AcessoERefeitorio = Refeitorio_Acessos,
+
+        /// <summary>
+        /// Modes only some boards have.
+        /// </summary>
+        Autoatendimento = 9,
+        AcessoSemLeitoraSaida = 10,
+        RefeitorioCartao = 11,
+        RpntCartao = 12,
+        ControloPresenca_Refeicoes = 13,
+        Input = 14,
+        Output = 15
     }
 }

@@ -9,6 +9,23 @@ namespace QuabeLor.Core.Enums
         AberturaPorta = 1,
         DemasiadoTempoAberta = 2,
         AberturaNaoEsperada = 3,
-        NaoAbriu = 9
+        NaoAbriu = 9,
+
+        /// <summary>
+        /// Names the boards' door frames use; each value is the digit the board sends.
+        /// </summary>
+        Normal = FechoPorta,
+        Saida = AberturaPorta,
+        Aberta = AberturaPorta,
+        Entrada = DemasiadoTempoAberta,
+        TrancadoNormal = DemasiadoTempoAberta,
+        Duas = AberturaNaoEsperada,
+        Trancada = AberturaNaoEsperada,
+        AbreAmbas = NaoAbriu,
+        Presa = NaoAbriu,
+        /// <summary>
+        /// No door digit read yet.
+        /// </summary>
+        None = -1
     }
 }

@@ -7,5 +7,16 @@ namespace QuabeLor.Core.Enums
         /// </summary>
         Acessos = 0,
         Consumo = 1,
+
+        /// <summary>
+        /// Names the board drivers use: an access check or a meal (consumption) check, and the
+        /// biometric card's own two checks.
+        /// </summary>
+        Acesso = Acessos,
+        VerificaAcesso = Acessos,
+        Refeitorio = Consumo,
+        VerificaRefeicao = Consumo,
+        BiometriaSomente = 2,
+        Guiche = 3,
     }
 }

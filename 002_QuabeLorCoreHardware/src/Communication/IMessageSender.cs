@@ -1,5 +1,4 @@
 using QuabeLor.Core.Types;
-using static QuabeLor.Core.Hardware.Alerters.SMSWeb.Alerter;
 
 namespace QuabeLor.Core.Hardware.Communication
 {

@@ -23,7 +23,7 @@ namespace QuabeLor.Core.Hardware.Displays
         {
             get
             {
-                return (int)Enums.HardwareTipos.DSP_CD_5220_19;
+                return (int)Core.Enums.HardwareTipos.CD5220_19;
             }
         }
 

@@ -39,7 +39,7 @@ namespace QuabeLor.Core.Hardware.Displays
         {
             get
             {
-                return (int)Enums.HardwareTipos.DSP_CD_5220_20;
+                return (int)Core.Enums.HardwareTipos.CD5220_20;
             }
         }
 

@@ -1,5 +1,4 @@
 using System;
-using QuabeLor.Core.Transport;
 using System.Threading;
 using QuabeLor.Core.Utils;
 
@@ -68,7 +67,7 @@ namespace QuabeLor.Core.Hardware.Displays
         {
             get
             {
-                return (int)Enums.HardwareTipos.DSP_CD_5220_20;
+                return (int)Core.Enums.HardwareTipos.CD5220_20;
             }
         }
 

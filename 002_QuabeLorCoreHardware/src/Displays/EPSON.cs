@@ -25,7 +25,7 @@ namespace QuabeLor.Core.Hardware.Displays
         {
             get
             {
-                return (int)Enums.HardwareTipos.DSP_EPSON_DOT;
+                return (int)Core.Enums.HardwareTipos.EPSON;
             }
         }
 

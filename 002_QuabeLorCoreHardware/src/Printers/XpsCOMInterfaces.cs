@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Windows.Xps;
 
 namespace QuabeLor.Core.Hardware.Printers {
     /// <summary>

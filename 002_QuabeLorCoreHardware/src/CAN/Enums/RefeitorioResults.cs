@@ -10,5 +10,14 @@ namespace QuabeLor.Core.Hardware.CAN.Enums
         NaoAutorizado = 0x02,
         Saida = 0x08,
         Autorizado_OutroPrato = 0x09,
+
+        /// <summary>
+        /// Names CanAccessRequestResult uses: the main dish, an extra dish, and two permits the
+        /// board shows apart.
+        /// </summary>
+        Autorizado = Autorizado_PratoPrincipal,
+        AutorizadoExtra = Autorizado_OutroPrato,
+        AutorizadoComAlerta = 0x03,
+        JaFezRefeicao = 0x04,
     }
 }

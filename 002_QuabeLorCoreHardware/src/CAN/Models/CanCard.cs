@@ -1,6 +1,5 @@
 using System;
 using System.Net.Http;
-using System.Net.Http.Formatting;
 using System.Threading.Tasks;
 using QuabeLor.Core.Extensions;
 using QuabeLor.Core.Enums;

@@ -1,6 +1,7 @@
 namespace QuabeLor.Core.Hardware.CAN.Results
 {
     using Enums;
+    using QuabeLor.Core.Enums;
     using QuabeLor.Core.Hardware.CAN.Models;
 
     /// <summary>

@@ -18,9 +18,9 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
 
         private IMxs device;
 
-        public Enums.CanCardModes Modo { get; set; }
-        public Enums.AcessoTipos ForcedSentido { get; set; }
-        public Enums.TipoLeituraCartoes TipoLeituraCartao { get; set; }
+        public Core.Enums.CanCardModes Modo { get; set; }
+        public Core.Enums.AcessoTipos ForcedSentido { get; set; }
+        public Core.Enums.TipoLeituraCartoes TipoLeituraCartao { get; set; }
 
         public long refAcessoPonto { get; set; }
         public long refRefeitorio { get; set; }
@@ -31,7 +31,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
         /// The base call passes fixed settings (true, 2000) to the TCP client. Their meaning is
         /// defined in MxsTCPClient.
         /// </summary>
-        public MxsDevice(long id, string ip, int port, Enums.CanCardModes modo, Enums.TipoLeituraCartoes tipoLeituraCartao, long refAcessoPonto, long refRefeitorio, Enums.AcessoTipos forcedSentido)
+        public MxsDevice(long id, string ip, int port, Core.Enums.CanCardModes modo, Core.Enums.TipoLeituraCartoes tipoLeituraCartao, long refAcessoPonto, long refRefeitorio, Core.Enums.AcessoTipos forcedSentido)
             : base(id, ip, port, true, 2000)
         {
             this.Modo = modo;
@@ -88,7 +88,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
                 bool? permitido = null;
                 Command op;
                 // The second argument is true only when cards are read as Cartao.
-                op = device.AccessMessageFromString(msg.Msg, TipoLeituraCartao == Enums.TipoLeituraCartoes.Cartao);
+                op = device.AccessMessageFromString(msg.Msg, TipoLeituraCartao == Core.Enums.TipoLeituraCartoes.Cartao);
 
                 // Messages that need no answer are parsed and then dropped.
                 if (op.NeedAnswer)
@@ -119,7 +119,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
             try
             {
                 if (OnSecurityRequest != null)
-                    OnSecurityRequest(this, device.AccessMessageFromString(msg.Msg, TipoLeituraCartao == Enums.TipoLeituraCartoes.Cartao));
+                    OnSecurityRequest(this, device.AccessMessageFromString(msg.Msg, TipoLeituraCartao == Core.Enums.TipoLeituraCartoes.Cartao));
             }
             catch (Exception ex)
             {

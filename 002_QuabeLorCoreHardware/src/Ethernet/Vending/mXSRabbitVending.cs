@@ -8,7 +8,6 @@ using System.Timers;
 using NLog;
 using QuabeLor.Core.Utils;
 using QuabeLor.Core.Hardware.Ethernet.Vending.Enums;
-using QuabeLor.Core.Tsf;
 using QuabeLor.Core.Extensions;
 
 namespace QuabeLor.Core.Hardware.Ethernet.Vending
