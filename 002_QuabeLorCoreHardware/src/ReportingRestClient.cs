@@ -38,7 +38,6 @@ namespace QuabeLor.Core.Hardware
         private string ReportInstance = "";
         private string docRequest = "";
         public string ServerAddress { get; set; }
-        PrintTicket pt = new PrintTicket();
                 
 
         public ReportingRestClient(string serverAddress)

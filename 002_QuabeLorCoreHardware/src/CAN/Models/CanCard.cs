@@ -473,18 +473,23 @@ namespace QuabeLor.Core.Hardware.CAN.Models
 
         /// <summary>
         /// A reply matches on board ID and on command type alone, so any frame of that type from
-        /// the board counts. This enumerates FramesReceived without taking its lock.
+        /// the board counts. The list is read under its lock, as the bus side inserts into it.
         /// </summary>
         private CanFrame IsResponseReceived(CanFrame frameSent)
         {
-            foreach (CanFrame item in FramesReceived)
+            CanFrame found = null;
+            FramesReceived.Locked(list =>
             {
-                if (item.CanCardID == frameSent.CanCardID && GetReceivedFrameType(item) == GetSendFrameType(frameSent))
+                foreach (CanFrame item in list)
                 {
-                    return item; //just Response is Accepted
+                    if (item.CanCardID == frameSent.CanCardID && GetReceivedFrameType(item) == GetSendFrameType(frameSent))
+                    {
+                        found = item; //just Response is Accepted
+                        break;
+                    }
                 }
-            }
-            return null;
+            });
+            return found;
         }
 
 

@@ -30,8 +30,8 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
 
         public override CanFrame ResetUC()
         {
-            // The data is "Tt", so the outgoing text is "DTt". GetSendFrameType here looks for
-            // "DR", so this frame is classed as Unknown and not as ResetUC.
+            // The data is "Tt", so the outgoing text is "DTt", which GetSendFrameType classes as
+            // ResetUC.
             return CanFrame.Create(0, CardID, "D", "Tt");
         }
 
@@ -102,7 +102,7 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
         {
             var s = frame.Cmd + frame.Data;
 
-            if (s.Length > 2 && s.Substring(0, 2) == "DR")
+            if (s.Length > 2 && s.Substring(0, 3) == "DTt")
                 return CommandTypes.ResetUC;
             else if (s.Length > 1 && s.Substring(0, 2) == "DV")
                 return CommandTypes.VersionFW;

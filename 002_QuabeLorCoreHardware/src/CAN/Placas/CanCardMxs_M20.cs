@@ -8,7 +8,8 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
 {
     /// <summary>
     /// Driver for the M20 board. The command builders match Mxs_K, but the prefix tables are
-    /// reversed: upper case means received and lower case means sent. The board also has door-mode
+    /// reversed: upper case means received and lower case means sent (the maintenance "D" commands
+    /// are sent upper case, as built). The board also has door-mode
     /// and RelogioPonto frames.
     /// </summary>
     public class CanCardMxs_M20 : CanCard
@@ -96,11 +97,11 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
                 return CommandTypes.ResetUC;
             else if (s.Length > 1 && s.Substring(0, 2) == "DV")
                 return CommandTypes.VersionFW;
-            else if (s.Length > 1 && s.Substring(0, 2) == "dd")
+            else if (s.Length > 1 && s.Substring(0, 2) == "DD")
                 return CommandTypes.DebugMode;
-            else if (s.Length > 1 && s.Substring(0, 2) == "dM")
+            else if (s.Length > 1 && s.Substring(0, 2) == "DM")
                 return CommandTypes.EepromWrite;
-            else if (s.Length > 1 && s.Substring(0, 2) == "dm")
+            else if (s.Length > 1 && s.Substring(0, 2) == "DN")
                 return CommandTypes.EepromRead;
 
             else if (s.Length > 0 && (s.Substring(0, 1) == "a" || s.Substring(0, 1) == "n"))

@@ -71,14 +71,14 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
         protected override CommandTypes GetSendFrameType(CanFrame frame)
         {
                 var frm = frame.Cmd + frame.Data;
-            // Outgoing frames are matched by lowercase prefixes, with the inverse case pairing for
-            // EEPROM, where "dm" is a write and "dM" a read. A frame built by this class with "D"
-            // as the command does not match any of these.
-            if (frm.Length > 1 && frm.Substring(0, 2) == "dr") return CommandTypes.ResetUC;
-            if (frm.Length > 1 && frm.Substring(0, 2) == "dv") return CommandTypes.VersionFW;
-            if (frm.Length > 1 && frm.Substring(0, 2) == "dm") return CommandTypes.EepromWrite;
-            if (frm.Length > 1 && frm.Substring(0, 2) == "dM") return CommandTypes.EepromRead;
-            if (frm.Length > 1 && frm.Substring(0, 2) == "dd") return CommandTypes.DebugMode;
+            // Maintenance commands are matched as this class builds them: "D" plus "Tt" (reset),
+            // "V", "M" (EEPROM write), "N" (EEPROM read) or "D" (debug); the answers to the
+            // board's own requests are lowercase.
+            if (frm.Length > 2 && frm.Substring(0, 3) == "DTt") return CommandTypes.ResetUC;
+            if (frm.Length > 1 && frm.Substring(0, 2) == "DV") return CommandTypes.VersionFW;
+            if (frm.Length > 1 && frm.Substring(0, 2) == "DM") return CommandTypes.EepromWrite;
+            if (frm.Length > 1 && frm.Substring(0, 2) == "DN") return CommandTypes.EepromRead;
+            if (frm.Length > 1 && frm.Substring(0, 2) == "DD") return CommandTypes.DebugMode;
             // Both "a" and "n" count as access replies, so neither waits for an acknowledgement.
             if (frm.Length > 0 && (frm.Substring(0, 1) == "a" || frm.Substring(0, 1) == "n")) return CommandTypes.Access;
             if (frm.Length > 0 && frm.Substring(0, 1) == "o") return CommandTypes.Door;

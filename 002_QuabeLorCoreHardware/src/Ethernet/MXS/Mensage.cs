@@ -51,7 +51,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
 
         public bool IsResponseTo(Mensage msg)
         {
-            return msg.Index == this.Index || msg.Len != this.Len;
+            return msg.Index == this.Index && msg.Len == this.Len;
         }
 
         /// <summary>

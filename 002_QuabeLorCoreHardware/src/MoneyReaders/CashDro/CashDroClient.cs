@@ -34,7 +34,7 @@ namespace QuabeLor.Core.Hardware.MoneyReaders.CashDro
         {
             // The amount is sent as JSON inside the query string, for example amount 500 gives
             // parameters={"amount":500}.
-            Result<Response> r = commm("acknowledgeOperationId", $"&type={(int)type}&posid={_posID}&posuser={_posuser}&parameters={JsonConvert.SerializeObject(new { amount })}").Result;
+            Result<Response> r = commm("startOperation", $"&type={(int)type}&posid={_posID}&posuser={_posuser}&parameters={JsonConvert.SerializeObject(new { amount })}").Result;
             if (r.Ok)
             {
                 if (r.Value.code == 1)
@@ -148,8 +148,9 @@ namespace QuabeLor.Core.Hardware.MoneyReaders.CashDro
                 // Defina a URL que deseja acessar
                 string url = $"https://" + _ip + "/Cashdro3WS/index.php?operation="+operation+"&name="+_name+"&password="+_password+param;
 
-                // Crie uma instância de HttpClient
-                using (HttpClient client = new HttpClient())
+                // Crie uma instância de HttpClient; o WebRequestHandler aplica a validação acima
+                // ao pedido (em Mono, o handler por omissão ignora-a)
+                using (HttpClient client = new HttpClient(new WebRequestHandler { ServerCertificateValidationCallback = validation }))
                 {
                     // Faça a requisição GET
                     HttpResponseMessage response = await client.GetAsync(url);
