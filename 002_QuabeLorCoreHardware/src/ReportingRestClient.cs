@@ -142,22 +142,6 @@ namespace QuabeLor.Core.Hardware
             thread.Start();
         }
 
-        void xpsdw_WritingProgressChanged(object sender, System.Windows.Documents.Serialization.WritingProgressChangedEventArgs e)
-        {
-        }
-
-        void xpsdw_WritingPrintTicketRequired(object sender, System.Windows.Documents.Serialization.WritingPrintTicketRequiredEventArgs e)
-        {
-        }
-
-        void xpsdw_WritingCompleted(object sender, System.Windows.Documents.Serialization.WritingCompletedEventArgs e)
-        {
-        }
-
-        void xpsdw_WritingCancelled(object sender, System.Windows.Documents.Serialization.WritingCancelledEventArgs e)
-        {
-        }
-
         public void Dispose()
         {
             client.Dispose();

@@ -4,9 +4,15 @@ using QuabeLor.Core.Hardware.CAN;
 using QuabeLor.Core.Hardware.CAN.Constants;
 using QuabeLor.Core.Hardware.CAN.Models;
 using QuabeLor.Core.Hardware.CAN.Results;
+using QuabeLor.Core.Hardware.Alerters;
+using QuabeLor.Core.Hardware.CardReaders;
+using QuabeLor.Core.Hardware.Displays;
 using QuabeLor.Tests.Helpers.Hardware;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition.Hosting;
+using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -19,6 +25,143 @@ namespace QuabeLor.Tests
     public class HardwareTests
     {
         const string SOF = "\x7f", EOF = "\x7e";
+
+        /// <summary>The hardware parts as the application gets them: MEF exports of the built assembly.</summary>
+        static List<IHardware> ComposeParts()
+        {
+            var container = new CompositionContainer(new AssemblyCatalog(typeof(MF7).Assembly));
+            return container.GetExportedValues<IHardware>().ToList();
+        }
+
+        [Fact]
+        public void SerialReadersAndAlerter_RaiseWhatTheirFramesCarry()
+        {
+            var parts = ComposeParts();
+            var cases = new (IHardware part, string[] writes, string expected)[]
+            {
+                (parts.OfType<MF7>().Single(), new[] { "\x02" + "12345678901234567\r\n\x03" }, "12345678901234"),
+                (parts.OfType<RF3B>().Single(), new[] { "%XY0000123456ZW?" }, "123456"),
+                (parts.OfType<RF125>().Single(), new[] { "\x02" + "0102ABCDEF99\x03" }, "0102ABCDEF"),
+                (parts.OfType<RF125_6H10D>().Single(), new[] { "\x02" + "0102ABCDEF99\x03" }, "ABCDEF"),
+                // Latin-1: a byte above 0x7F keeps its value.
+                (parts.OfType<DiamondBarCode>().Single(), new[] { "junk\x02" + "560123\xC7\r\x03" }, "560123\xC7"),
+                // MPL has no framing: a partial read is dropped after a quiet gap, then 10 characters make a card.
+                (parts.OfType<MPL>().Single(), new[] { "12345", "1234567890" }, "1234567890"),
+                (parts.OfType<Alerter>().Single(), new[] { "$7,2,PORTA ABERTA\r#" }, "PORTA ABERTA"),
+            };
+            using (var pty = new PtyPair())
+            {
+                foreach (var c in cases)
+                {
+                    var got = new List<string>();
+                    var reader = (CardReader<string, SerialTransport>)c.part;
+                    reader.NewCard += (card, serial) => { lock (got) got.Add(card); };
+                    if (c.part is Alerter alerter)
+                        alerter.NewAlert += a => { lock (got) got.Add(a); };
+                    c.part.PortName = pty.SlavePath;
+                    c.part.Start();
+                    try
+                    {
+                        foreach (var w in c.writes)
+                        {
+                            pty.Write(w);
+                            System.Threading.Thread.Sleep(800);
+                        }
+                        Assert.True(Wait.Until(() => { lock (got) return got.Count > 0; }), c.part.GetType().Name);
+                        lock (got)
+                            Assert.Equal(new[] { c.expected }, got);
+                    }
+                    finally
+                    {
+                        c.part.Stop();
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void CustomerDisplays_SendLine1Line2AndStandby()
+        {
+            var parts = ComposeParts();
+            using (var pty = new PtyPair())
+            {
+                var cd = parts.OfType<CD5220_20>().Single(p => p.GetType() == typeof(CD5220_20));
+                cd.PortName = pty.SlavePath;
+                cd.Start();
+                try
+                {
+                    cd.NewLinha1ToDisplay("Qty", "Agua", 2, "9.99");
+                    Assert.Equal("\x1bQA" + "Qty        Agua 9.99" + "\r", pty.ReadUntil(s => s.EndsWith("\r")));
+                    cd.NewLinha2ToDisplay("", "Café €", 1, "");
+                    Assert.Equal("\x1bQB" + "       Cafe E       " + "\r", pty.ReadUntil(s => s.EndsWith("\r")));
+                    cd.DisplayGoToStandbyMode("Param", "Lic", DateTime.Now);
+                    Assert.Equal("\x1bQA" + "Param".PadRight(20) + "\r\x1bQB" + "Lic".PadRight(20) + "\r", pty.ReadUntil(s => s.Split('\r').Length > 2));
+                }
+                finally
+                {
+                    cd.Stop();
+                }
+
+                var cd19 = parts.OfType<CD5220_19>().Single();
+                cd19.PortName = pty.SlavePath;
+                cd19.Start();
+                try
+                {
+                    cd19.NewLinha1ToDisplay("", "Total", 2, "");
+                    Assert.Equal("\x1bQA" + "Total".PadLeft(19) + "\r", pty.ReadUntil(s => s.EndsWith("\r")));
+                }
+                finally
+                {
+                    cd19.Stop();
+                }
+
+                var epson = parts.OfType<EPSON>().Single();
+                epson.PortName = pty.SlavePath;
+                epson.Start();
+                try
+                {
+                    epson.NewLinha2ToDisplay("", "Obrigado", 0, "");
+                    Assert.Equal("\x1f$\x01\x02" + "Obrigado".PadRight(20), pty.ReadUntil(s => s.Length >= 24));
+                }
+                finally
+                {
+                    epson.Stop();
+                }
+            }
+        }
+
+        [Fact]
+        public void UsbReaders_ReadTheCardsTypedIntoTheirDevice()
+        {
+            var parts = ComposeParts();
+            foreach (var part in new IHardware[] { parts.OfType<RF125USB>().Single(), parts.OfType<RF3M>().Single() })
+            {
+                var fifo = HidKeyboard.NewFifo();
+                var got = new List<string>();
+                ((CardReader<string, USBTransport>)part).NewCard += (card, serial) => { lock (got) got.Add(card); };
+                part.PortName = fifo;
+                part.Start();
+                try
+                {
+                    using (var dev = new FileStream(fifo, FileMode.Open, FileAccess.Write, FileShare.ReadWrite))
+                    {
+                        // RF3M takes only 8- or 14-digit cards: the 3-digit one is dropped there.
+                        var reports = HidKeyboard.Reports("123").Concat(HidKeyboard.Reports("00123456")).ToArray();
+                        dev.Write(reports, 0, reports.Length);
+                    }
+                    var expected = part is RF3M ? new[] { "00123456" } : new[] { "123", "00123456" };
+                    Assert.True(Wait.Until(() => { lock (got) return got.Count >= expected.Length; }), part.GetType().Name);
+                    System.Threading.Thread.Sleep(100);
+                    lock (got)
+                        Assert.Equal(expected, got);
+                }
+                finally
+                {
+                    part.Stop();
+                    File.Delete(fifo);
+                }
+            }
+        }
 
         [Fact]
         public void CanConverter_AnswersTheBoardsCardsDoorsAndMaintenance()
