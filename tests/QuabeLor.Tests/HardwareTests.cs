@@ -7,12 +7,18 @@ using QuabeLor.Core.Hardware.CAN.Results;
 using QuabeLor.Core.Hardware.Alerters;
 using QuabeLor.Core.Hardware.CardReaders;
 using QuabeLor.Core.Hardware.Displays;
+using QuabeLor.Core.Hardware.Ethernet;
+using QuabeLor.Core.Hardware.Ethernet.MXS;
+using QuabeLor.Core.Hardware.Ethernet.Vending;
+using QuabeLor.Core.Hardware.MoneyReaders.CashDro;
+using QuabeLor.Core.Types;
 using QuabeLor.Tests.Helpers.Hardware;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -237,6 +243,173 @@ namespace QuabeLor.Tests
                         c.Stop();
                 }
             }
+        }
+        [Fact]
+        public void MxsDoorController_HandshakesAnswersCardsAndOpensTheDoor()
+        {
+            using (var peer = new TcpPeer())
+            {
+                var device = new MxsDevice(3, "127.0.0.1", peer.Port, CanCardModes.Acesso, TipoLeituraCartoes.Cartao, 0, 0, AcessoTipos.Indefinido);
+                Command asked = null;
+                device.OnAccessRequest += (d, cmd) => { asked = cmd; cmd.Hora = new DateTime(2024, 1, 1, 8, 5, 0); return true; };
+                var errors = new List<string>();
+                device.OnError += (id, e) => { lock (errors) errors.Add(e); };
+                device.Connect();
+                try
+                {
+                    peer.Accept();
+                    // On connecting it asks the board's version; the answer picks the mXSRabbit protocol.
+                    Assert.Equal("%1GSW02DV?", peer.ReadUntil(s => s.EndsWith("?")));
+                    peer.Write("%1gsw02?%1mxs10dmXSRabbit?");
+                    Assert.Equal("%1MXS10?", peer.ReadUntil(s => s.EndsWith("?")));
+
+                    // A card on reader C, entering: acknowledged, asked, answered.
+                    peer.Write("%2mxs09aC1123456?");
+                    Assert.Equal("%2MXS09?%2GSW08AC110805?", peer.ReadUntil(s => s.Split('?').Length > 2));
+                    Assert.Equal("123456", asked.Serial);
+                    Assert.Equal(AcessoTipos.Entrada, asked.Tipo);
+                    peer.Write("%2gsw08?");
+
+                    device.OpenDoor(new TerminalInfo { Leitor = 1, Sentido = AcessoTipos.Entrada });
+                    Assert.Equal("%3GSW08AB110000?", peer.ReadUntil(s => s.EndsWith("?")));
+                    // An acknowledgement of another message (other index and length) is out of sync.
+                    peer.Write("%9gsw03?");
+                    Assert.True(Wait.Until(() => { lock (errors) return errors.Contains("Out of sync"); }));
+                }
+                finally
+                {
+                    device.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
+        public void VendingMachine_StartsUpSellsToACardAndCancelsWithoutBalance()
+        {
+            using (var peer = new TcpPeer())
+            {
+                var vending = new mXSRabbitVending(4, "127.0.0.1", peer.Port);
+                var log = new List<string>();
+                vending.OnDebug += (v, m) => { };
+                vending.OnCardReaded += (v, card, pass) => { lock (log) log.Add("card " + card + "/" + pass); return new VendingStartSession { UtilizadorID = 42, Saldo = card == "1234" ? 12.34m : 0m }; };
+                vending.OnProductSelect += (v, product, price) => { lock (log) log.Add("product " + product + " " + price); };
+                vending.OnBuy += (v, product, price, motor) => { lock (log) log.Add("buy " + product + " " + price + " " + motor); };
+                vending.Connect();
+                try
+                {
+                    peer.Accept();
+                    Func<string, string> exchange = frame =>
+                    {
+                        peer.Write(frame);
+                        return peer.ReadUntil(s => s.EndsWith("*"));
+                    };
+                    Assert.Equal("#R1*", exchange("##X**"));
+                    Assert.Equal("#A1*", exchange("##R**"));
+                    peer.Write("##A**");
+                    Assert.Equal("#c*#B01234*", Exchange2(peer, "##c12345678**"));
+                    Assert.Equal(42L, vending.UtilizadorID);
+                    peer.Write("##B**");
+                    Assert.Equal("#P1*", exchange("##P00150A12**"));
+                    Assert.Equal("#V*", exchange("##V1**"));
+                    // A card without balance gets its session cancelled.
+                    Assert.Equal("#c*#E1*", Exchange2(peer, "##c99995678**"));
+                    lock (log)
+                        Assert.Equal(new[] { "card 1234/5678", "product A12 00150", "buy A12 00150 1", "card 9999/5678" }, log);
+                }
+                finally
+                {
+                    vending.Disconnect();
+                }
+            }
+        }
+
+        static string Exchange2(TcpPeer peer, string frame)
+        {
+            peer.Write(frame);
+            return peer.ReadUntil(s => s.Split('*').Length > 2);
+        }
+
+        [Fact]
+        public void CashDro_RunsAnOperationOverHttpsWithItsOwnCertificate()
+        {
+            using (var peer = new HttpPeer(target =>
+            {
+                var op = target.Split(new[] { "operation=" }, StringSplitOptions.None)[1].Split('&')[0];
+                var json = op == "startOperation" ? "{\"code\":1,\"data\":\"77\"}"
+                    : op == "askOperation" ? "{\"code\":1,\"data\":\"{\\\"operation\\\":{\\\"operationId\\\":77,\\\"state\\\":\\\"F\\\",\\\"total\\\":500,\\\"totalIn\\\":1000,\\\"totalOut\\\":500}}\"}"
+                    : op == "setOperationImported" ? "{\"code\":0,\"data\":\"unknown operation\"}"
+                    : "{\"code\":1,\"data\":\"\"}";
+                return Encoding.UTF8.GetBytes(json);
+            }, https: true))
+            {
+                var client = new CashDroClient("127.0.0.1:" + peer.Port, "pos", "secret", 5, 9);
+
+                var start = client.Start(CashDroOperationType.Payment, 500);
+                Assert.True(start.Ok, start.Message);
+                Assert.Equal(77, start.Value);
+                Assert.True(client.Acknowledge(77).Ok);
+                var ask = client.Ask(77);
+                Assert.True(ask.Ok, ask.Message);
+                Assert.Equal("F", ask.Value.operation.state);
+                Assert.Equal(1000, ask.Value.operation.totalIn);
+                Assert.True(client.Finish(77, CashDroFinishType.Finalize).Ok);
+                var set = client.Set(77);
+                Assert.False(set.Ok);
+                Assert.Equal("unknown operation", set.Message);
+
+                Assert.Equal(new[] { "startOperation", "acknowledgeOperationId", "askOperation", "finishOperation", "setOperationImported" },
+                    peer.Requests.Select(r => r.Split(new[] { "operation=" }, StringSplitOptions.None)[1].Split('&')[0]));
+                Assert.Equal("/Cashdro3WS/index.php?operation=startOperation&name=pos&password=secret&type=3&posid=5&posuser=9&parameters={\"amount\":500}",
+                    Uri.UnescapeDataString(peer.Requests[0]));
+                Assert.EndsWith("operationId=77&type=1", peer.Requests[3]);
+            }
+        }
+
+        [Fact]
+        public void ReportingRestClient_DownloadsTheDocument()
+        {
+            var xps = new byte[] { 0x50, 0x4B, 3, 4, 0xFF, 0 };
+            using (var peer = new HttpPeer(target => xps))
+            using (var client = new ReportingRestClient("http://127.0.0.1:" + peer.Port + "/api/reports/doc.xps"))
+            {
+                Assert.Equal(xps, client.GetXPS());
+                Assert.Equal("/api/reports/doc.xps", peer.Requests.Single());
+                Assert.Contains("Accept: application/octet-stream", peer.Headers.Single());
+            }
+        }
+
+        [Fact]
+        public void Codecs_MxReaderCanFrameAndPlates()
+        {
+            // mXReader: what the host builds, the reader's parser reads back; a wrong CRC leaves no data.
+            var sent = new mXReaderSendedFrame { TOF = MxRSendedFrameTypes.CardResponse, SN = 0x1A, Data = new[] { "1", "AB" } }.ToString();
+            Assert.Equal("$2,0,1A,0,4,1,AB," + mXReaderRecivedFrame.CalculaCRC("$2,0,1A,0,4,1,AB,", 16).ToString("X") + "#", sent);
+            Assert.Equal(0x24 ^ 0x31 ^ 0x2C, mXReaderRecivedFrame.CalculaCRC("$1,", 2));
+            var data = "noise" + sent + "$1,0,2,0,1,9,00#";
+            var frame = mXReaderRecivedFrame.Parse(ref data);
+            Assert.Equal(MxRRecivedFrameTypes.IOChange, frame.TOF);
+            Assert.Equal(0x1Au, frame.SN);
+            Assert.Equal(new[] { "1", "AB" }, frame.Data);
+            var bad = mXReaderRecivedFrame.Parse(ref data);
+            Assert.NotNull(bad);
+            Assert.Null(bad.Data);
+            var few = "$1,0,2#";
+            Assert.Null(mXReaderRecivedFrame.Parse(ref few));
+
+            // CanFrame: literal ("c") and decimal-coded data; a trailing partial code is dropped.
+            var can = CanFrame.FromCanConvFrame("2123Ac" + "x9");
+            Assert.Equal(new object[] { 2, 123, "A", "x9" }, new object[] { can.NetId, can.CanCardID, can.Cmd, can.Data });
+            Assert.Equal("AB", CanFrame.FromCanConvFrame("0001R0650660").Data);
+            Assert.Null(CanFrame.FromCanConvFrame("0x"));
+            Assert.Equal("0001ac132", CanFrame.Create(0, 1, "a", "1").ToFrame());
+
+            // Plates from the camera's XML.
+            var xml = "<Plates version=\"2.0\" xmlns=\"http://www.std-cgi.com/ver20/XMLSchema\"><Plate><captureTime>20240102T0304055000</captureTime>"
+                + "<plateNumber>12AB34</plateNumber><direction>forward</direction></Plate><Plate><plateNumber>99ZZ99</plateNumber></Plate></Plates>";
+            var plates = Plate.FromXml(xml);
+            Assert.Equal(new[] { "12AB34", "99ZZ99" }, plates.Select(p => p.PlateNumber));
+            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5, 500), plates[0].CaptureTime);
+            Assert.Null(Plate.FromXml("<Plates"));
         }
     }
 }
