@@ -1,3 +1,4 @@
+using QuabeLor.Core;
 using QuabeLor.Core.Enums;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Utils;
@@ -58,6 +59,14 @@ namespace QuabeLor.Tests
             var withValue = Result.Error<string>("v", "m");
             Assert.Equal("v", withValue.Value);
             Assert.False(withValue.Ok);
+        }
+
+        [Fact]
+        public void CommonServices_DefaultsAllowAllKeepKeysAndDescribeEnums()
+        {
+            Assert.True(CommonServices.CanExecuteMethod("QUALQUER"));
+            Assert.Equal("chave_sem_traducao", "chave_sem_traducao".Translate(System.Globalization.CultureInfo.CurrentCulture));
+            Assert.Equal("CardReader RF2", CommonServices.EnumTranslator(typeof(HardwareTipos), (int)HardwareTipos.CardReader_RF2));
         }
     }
 }
