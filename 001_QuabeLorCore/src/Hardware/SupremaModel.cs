@@ -23,6 +23,14 @@ namespace QuabeLor.Core.Hardware
         public Int64 refRefeitorio { get; set; }
         public AcessoTipos ForcedSentido { get; set; }
         public long? LastEventLogID { get; set; }
+        /// <summary>
+        /// Time of the last event forwarded from the terminal; the Unix epoch until one is known.
+        /// </summary>
+        public DateTime LastEventTime { get; set; } = new DateTime(1970, 1, 1);
+        /// <summary>
+        /// The terminal asks the server to validate each user (server matching) instead of deciding itself.
+        /// </summary>
+        public bool ValidacaoNoServidor { get; set; }
     }
 
     public class TerminalTransferResult

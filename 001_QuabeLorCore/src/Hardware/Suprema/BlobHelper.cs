@@ -88,7 +88,7 @@ namespace QuabeLor.Core.Hardware.Suprema
     }
 
     /// <summary>
-    /// User data sent to the biometric terminal, with cards held as 64-bit numbers.
+    /// User data sent to the biometric terminal, with cards held as hex text.
     /// </summary>
     public struct UserBlob
     {
@@ -96,6 +96,11 @@ namespace QuabeLor.Core.Hardware.Suprema
         public long bioTerminalTransferID;
 
         public string userID;
+        /// <summary>
+        /// The user's id on a BioStar 2 terminal (text) and on a BioStar 1 terminal (number).
+        /// </summary>
+        public string v2UserID;
+        public uint v1UserID;
         public string name;
         public DateTime startTime;
         public DateTime endTime;
@@ -103,7 +108,7 @@ namespace QuabeLor.Core.Hardware.Suprema
         public BiometriaModoTipos TipoBio;
         public List<byte> photo;
         public string pin;
-        public List<ulong> cards;
+        public List<string> cards;
         public List<Fingerprint> fingerprints;
         public List<Face> faces;
         public List<uint> accessGroupId;
@@ -111,5 +116,14 @@ namespace QuabeLor.Core.Hardware.Suprema
         /// A single byte of info flags.
         /// </summary>
         public byte infoMask;
+
+        public byte adminLevel;
+        public byte securityLevel;
+        /// <summary>
+        /// One entry per finger (two fingers at most on a BioStar 1 terminal).
+        /// </summary>
+        public bool[] isDuress;
+        public UInt16[] fingerChecksum;
+        public uint accessGroupMask;
     }
 }

@@ -131,12 +131,12 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
             {
                 case TnaEvento.TNA_F1:
                 case TnaEvento.TNA_F3:
-                    return Enums.AcessoTipos.Entrada;
+                    return Core.Enums.AcessoTipos.Entrada;
                 case TnaEvento.TNA_F2:
                 case TnaEvento.TNA_F4:
-                    return Enums.AcessoTipos.Saida;
+                    return Core.Enums.AcessoTipos.Saida;
             }
-            return Enums.AcessoTipos.NaoInformado;
+            return Core.Enums.AcessoTipos.NaoInformado;
         }
 
         private ResultBIO<List<Event>> ReadLog(int numOfLog, DateTime startTime, DateTime endTime)
@@ -169,9 +169,8 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
             do
             {
                 int ret = BS_RET_CODE.BS_SUCCESS.GetHashCode();
-                // Each batch is written directly after the records already read. ToInt32 assumes a
-                // 32-bit address space.
-                IntPtr offset = new IntPtr(pLog.ToInt32() + logCount * Marshal.SizeOf(log));
+                // Each batch is written directly after the records already read.
+                IntPtr offset = new IntPtr(pLog.ToInt64() + logCount * Marshal.SizeOf(log));
                 
                 // The first call starts the range query and later calls continue it, so the order
                 // matters.
@@ -207,7 +206,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
 
             for (int index = 0; index < logCount; index++)
             {
-                BSSDK.BSLogRecord bsLog = (BSSDK.BSLogRecord)Marshal.PtrToStructure((new IntPtr(pLog.ToInt32() + index * Marshal.SizeOf(log))), typeof(BSSDK.BSLogRecord));
+                BSSDK.BSLogRecord bsLog = (BSSDK.BSLogRecord)Marshal.PtrToStructure((new IntPtr(pLog.ToInt64() + index * Marshal.SizeOf(log))), typeof(BSSDK.BSLogRecord));
                 // eventTime is seconds since 1970 with no time-zone conversion.
                 DateTime atual = new DateTime(1970, 1, 1).AddSeconds(bsLog.eventTime);
 
@@ -251,7 +250,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
             do
             {
                 int ret = BS_RET_CODE.BS_SUCCESS.GetHashCode();
-                IntPtr offset = new IntPtr(pLog.ToInt32() + logCount * Marshal.SizeOf(log));
+                IntPtr offset = new IntPtr(pLog.ToInt64() + logCount * Marshal.SizeOf(log));
               
 
                 if (logCount == 0)
@@ -282,7 +281,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
 
             for (int index = 0; index < logCount; index++)
             {
-                BSSDK.BSLogRecordEx bsLog = (BSSDK.BSLogRecordEx)Marshal.PtrToStructure((new IntPtr(pLog.ToInt32() + index * Marshal.SizeOf(log))), typeof(BSSDK.BSLogRecordEx));
+                BSSDK.BSLogRecordEx bsLog = (BSSDK.BSLogRecordEx)Marshal.PtrToStructure((new IntPtr(pLog.ToInt64() + index * Marshal.SizeOf(log))), typeof(BSSDK.BSLogRecordEx));
                 DateTime atual = new DateTime(1970, 1, 1).AddSeconds(bsLog.eventTime);
 
                 Event evento = new Event
@@ -494,7 +493,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
 
                     for (int i = 0; i < numOfUser; i++)
                     {
-                        user[i] = (BSSDK.BEUserHdr)Marshal.PtrToStructure(new IntPtr(userPtr.ToInt32() + i * Marshal.SizeOf(typeof(BSSDK.BEUserHdr))), typeof(BSSDK.BEUserHdr));
+                        user[i] = (BSSDK.BEUserHdr)Marshal.PtrToStructure(new IntPtr(userPtr.ToInt64() + i * Marshal.SizeOf(typeof(BSSDK.BEUserHdr))), typeof(BSSDK.BEUserHdr));
                         ids.Add(user[i].userID);
                     }
                     Marshal.FreeHGlobal(userPtr);

@@ -1,4 +1,7 @@
-namespace QuabeLor.Core.Hardware.Suprema.SDKv2
+using QuabeLor.Core.Hardware.Suprema.SDKv1;
+using Suprema;
+
+namespace QuabeLor.Core.Hardware.Suprema
 {
     public class ResultBIO<T>
     {
@@ -12,6 +15,16 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
         public ResultBIO(T dados, BS2ErrorCode resultcode)
         {
             _ok = resultcode == BS2ErrorCode.BS_SDK_SUCCESS;
+            _dados = dados;
+            _retorno = resultcode.ToString();
+        }
+
+        /// <summary>
+        /// BioStar 1: success only for BS_SUCCESS; the code name becomes the message.
+        /// </summary>
+        public ResultBIO(T dados, BS_RET_CODE resultcode)
+        {
+            _ok = resultcode == BS_RET_CODE.BS_SUCCESS;
             _dados = dados;
             _retorno = resultcode.ToString();
         }

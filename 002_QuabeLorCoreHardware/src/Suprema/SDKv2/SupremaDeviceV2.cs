@@ -7,6 +7,8 @@ using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
 using QuabeLor.Core.Hardware;
+using QuabeLor.Core.Hardware.Ethernet.Suprema;
+using Suprema;
 using System.Text;
 using System.Timers;
 
@@ -67,6 +69,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
 
             this.sdkContext = sdkContext;
             this.Terminal = terminal;
+            this.lastEventId = (uint)(terminal.LastEventLogID ?? 0);
 
             // Single-shot 45 second delay. Each failed attempt schedules exactly one retry, so
             // retries never pile up while a connect call is still blocking.
@@ -2078,7 +2081,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
                             list.Add(userBlobs[j]);
 
                         i += query;
-                        pTmpUser = (IntPtr)((int)query * 32 + (int)pTmpUser);
+                        pTmpUser = (IntPtr)((long)query * 32 + (long)pTmpUser);
                     }
                     API.BS2_ReleaseObject(pTmpUserIDs);
 
