@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Runtime.InteropServices;
 using System.Timers;
-using System.Windows.Controls;
 using QuabeLor.Core.Hardware;
 using QuabeLor.Core.Utils;
 using NLog;
