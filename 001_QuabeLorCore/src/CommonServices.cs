@@ -4,6 +4,7 @@ using QuabeLor.Core.Interfaces;
 using QuabeLor.Core.Types;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 
@@ -27,9 +28,8 @@ namespace QuabeLor.Core
         /// <summary>The object whose methods the enums' EnumFilter attributes call.</summary>
         public static object SistemaConfigs { get; set; }
 
-        /// <summary>Text shown for an enum value (its Description by default).</summary>
-        public static Func<Type, object, string> EnumTranslator { get; set; } =
-            (type, value) => value == null ? "" : value is Enum ? ((Enum)value).GetDescription() : ((Enum)Enum.ToObject(type, value)).GetDescription();
+        /// <summary>Text shown for an enum value (by default its Description, else its name).</summary>
+        public static Func<Type, object, string> EnumTranslator { get; set; } = DescriptionOrName;
 
         /// <summary>The rule that allows the security keys; null allows all.</summary>
         public static Func<string[], bool> CanExecuteRule { get; set; }
@@ -42,6 +42,15 @@ namespace QuabeLor.Core
 
         /// <summary>The names of the report groups.</summary>
         public static Func<List<NamedItem>> GetNameReports { get; set; } = () => new List<NamedItem>();
+
+        private static string DescriptionOrName(Type type, object value)
+        {
+            if (value == null)
+                return "";
+            var item = value as Enum ?? (Enum)Enum.ToObject(type, value);
+            var field = item.GetType().GetField(item.ToString());
+            return field != null && field.IsDefined(typeof(DescriptionAttribute), false) ? item.GetDescription() : item.ToString();
+        }
 
         public static bool CanExecute(string[] securityKeys)
         {

@@ -67,6 +67,7 @@ namespace QuabeLor.Tests
             Assert.True(CommonServices.CanExecuteMethod("QUALQUER"));
             Assert.Equal("chave_sem_traducao", "chave_sem_traducao".Translate(System.Globalization.CultureInfo.CurrentCulture));
             Assert.Equal("CardReader RF2", CommonServices.EnumTranslator(typeof(HardwareTipos), (int)HardwareTipos.CardReader_RF2));
+            Assert.Equal("Right", CommonServices.EnumTranslator(typeof(AlignTipos), AlignTipos.Right));
         }
     }
 }
