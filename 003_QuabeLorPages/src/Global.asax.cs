@@ -1,6 +1,9 @@
 using System.Web.Http;
 using System.Web.Mvc;
 using System.Web.Routing;
+using System.Web.WebPages;
+using QuabeLor.Core.Plugins.MVC;
+using QuabeLor.Pages.MVC.Views;
 
 namespace QuabeLor.Pages
 {
@@ -13,6 +16,10 @@ namespace QuabeLor.Pages
             GlobalConfiguration.Configure(WebApiConfig.Register);
             FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
             RouteConfig.RegisterRoutes(RouteTable.Routes);
+
+            ViewEngines.Engines.Insert(0, ExtensibleViewEngine.Default);
+            VirtualPathFactoryManager.RegisterVirtualPathFactory(ExtensibleViewEngine.Default);
+            ControllerBuilder.Current.SetControllerFactory(new CompositeControllerFactory());
         }
     }
 }

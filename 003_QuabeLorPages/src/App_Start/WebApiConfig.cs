@@ -1,4 +1,7 @@
 using System.Web.Http;
+using System.Web.Http.Dispatcher;
+using QuabeLor.Core.Plugins;
+using QuabeLor.Pages.MVC;
 
 namespace QuabeLor.Pages
 {
@@ -6,6 +9,7 @@ namespace QuabeLor.Pages
     {
         public static void Register(HttpConfiguration config)
         {
+            config.Services.Replace(typeof(IAssembliesResolver), new AssembliesResolver(PluginEngine.Files));
             config.MapHttpAttributeRoutes();
 
             config.Routes.MapHttpRoute(

@@ -9,16 +9,12 @@ namespace QuabeLor.Pages.Views
     using System.Web.Security.AntiXss;
     using System.Web.WebPages.Html;
     using System.Web.Helpers;
-    using Telerik.Reporting;
     using System.Security.Principal;
     using System.Web.UI;
     using System.ComponentModel.DataAnnotations;
     using System.Web.Routing;
     using System.Web.Optimization;
     using QuabeLor.Pages;
-    using QuabeLor.Pages.Services;
-    using QuabeLor.Core.Infastructure;
-    using Kendo.Mvc.Extensions;
 
     #line default
     #line hidden

@@ -1,6 +1,5 @@
 namespace QuabeLor.Pages.MVC.Views
 {
-    using QuabeLor.Pages.MVC.Controllers;
     using QuabeLor.Pages.MVC.Views;
     using System.Web;
     using System.Web.Mvc;

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+using System.Web.Routing;
+using QuabeLor.Pages.MVC;
+
+namespace QuabeLor.Core.Plugins.MVC
+{
+    /// <summary>
+    /// Fábrica de controllers: cria os controllers exportados (MEF) como IController pela aplicação e pelos
+    /// plug-ins; os restantes ficam com a fábrica por omissão do MVC.
+    /// </summary>
+    public class CompositeControllerFactory : DefaultControllerFactory
+    {
+        private static readonly Lazy<Dictionary<string, ControllerInfo>> controllers = new Lazy<Dictionary<string, ControllerInfo>>(Load, true);
+        private static Dictionary<Type, ControllerInfo> types;
+
+        /// <summary>
+        /// Controllers exportados, pelo nome (sem o sufixo "Controller").
+        /// </summary>
+        public static Dictionary<string, ControllerInfo> ControllerFactory => controllers.Value;
+
+        private static Dictionary<string, ControllerInfo> Load()
+        {
+            var result = new Dictionary<string, ControllerInfo>(StringComparer.OrdinalIgnoreCase);
+            types = new Dictionary<Type, ControllerInfo>();
+            foreach (var type in PluginEngine.GetPartTypes(typeof(IController)))
+            {
+                var info = new ControllerInfo(type);
+                result[info.Name] = info;
+                types[type] = info;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Nome do controller cuja cadeia de bases contém CrudController&lt;entity&gt;.
+        /// </summary>
+        public static string GetCrudControllerName(Type entity)
+        {
+            var crud = typeof(object); // TEMP typeof(CrudController<>).MakeGenericType(entity);
+            var all = ControllerFactory;
+            return types.Where(t => crud.IsAssignableFrom(t.Key)).Select(t => t.Value.Name).FirstOrDefault();
+        }
+
+        public override IController CreateController(RequestContext requestContext, string controllerName)
+        {
+            ControllerInfo info;
+            if (ControllerFactory.TryGetValue(controllerName, out info))
+                return info.Maker();
+            return base.CreateController(requestContext, controllerName);
+        }
+    }
+}
