@@ -30,16 +30,24 @@ namespace QuabeLor.Pages.Menus
         /// <summary>
         /// Construtor padrão da classe CMenu
         /// </summary>
-        public CMenu()
+        public CMenu() : this(null)
         {
+        }
+
+        /// <summary>
+        /// Construtor com o nome do menu, a que se aplicam as extensões desse nome
+        /// </summary>
+        public CMenu(string name)
+        {
+            Name = name;
             // Items must exist before any extension runs, because Extend adds entries to it.
             Items = new List<MenuItemData>();
             // Compose fills Extensions through the ImportMany attribute, so it has to run before
             // Extensions is read.
             PluginEngine.Compose(this);
-            // Extensions are matched against Name as it stands while the constructor runs. Setting
-            // Name afterwards does not run them again. ToList takes the matching extensions before
-            // any Extend call is made, and reading Value creates each matched extension.
+            // Extensions are matched against the name given to the constructor. ToList takes the
+            // matching extensions before any Extend call is made, and reading Value creates each
+            // matched extension.
             Extensions.Where(p => p.Value.MenuName.EqualsIgnoreCase(Name)).ToList().ForEach(p => p.Value.Extend(this));
         }
 

@@ -1,5 +1,4 @@
 using QuabeLor.Pages.MVC;
-using QuabeLor.Pages.Forms;
 
 namespace QuabeLor.Pages.Menus
 {
