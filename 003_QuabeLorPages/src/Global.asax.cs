@@ -20,6 +20,7 @@ namespace QuabeLor.Pages
             ViewEngines.Engines.Insert(0, ExtensibleViewEngine.Default);
             VirtualPathFactoryManager.RegisterVirtualPathFactory(ExtensibleViewEngine.Default);
             ControllerBuilder.Current.SetControllerFactory(new CompositeControllerFactory());
+            ModelBinders.Binders.DefaultBinder = new QuabeLor.Pages.MVC.CustomModelBinder();
         }
     }
 }

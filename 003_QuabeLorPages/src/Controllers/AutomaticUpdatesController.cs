@@ -2,13 +2,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Web.Mvc;
-using QuabeLor.Core.Information.Contexts;
-using QuabeLor.Core.Information.History;
-using QuabeLor.Core.Installation;
 using QuabeLor.Core.Plugins.MVC;
 using QuabeLor.Core.Updates;
 using QuabeLor.Core.Utils;
-using QuabeLor.Pages.MVC.Controllers;
 using NLog;
 
 namespace QuabeLor.Pages.Controllers

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using QuabeLor.Core.DataObjects;
-using QuabeLor.Core.DataObjects.Factories;
 using QuabeLor.Core.Plugins.MVC;
 using QuabeLor.Pages.MVC.Views;
 

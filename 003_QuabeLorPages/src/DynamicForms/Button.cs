@@ -1,5 +1,4 @@
 using System;
-using QuabeLor.Core.Entities;
 using QuabeLor.Core;
 namespace QuabeLor.Pages.DynamicForms
 {

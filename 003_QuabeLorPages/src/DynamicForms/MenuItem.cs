@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using QuabeLor.Core.Entities;
 using QuabeLor.Core;
-using QuabeLor.Core.CrossCutting;
 using System.Web.Mvc.Ajax;
 using QuabeLor.Core.Extensions;
 

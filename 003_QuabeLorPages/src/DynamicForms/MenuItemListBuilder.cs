@@ -1,5 +1,4 @@
 using System;
-using QuabeLor.Core.Entities;
 
 namespace QuabeLor.Pages.DynamicForms
 {

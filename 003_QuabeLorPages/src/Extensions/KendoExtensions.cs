@@ -12,7 +12,6 @@ using Kendo.Mvc.Infrastructure;
 using Kendo.Mvc.UI;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
-using Z.Expressions;
 
 namespace QuabeLor.Pages.Extensions
 {

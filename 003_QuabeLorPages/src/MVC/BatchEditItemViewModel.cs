@@ -1,16 +1,7 @@
 using QuabeLor.Core;
-using QuabeLor.Core.AppContext;
 using QuabeLor.Core.DataObjects;
-using QuabeLor.Core.Runtime.Server;
-using QuabeLor.Core.Persistence.SqlTypes;
-using QuabeLor.Core.Localization.Server;
-using QuabeLor.Core.Entities;
-using QuabeLor.Core.Background;
-using QuabeLor.Core.Background.Server;
-using QuabeLor.Core.Table;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Validation;
-using QuabeLor.Core.Http;
 using MioResources;
 using System;
 using System.Collections.Generic;

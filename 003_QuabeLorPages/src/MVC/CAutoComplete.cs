@@ -1,5 +1,4 @@
 using QuabeLor.Core.DataObjects;
-using QuabeLor.Core.Presentation;
 using System;
 using System.ComponentModel;
 using System.Linq;

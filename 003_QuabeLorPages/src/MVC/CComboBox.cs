@@ -1,5 +1,4 @@
 using QuabeLor.Core;
-using QuabeLor.Core.SqlBuilder;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

@@ -1,6 +1,4 @@
 using QuabeLor.Core.DataObjects;
-using QuabeLor.Core.Presentation;
-using QuabeLor.Core.Reflection;
 using System;
 using System.ComponentModel;
 using System.Linq;

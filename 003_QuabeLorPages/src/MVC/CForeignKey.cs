@@ -1,4 +1,3 @@
-using QuabeLor.Core.SqlBuilder;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;

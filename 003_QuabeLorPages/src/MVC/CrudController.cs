@@ -14,7 +14,7 @@ using QuabeLor.Pages.Resources;
 
 namespace QuabeLor.Pages.MVC
 {
-    public interface ICrudController
+    public partial interface ICrudController
     {
         ActionResult Index();
         ActionResult Read([DataSourceRequest] DataSourceRequest request);

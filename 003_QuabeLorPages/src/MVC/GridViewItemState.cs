@@ -1,6 +1,5 @@
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Enums;
-using QuabeLor.Core.Qry;
 using QuabeLor.Core.Types;
 using System.Web;
 

@@ -2,7 +2,7 @@ using System.Web.Mvc;
 
 namespace QuabeLor.Pages.MVC
 {
-    public interface ICrudController
+    public partial interface ICrudController
     {
         bool MainController { get; }
     }
