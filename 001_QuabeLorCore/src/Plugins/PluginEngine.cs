@@ -82,9 +82,8 @@ namespace QuabeLor.Core.Plugins
             {
                 foreach (var file in Directory.GetFiles(PluginsFolder, "*.dll"))
                 {
-                    var name = AssemblyName.GetAssemblyName(file).Name;
                     // Cópias de assemblies que a aplicação já tem (QuabeLor.Core…) não são plug-ins.
-                    if (AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == name))
+                    if (File.Exists(Path.Combine(BinFolder, Path.GetFileName(file))))
                         continue;
                     var assembly = Assembly.LoadFrom(file);
                     files.Add(file);
@@ -95,12 +94,14 @@ namespace QuabeLor.Core.Plugins
             return new CompositionContainer(catalog, true);
         }
 
+        private static string BinFolder =>
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (AppDomain.CurrentDomain.RelativeSearchPath ?? "").Split(';')[0]);
+
         private static IEnumerable<Assembly> ApplicationAssemblies()
         {
             var core = typeof(PluginEngine).Assembly;
-            var bin = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (AppDomain.CurrentDomain.RelativeSearchPath ?? "").Split(';')[0]);
             var result = new List<Assembly> { core };
-            foreach (var file in Directory.GetFiles(bin, "*.dll"))
+            foreach (var file in Directory.GetFiles(BinFolder, "*.dll"))
             {
                 try
                 {
