@@ -87,21 +87,26 @@ namespace QuabeLor.Pages.Extensions
             ValidateMember(filterDescriptor.Member);
             
             string parameterName = GetNextParameter(); 
+            // MySQL joins text with CONCAT and its default collation already ignores case and
+            // accents; SQL Server joins with + and is told Latin1_General_CI_AI.
+            bool mySql = query.DB is QuabeLor.Core.DataObjects.MySQL.MySQLObjectContext;
+            string collate = mySql ? "" : " COLLATE Latin1_General_CI_AI";
+            Func<string[], string> concat = parts => mySql ? "CONCAT(" + String.Join(", ", parts) + ")" : String.Join(" + ", parts);
             switch (filterDescriptor.Operator)
             {
                 case FilterOperator.Contains:
-                    // Latin1_General_CI_AI ignores case and accents. The value stays a parameter
-                    // and the % signs are added on the server, so @pke3 = "ana" matches "Mariana".
-                    filter = filterDescriptor.Member + " COLLATE Latin1_General_CI_AI LIKE '%' + @" + parameterName + " + '%'";
+                    // The value stays a parameter and the % signs are added on the server, so
+                    // @pke3 = "ana" matches "Mariana".
+                    filter = filterDescriptor.Member + collate + " LIKE " + concat(new[] { "'%'", "@" + parameterName, "'%'" });
                     break;
                 case FilterOperator.DoesNotContain:
-                    filter = filterDescriptor.Member + " COLLATE Latin1_General_CI_AI NOT LIKE '%' + @" + parameterName + " + '%'";
+                    filter = filterDescriptor.Member + collate + " NOT LIKE " + concat(new[] { "'%'", "@" + parameterName, "'%'" });
                     break;
                 case FilterOperator.EndsWith:
-                    filter = filterDescriptor.Member + " COLLATE Latin1_General_CI_AI LIKE '%' + @" + parameterName;
+                    filter = filterDescriptor.Member + collate + " LIKE " + concat(new[] { "'%'", "@" + parameterName });
                     break;
                 case FilterOperator.IsContainedIn:
-                    filter =  "@" + parameterName + " COLLATE Latin1_General_CI_AI LIKE '%'" + filterDescriptor.Member + "'%'" ;
+                    filter = "@" + parameterName + collate + " LIKE " + concat(new[] { "'%'", filterDescriptor.Member, "'%'" });
                     break;
                 case FilterOperator.IsEqualTo:
                     filter = filterDescriptor.Member + " = @" + parameterName;
@@ -122,7 +127,7 @@ namespace QuabeLor.Pages.Extensions
                     filter = filterDescriptor.Member + " <> @" + parameterName;
                     break;
                 case FilterOperator.StartsWith:
-                    filter = filterDescriptor.Member + " COLLATE Latin1_General_CI_AI LIKE @" + parameterName + " + '%'";
+                    filter = filterDescriptor.Member + collate + " LIKE " + concat(new[] { "@" + parameterName, "'%'" });
                     break;
             }
             query.Where(filter);
