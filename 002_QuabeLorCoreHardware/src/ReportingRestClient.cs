@@ -38,7 +38,6 @@ namespace QuabeLor.Core.Hardware
         private string ReportInstance = "";
         private string docRequest = "";
         public string ServerAddress { get; set; }
-        PrintTicket pt = new PrintTicket();
                 
 
         public ReportingRestClient(string serverAddress)
@@ -141,22 +140,6 @@ namespace QuabeLor.Core.Hardware
             // Unlike SendToPrinter, this thread is not joined: the method returns before the bytes
             // reach the spooler, and exceptions on the thread are not caught here.
             thread.Start();
-        }
-
-        void xpsdw_WritingProgressChanged(object sender, System.Windows.Documents.Serialization.WritingProgressChangedEventArgs e)
-        {
-        }
-
-        void xpsdw_WritingPrintTicketRequired(object sender, System.Windows.Documents.Serialization.WritingPrintTicketRequiredEventArgs e)
-        {
-        }
-
-        void xpsdw_WritingCompleted(object sender, System.Windows.Documents.Serialization.WritingCompletedEventArgs e)
-        {
-        }
-
-        void xpsdw_WritingCancelled(object sender, System.Windows.Documents.Serialization.WritingCancelledEventArgs e)
-        {
         }
 
         public void Dispose()
