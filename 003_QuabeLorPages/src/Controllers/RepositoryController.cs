@@ -9,13 +9,15 @@ using System.Web.Mvc;
 namespace QuabeLor.Pages.Controllers
 {
     public class RepositoryController<ContextT, EntityT> : Controller
+        where ContextT : GenericObjectContext, new()
         where EntityT : class, IEntitySige, new()
     {
         private GenericRepository<EntityT> Repo;
-        private ObjectContext context;
+        private ContextT context;
 
         public RepositoryController()
         {
+            context = new ContextT();
             Repo = new GenericRepository<EntityT>(context);
         }
 

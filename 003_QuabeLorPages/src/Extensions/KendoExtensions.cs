@@ -179,14 +179,14 @@ namespace QuabeLor.Pages.Extensions
         /// <summary>
         /// Converte um BaseQuery para DataSource, projetando cada item da pagina.
         /// </summary>
-        public static DataSourceResult ToDataSourceResult<T, X, P>(this BaseQuery<T> q, DataSourceRequest request, Func<X, P> projector) where T : class, new() where X : class, new() 
+        public static DataSourceResult ToDataSourceResult<T, X, P>(this IQueryBase<T> q, DataSourceRequest request, Func<X, P> projector) where T : class, new() where X : class, new() 
         {
-            // q.DB must be an ObjectContext; otherwise the as-cast gives null and this line
-            // throws. Rows are read as X, not T.
-            var query = (q.DB as ObjectContext).Query<T>(q, "__DataSourceRequest");
+            // The wrapping query is the context's own (SQL Server or MySQL). Rows are read as X, not T.
+            var query = q.DB.CreateQuery<T>(q, "__DataSourceRequest");
             SetGroupsSortsAndFilters(query, request);
             
-            Page<X> results = query.Page<X>(request.PageSize, request.Page);
+            Page<X> results = query is BaseQuery<T> ? ((BaseQuery<T>)query).Page<X>(request.PageSize, request.Page)
+                : ((QuabeLor.Core.DataObjects.MySQL.MySQLBaseQuery<T>)query).Page<X>(request.PageSize, request.Page);
 
             DataSourceResult result = new DataSourceResult();
             result.Data = results.ConvertAll(projector.Invoke);
