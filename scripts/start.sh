@@ -4,7 +4,7 @@
 #   (fastcgi-mono-server4 behind nginx). Pids go to $QL_SCRATCH/*.pid; scripts/stop.sh stops them.
 # Settings (environment): QL_SCRATCH (.scratch), QL_HTTP_PORT (8090), QL_FCGI_PORT (9090), QL_DB_PORT (3310),
 #   QL_UPDATES_URL (LocalUpdatesServerUrl in the site's Web.config), QL_REMOTE_UPDATES_URL (ServerQuabeLorUpdatesUrl),
-#   QL_NO_BUILD=1 to skip the build.
+#   QL_NO_BUILD=1 to skip the build of the solution.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 scratch=${QL_SCRATCH:-$root/.scratch}
@@ -18,6 +18,9 @@ export MONO_IOMAP=all
 if [ -z "${QL_NO_BUILD:-}" ]; then
   dotnet build "$root/QuabeLor.sln" -nologo -v:q -clp:ErrorsOnly
 fi
+# The example application, a plug-in built into 003_QuabeLorPages/bin/Debug/Plugins/ (copied to the site's Plugins/
+# below); built even with QL_NO_BUILD, since scripts/test.sh builds only the tests' projects.
+dotnet build "$root/examples/QuabeLor.Example/QuabeLor.Example.csproj" -nologo -v:q -clp:ErrorsOnly
 
 # MariaDB
 db="$scratch/db"

@@ -29,7 +29,7 @@ namespace QuabeLor.Pages.Controllers
         [HttpGet]
         public virtual ActionResult All()
         {
-            return Json(Repo.All, JsonRequestBehavior.AllowGet);
+            return Json(Repo.All.AsEnumerable(), JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]
