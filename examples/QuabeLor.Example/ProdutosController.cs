@@ -1,17 +1,13 @@
-using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using System.IO;
-using System.Web;
 using System.Web.Mvc;
 using QuabeLor.Core;
-using QuabeLor.Pages.DataImport;
 using QuabeLor.Pages.MVC;
 
 namespace QuabeLor.Example
 {
     /// <summary>
     /// O CRUD genérico sobre Produto (Index, Read, Create, EditView, DeleteByID, GetNamedItemList…), mais a
-    /// atualização por view model, a importação de ficheiros e dois resultados compostos.
+    /// atualização por view model e dois resultados compostos.
     /// </summary>
     [Export(typeof(IController))]
     public class ProdutosController : CrudController<Produto>
@@ -25,29 +21,6 @@ namespace QuabeLor.Example
         public ActionResult Update(ProdutoViewModel viewModel)
         {
             return Json(UpdateWithResult(viewModel));
-        }
-
-        /// <summary>
-        /// Importa produtos de um ficheiro CSV, XLS ou XLSX com as colunas «nome» e «preco».
-        /// </summary>
-        [HttpPost]
-        public ActionResult Importar(HttpPostedFileBase ficheiro)
-        {
-            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + Path.GetExtension(ficheiro.FileName));
-            ficheiro.SaveAs(path);
-            try
-            {
-                var processor = new ImportProcessor<ProdutoImporter>
-                {
-                    FileName = path,
-                    Mapper = new ImportMapper(new List<string> { "Nome", "Preco" }, new List<string> { "nome", "preco" })
-                };
-                return Json(processor.Run());
-            }
-            finally
-            {
-                System.IO.File.Delete(path);
-            }
         }
 
         /// <summary>

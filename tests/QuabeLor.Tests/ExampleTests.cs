@@ -1,5 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.XSSF.UserModel;
 using Newtonsoft.Json.Linq;
 using QuabeLor.Tests.Helpers.Web;
 using Xunit;
@@ -51,6 +56,54 @@ namespace QuabeLor.Tests
             var good = JObject.Parse(SitePost.FormString("ProdutosRepositorio/Insert", "Nome", "  " + mark + "  ", "Preco", "1", "Promocao", "true", "Desconto", "0.1"));
             Assert.Equal(JTokenType.Null, good["Errors"].Type);
             Assert.Equal(mark, (string)good["Data"][0]["Nome"]);
+        }
+
+        static byte[] Workbook(IWorkbook workbook, string mark)
+        {
+            var sheet = workbook.CreateSheet("produtos");
+            var header = sheet.CreateRow(0);
+            header.CreateCell(0).SetCellValue("nome");
+            header.CreateCell(1).SetCellValue("preco");
+            var row = sheet.CreateRow(1);
+            row.CreateCell(0).SetCellValue(mark);
+            row.CreateCell(1).SetCellValue(2.5);
+            using (var ms = new MemoryStream())
+            {
+                workbook.Write(ms);
+                return ms.ToArray();
+            }
+        }
+
+        static JObject Import(string fileName, byte[] content) => JObject.Parse(SitePost.File("Importacao/Produtos", "ficheiro", fileName, content));
+
+        static JToken Rows(string mark) =>
+            JObject.Parse(SitePost.FormString("ProdutosRepositorio/Read", "sort", "Nome-asc", "filter", "Nome~startswith~'" + mark + "'"))["Data"];
+
+        [Fact]
+        public void Import_SavesTheRowsOfACsvAnXlsAndAnXlsxFile()
+        {
+            var mark = Mark();
+            Assert.True((bool)Import("p.csv", Encoding.UTF8.GetBytes("nome,preco\n" + mark + "1,0.25\n" + mark + "2,1.10\n"))["Ok"]);
+            Assert.True((bool)Import("p.xls", Workbook(new HSSFWorkbook(), mark + "3"))["Ok"]);
+            Assert.True((bool)Import("p.xlsx", Workbook(new XSSFWorkbook(), mark + "4"))["Ok"]);
+
+            var rows = Rows(mark);
+            Assert.Equal(new[] { "1", "2", "3", "4" }.Select(n => mark + n), rows.Select(t => (string)t["Nome"]));
+            Assert.Equal(new[] { 0.25m, 1.10m, 2.5m, 2.5m }, rows.Select(t => (decimal)t["Preco"]));
+        }
+
+        [Fact]
+        public void Import_OfABadRowSavesNothingAndAnUnknownFileTypeIsAnError()
+        {
+            var mark = Mark();
+            var bad = Import("p.csv", Encoding.UTF8.GetBytes("nome,preco\n" + mark + ",1\n,-2\n"));
+            Assert.False((bool)bad["Ok"]);
+            Assert.Equal(new[] { "Produto sem nome", "Preço negativo: " }, bad["Value"].Select(t => (string)t));
+            Assert.Empty(Rows(mark));
+
+            var unknown = Import("p.txt", Encoding.UTF8.GetBytes("nome,preco\n" + mark + ",1\n"));
+            Assert.False((bool)unknown["Ok"]);
+            Assert.Contains(".txt", (string)unknown["Message"]);
         }
     }
 }

@@ -75,6 +75,8 @@ namespace QuabeLor.Pages.DataImport
         public Result<List<string>> Run()
         {
             InitDataReder();
+            if (DataGetter == null)
+                return Result<List<string>>.Error("Tipo de ficheiro não suportado: " + Path.GetExtension(FileName));
 
             List<T> data = ConcertList(DataGetter.GetData(Mapper));
             Result<List<string>> validationResult = Validate(data);
@@ -97,7 +99,8 @@ namespace QuabeLor.Pages.DataImport
         {
             DataGetter = DataGetterByExtension(Path.GetExtension(FileName));
 
-            DataGetter.Path = this.FileName;
+            if (DataGetter != null)
+                DataGetter.Path = this.FileName;
         }
 
         private List<T> ConcertList(IList list)
