@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Net.Http;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using QuabeLor.Tests.Helpers.Services;
@@ -16,15 +18,26 @@ namespace QuabeLor.Tests
             using (var peer = new HttpPeer(r => new HttpPeer.Response { Body = "{\"Ok\":true,\"Message\":\"\"}" }))
             {
                 SiteSettings.Set("ServerQuabeLorUpdatesUrl", peer.Url);
-                // The site restarts on the change: ask until the request reaches the peer.
+                // The site restarts on the change: ask until the restarted site answers (a request met by the
+                // restart may get no answer, so each try has a short timeout).
                 string body = null;
-                for (int i = 0; i < 60 && peer.Requests.Count == 0; i++, Thread.Sleep(500))
-                    body = Site.Get("AutomaticUpdates/MarkAsUpdated?applicationId=APP1&posto=POSTO1&versionMajor=2&versionMinor=1&versionBuild=3&versionRevision=4")
-                        .Content.ReadAsStringAsync().Result;
+                using (var client = new HttpClient { BaseAddress = Site.Url, Timeout = TimeSpan.FromSeconds(10) })
+                    for (int i = 0; i < 30 && body == null; i++)
+                    {
+                        try
+                        {
+                            var response = client.GetAsync("AutomaticUpdates/MarkAsUpdated?applicationId=APP1&posto=POSTO1&versionMajor=2&versionMinor=1&versionBuild=3&versionRevision=4").Result;
+                            if (response.IsSuccessStatusCode)
+                                body = response.Content.ReadAsStringAsync().Result;
+                        }
+                        catch (AggregateException) { }
+                        if (body == null)
+                            Thread.Sleep(500);
+                    }
 
                 Assert.True((bool)JObject.Parse(body)["Ok"], body);
-                Assert.Equal("/api/WSMain/MarkAsUpdated", peer.Requests.Single().Path);
-                var sent = JObject.Parse(peer.Requests[0].Body);
+                Assert.Equal("/api/WSMain/MarkAsUpdated", peer.Requests.Last().Path);
+                var sent = JObject.Parse(peer.Requests.Last().Body);
                 Assert.Equal("local", (string)sent["EstabelecimentoUID"]);
                 Assert.Equal("APP1", (string)sent["ApplicationId"]);
                 Assert.Equal("POSTO1", (string)sent["Posto"]);
