@@ -39,9 +39,16 @@ namespace QuabeLor.Core.Plugins.MVC
         /// </summary>
         public static string GetCrudControllerName(Type entity)
         {
-            var crud = typeof(object); // TEMP typeof(CrudController<>).MakeGenericType(entity);
             var all = ControllerFactory;
-            return types.Where(t => crud.IsAssignableFrom(t.Key)).Select(t => t.Value.Name).FirstOrDefault();
+            return types.Where(t => HasCrudBase(t.Key, entity)).Select(t => t.Value.Name).FirstOrDefault();
+        }
+
+        private static bool HasCrudBase(Type type, Type entity)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+                if (t.IsGenericType && t.GetGenericTypeDefinition().FullName == "QuabeLor.Pages.MVC.CrudController`1" && t.GetGenericArguments()[0] == entity)
+                    return true;
+            return false;
         }
 
         public override IController CreateController(RequestContext requestContext, string controllerName)
