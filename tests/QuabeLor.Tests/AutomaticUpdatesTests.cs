@@ -19,7 +19,7 @@ namespace QuabeLor.Tests
             {
                 SiteSettings.Set("ServerQuabeLorUpdatesUrl", peer.Url);
                 // The site restarts on the change: ask until the restarted site answers (a request met by the
-                // restart may get no answer, so each try has a short timeout).
+                // restart may get no answer or an empty one, so each try has a short timeout).
                 string body = null;
                 using (var client = new HttpClient { BaseAddress = Site.Url, Timeout = TimeSpan.FromSeconds(10) })
                     for (int i = 0; i < 30 && body == null; i++)
@@ -27,8 +27,9 @@ namespace QuabeLor.Tests
                         try
                         {
                             var response = client.GetAsync("AutomaticUpdates/MarkAsUpdated?applicationId=APP1&posto=POSTO1&versionMajor=2&versionMinor=1&versionBuild=3&versionRevision=4").Result;
-                            if (response.IsSuccessStatusCode)
-                                body = response.Content.ReadAsStringAsync().Result;
+                            var text = response.Content.ReadAsStringAsync().Result;
+                            if (response.IsSuccessStatusCode && text.Length > 0)
+                                body = text;
                         }
                         catch (AggregateException) { }
                         if (body == null)
