@@ -27,7 +27,7 @@ using CalteviaResources;
 
 namespace QuabeLor.Pages.HtmlHelpers
 {
-    public partial class CalteviaWidgetFactory
+    public partial class MioWidgetFactory
     {
         public CalteviaListPagerHelper<T> CreateListPagerHelper<T>(ListPagerOptionsViewModel options, String updatePagerHandler = null) where T : class
         {
@@ -191,7 +191,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         private sealed partial class GridAjaxBuildState<T> where T : class, new()
         {
             public GridAjaxViewModel<T> Options;
-            public CalteviaWidgetFactory Factory;
+            public MioWidgetFactory Factory;
             public bool ToolbarShown;
             public string GridName;
             public string DefaultControllerName;

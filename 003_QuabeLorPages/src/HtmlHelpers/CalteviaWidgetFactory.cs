@@ -11,11 +11,11 @@ using QuabeLor.Core.Extensions;
 
 namespace QuabeLor.Pages.HtmlHelpers
 {
-    public partial class CalteviaWidgetFactory
+    public partial class MioWidgetFactory
     {
         protected HtmlHelper Helper { get; private set; }
         public object Model { get; set; }
-        public CalteviaWidgetFactory(HtmlHelper helper)
+        public MioWidgetFactory(HtmlHelper helper)
         {
             this.Helper = helper;
         }
@@ -283,37 +283,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             // null, meaning no template.
             if (options.Events != null)
             {
-                gridBuilder.Events(e => e
-                    .DataBound(options.Events.DataBound)
-                    .Sort(options.Events.Sort)
-                    .Change(options.Events.Change)
-                    .DataBinding(options.Events.DataBinding)
-                    .Cancel(options.Events.Cancel)
-                    .ColumnHide(options.Events.ColumnHide)
-                    .ColumnMenuClose(options.Events.ColumnMenuClose)
-                    .ColumnMenuInitialize(options.Events.ColumnMenuInitialize)
-                    .ColumnMenuOpen(options.Events.ColumnMenuOpen)
-                    .ColumnReorder(options.Events.ColumnReorder)
-                    .ColumnResize(options.Events.ColumnResize)
-                    .ColumnShow(options.Events.ColumnShow)
-                    .DetailCollapse(options.Events.DetailCollapse)
-                    .DetailExpand(options.Events.DetailExpand)
-                    .DetailInit(options.Events.DetailInit)
-                    .Edit(options.Events.Edit)
-                    .Excel(options.Events.Excel)
-                    .ExcelExport(options.Events.ExcelExport)
-                    .ExcelImport(options.Events.ExcelImport)
-                    .ExcelImportComplete(options.Events.ExcelImportComplete)
-                    .FilterMenuClose(options.Events.FilterMenuClose)
-                    .FilterMenuInitialize(options.Events.FilterMenuInitialize)
-                    .FilterMenuOpen(options.Events.FilterMenuOpen)
-                    .Pdf(options.Events.Pdf)
-                    .PdfExport(options.Events.PdfExport)
-                    .Remove(options.Events.Remove)
-                    .Save(options.Events.Save)
-                    .Excel(options.Events.Excel)
-                    .Sort(options.Events.Sort)
-                    ).ClientRowTemplate(options.ClientRowTemplate == "" ? null : options.ClientRowTemplate);
+                gridBuilder.Events(options.Events).ClientRowTemplate(options.ClientRowTemplate == "" ? null : options.ClientRowTemplate);
             }
             else gridBuilder.Events(e => e.DataBound("quabelor.kendo.gridPagerHelper.onDataBound"));
 

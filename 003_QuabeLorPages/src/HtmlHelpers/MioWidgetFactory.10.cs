@@ -64,7 +64,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                 )
                 .DataSource(c => c
                     .Ajax()
-                    .Read(read => read.Action(options.SourceReadActionName, options.SourceReadControllerName))
+                    .Read(read => read.Action(options.SourceReadAction, options.ReadController))
                     .ServerOperation(false) //client side operations
                 );
 

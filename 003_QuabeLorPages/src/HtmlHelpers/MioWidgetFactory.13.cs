@@ -38,7 +38,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// stored.
         /// </summary>
         protected new HtmlHelper<T> Helper { get { return base.Helper as HtmlHelper<T>; } }
-        protected new WidgetFactory<T> Kendo { get { return base.Kendo as WidgetFactory<T>; } }
+        protected new WidgetFactory<T> Kendo { get { return Helper.Kendo(); } }
 
         /// <summary>
         /// The template is chosen by the first matching type: Boolean, then Entity subclass or

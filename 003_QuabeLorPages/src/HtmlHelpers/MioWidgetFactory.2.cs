@@ -418,10 +418,10 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// The report id is added to the route values only when it has a value. The parameters to
         /// hide always travel as a JSON string in the route.
         /// </summary>
-        private void AddReport(MenuItem parent, string name, string text, long? id, string securityKey, List<ReportParameter> parametersToHide)
+        private void AddReport(MenuItem parent, string fileName, string description, long? id = null, string securityKey = "", List<ReportParameter> reportParametersToHide = null)
         {
-            object routeValues = !id.HasValue ? (object)new { name = name, text = text, parametersToHide = JsonConvert.SerializeObject(parametersToHide) } : new { name = name, id = id, text = text, parametersToHide = JsonConvert.SerializeObject(parametersToHide) };
-            parent.AddChild(text, securityKey, "ReportByName", "GestorReportViewer", area: "", isAjax: true,
+            object routeValues = !id.HasValue ? (object)new { name = fileName, text = description, parametersToHide = JsonConvert.SerializeObject(reportParametersToHide) } : new { name = fileName, id = id, text = description, parametersToHide = JsonConvert.SerializeObject(reportParametersToHide) };
+            parent.AddChild(description, securityKey, "ReportByName", "GestorReportViewer", ajaxRequest: true,
                 routeValues: routeValues);
         }
 
@@ -437,9 +437,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                                                     options.UpdateControllerName,
                                                     options.Content,
                                                     new AjaxOptions() { HttpMethod = "POST", InsertionMode = InsertionMode.Replace, UpdateTargetId = ("#" + layoutId) },
-                                                    saveButtonTextKey: options.SaveButtonText,
-                                                    showAsWindow: true,
-                                                    extraFormButtons: options.ExtraFormButtons
+                                                    saveButtonText: options.SaveButtonText,
+                                                    ExtraFormButtons: options.ExtraFormButtons
             );
 
             // The handlers bind to every .k-save-button and .k-cancel-button on the page, not only

@@ -221,7 +221,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             {
                 container2 = HtmlExtensions.Micro(Helper).BlockContainer(
                     name: name + "_block-container",
-                    viewModel: new BlockContainerViewModel
+                    options: new BlockContainerViewModel
                     {
                         HtmlAttributes = options.HtmlAttributes,
                         Title = options.Title,
@@ -231,8 +231,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                         RightMenuAlwaysVisible = options.RightMenuAlwaysVisible,
                         RightMenuStartOpen = options.RightMenuStartOpen,
                         RightMenuContent = (HtmlExtensions.Micro(Helper).ContextMenu(
-                            id: name + "_context-menu",
-                            menuItems: options.ContextMenuItems
+                            name: name + "_context-menu",
+                            itemsToRender: options.ContextMenuItems
                         ) as HtmlString).ToHtmlString(),
                         Content = (HtmlExtensions.Micro(Helper).AjaxFormItemViewerWrapper(
                             name: formId,
@@ -262,7 +262,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             {
                 container2 = HtmlExtensions.Micro(Helper).BlockContainer(
                     name: name + "_block-container",
-                    viewModel: new BlockContainerViewModel
+                    options: new BlockContainerViewModel
                     {
                         HtmlAttributes = options.HtmlAttributes,
                         Title = options.Title,
@@ -272,8 +272,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                         RightMenuAlwaysVisible = options.RightMenuAlwaysVisible,
                         RightMenuStartOpen = options.RightMenuStartOpen,
                         RightMenuContent = (HtmlExtensions.Micro(Helper).ContextMenu(
-                            id: name + "_context-menu",
-                            menuItems: options.ContextMenuItems
+                            name: name + "_context-menu",
+                            itemsToRender: options.ContextMenuItems
                         ) as HtmlString).ToHtmlString(),
                         Content = options.Content
                     });

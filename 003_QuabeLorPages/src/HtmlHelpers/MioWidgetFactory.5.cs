@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Mvc.Html;
 using Kendo.Mvc.UI.Fluent;
 using System.Web.UI.WebControls;
 using Kendo.Mvc.UI;

@@ -65,33 +65,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                 gridContentContainerTag.AddCssClass("filter-bar-shown");
             }
 
-            // This delegate is stored here and only runs when the grid builder lays out its
-            // columns. Every option it reads, including IsInCellEditing, is therefore seen at
-            // render time rather than at this line.
-            Action<GridColumnFactory<T>> columns = c =>
-            {
-                for (int i = 0; i < options.Columns.Count; i++)
-                {
-                    if (options.Columns[i] is BoundColumn)
-                    {
-                        var boundColumn = (options.Columns[i] as BoundColumn);
-                        // Hidden is taken from the checker before it may be replaced below. A
-                        // bound column keeps its configured visibility even when the checker is
-                        // swapped out afterwards.
-                        boundColumn.Hidden = boundColumn.HiddenChecker.IsHidden();
-                    }
-
-                    // Outside in-cell editing, every column's HiddenChecker is replaced after
-                    // Hidden has been set. The replacement therefore does not affect what is
-                    // rendered here, only what is read from the column later.
-                    if (!options.IsInCellEditing)
-                    {
-                        options.Columns[i].HiddenChecker = new AlwaysInvisibleChecker();
-                    }
-
-                    options.Columns[i].AddToColumnFactoryMethod.Invoke(c);
-                }
-            };
+            // The caller's column delegate runs when the grid builder lays out its columns.
+            Action<GridColumnFactory<T>> columns = options.Columns;
 
             
             string gridId = gridName + "_grid";
@@ -330,24 +305,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             // the selection helpers are not wired up.
             if (options.GridEvents != null)
             {
-                gridBuilder.Events(e =>
-                {
-                    // Every event is assigned even when its handler name is null. The handling of
-                    // a null name is left to Kendo.
-                    e.Change(options.GridEvents.Change);
-                    e.Cancel(options.GridEvents.Cancel);
-                    e.ColumnHide(options.GridEvents.ColumnHide);
-                    e.ColumnShow(options.GridEvents.ColumnShow);
-                    e.ColumnResize(options.GridEvents.ColumnResize);
-                    e.DataBound(options.GridEvents.DataBound);
-                    e.DataBinding(options.GridEvents.DataBinding);
-                    e.Edit(options.GridEvents.Edit);
-                    e.ExcelExport(options.GridEvents.ExcelExport);
-                    e.PdfExport(options.GridEvents.PdfExport);
-                    e.SaveChanges(options.GridEvents.SaveChanges);
-                    e.Save(options.GridEvents.Save);
-                    e.Remove(options.GridEvents.Remove);
-                });
+                gridBuilder.Events(options.GridEvents);
             }
             else if (options.SelectedPropertyToBind)
             {
