@@ -27,6 +27,11 @@ namespace QuabeLor.Pages.HtmlHelpers
 	public partial class MioWidgetFactory
 	{
 		/// <summary>
+		/// Script put before the grid's own change handler of the filter bar's date pickers.
+		/// </summary>
+		public string ExtraDatePickerEvents { get; set; } = "";
+
+		/// <summary>
 		/// Renders each filter item in order into one div; the index used for a default id must
 		/// match the one used by GetFilterFunctionContent, so both must iterate the same builder in
 		/// the same order.

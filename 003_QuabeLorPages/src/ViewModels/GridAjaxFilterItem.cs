@@ -121,6 +121,15 @@ namespace QuabeLor.Pages.ViewModels
         /// <value>The format.</value>
         public string Format { get; set; }
 
+        /// <summary>Read URL of the combo box and drop-down items that have no ItensWidget.</summary>
+        public string DataSourceUrl { get; set; }
+
+        /// <summary>Sent to the filter bar's read actions as "tipoApplicationPage".</summary>
+        public string TipoApplicationPage { get; set; }
+
+        /// <summary>Sent to the filter bar's read actions as "dataSourceCustom".</summary>
+        public string DataSourceCustom { get; set; }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="GridAjaxFilterItem"/> class.
         /// </summary>

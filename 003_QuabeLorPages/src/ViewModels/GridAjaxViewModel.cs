@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Web;
 using Kendo.Mvc.UI;
+using QuabeLor.Core;
 using QuabeLor.Core.Validation;
 using QuabeLor.Pages.DynamicForms;
 using QuabeLor.Pages.MVC;
@@ -426,6 +427,22 @@ namespace QuabeLor.Pages.ViewModels
 		/// If this attribute is null the datasource will only use RemoteDataSource with action update data.
 		/// </summary>
 		public IEnumerable<T> BindTo { get; set; }
+
+		public string ExportController { get; set; }
+
+		public string ExportPdfAction { get; set; }
+
+		public bool IsUsingOData { get; set; }
+
+		public string ODataProxyController { get; set; }
+
+		public string ODataProxyAction { get; set; }
+
+		/// <summary>Toolbar buttons that open a URL.</summary>
+		public List<GridAjaxExtraButton> ExtraButtons { get; set; }
+
+		/// <summary>Toolbar buttons that call a script function.</summary>
+		public List<GridAjaxExtraEvent> ExtraEvents { get; set; }
       #endregion
       
       #region [ RGPD ] 
@@ -506,5 +523,67 @@ namespace QuabeLor.Pages.ViewModels
 		}
 		public string Text { get; set; }
 		public string Value { get; set; }
+	}
+
+	/// <summary>
+	/// Shows a toolbar button to the users that SecurityKey allows; "SemSeguranca" or no key shows it
+	/// to all.
+	/// </summary>
+	public class GridToolbarShowCommand
+	{
+		public GridToolbarShowCommand(string securityKey = "SemSeguranca")
+		{
+			SecurityKey = securityKey;
+		}
+
+		public string SecurityKey { get; set; }
+
+		public bool IsShown()
+		{
+			return string.IsNullOrEmpty(SecurityKey) || SecurityKey == "SemSeguranca" || CommonServices.CanExecuteMethod(SecurityKey);
+		}
+	}
+
+	public class GridAjaxExtraButton
+	{
+		public GridAjaxExtraButton()
+		{
+			ShowCommand = new GridToolbarShowCommand();
+		}
+		public string Text { get; set; }
+		public string CssClass { get; set; }
+		public string Url { get; set; }
+		public GridToolbarShowCommand ShowCommand { get; set; }
+	}
+
+	public class GridAjaxExtraEvent
+	{
+		public GridAjaxExtraEvent()
+		{
+			Url = "#";
+			ShowCommand = new GridToolbarShowCommand();
+			ConfirmOptions = new GridAjaxConfirmOptions();
+		}
+		public string Name { get; set; }
+		public string Text { get; set; }
+		public string CssClass { get; set; }
+		/// <summary>Name of the script function called on click.</summary>
+		public string ClickEvent { get; set; }
+		public string Url { get; set; }
+		public string PageTitle { get; set; }
+		/// <summary>The button acts on the selected row.</summary>
+		public bool HasItem { get; set; }
+		public GridAjaxConfirmOptions ConfirmOptions { get; set; }
+		public GridToolbarShowCommand ShowCommand { get; set; }
+	}
+
+	/// <summary>
+	/// Asks the user before the click runs: ConfirmClickEvent is the function that asks, ConfirmMessage
+	/// the question.
+	/// </summary>
+	public class GridAjaxConfirmOptions
+	{
+		public string ConfirmClickEvent { get; set; }
+		public string ConfirmMessage { get; set; }
 	}
 }

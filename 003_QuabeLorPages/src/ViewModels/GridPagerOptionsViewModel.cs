@@ -139,6 +139,14 @@ namespace QuabeLor.Pages.ViewModels
         /// <value>The events.</value>
         public Action<GridEventBuilder> Events { get; set; }
 
+        /// <summary>Sorting is done by the read action, one column at a time.</summary>
+        public bool BackendSorting { get; set; }
+
+        /// <summary>Id of the row template; empty for none.</summary>
+        public string ClientRowTemplate { get; set; }
+
+        public GridSelectionMode GridSelectionMode { get; set; }
+
         /// <summary>
         /// Gets or sets the filter itens.
         /// </summary>

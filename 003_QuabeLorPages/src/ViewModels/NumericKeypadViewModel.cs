@@ -1,0 +1,15 @@
+namespace QuabeLor.Pages.ViewModels
+{
+    /// <summary>
+    /// A keypad for numbers: the currency keypad's options plus how the number is typed.
+    /// </summary>
+    public class NumericKeypadViewModel : CurrencyKeypadViewModel
+    {
+        public bool IsCurrency { get; set; }
+
+        public bool IsNumberWithDecimals { get; set; }
+
+        /// <summary>The decimal separator is a comma.</summary>
+        public bool ComVirgula { get; set; }
+    }
+}
