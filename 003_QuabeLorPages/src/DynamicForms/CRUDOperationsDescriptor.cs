@@ -54,6 +54,15 @@ namespace QuabeLor.Pages.DynamicForms
             set;
         }
 
+        /// <summary>
+        /// Script function whose result is sent with each read.
+        /// </summary>
+        public String ReadData
+        {
+            get;
+            set;
+        }
+
         //Create Setup
         public String CreateController
         {
@@ -113,6 +122,12 @@ namespace QuabeLor.Pages.DynamicForms
             get;
             set;
         }
+        public object DeleteRouteValues
+        {
+            get;
+            set;
+        }
+
         public String DeleteDataHandler
         {
             get;
