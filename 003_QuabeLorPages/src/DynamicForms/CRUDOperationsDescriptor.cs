@@ -54,15 +54,6 @@ namespace QuabeLor.Pages.DynamicForms
             set;
         }
 
-        /// <summary>
-        /// Script function whose result is sent with each read.
-        /// </summary>
-        public String ReadData
-        {
-            get;
-            set;
-        }
-
         //Create Setup
         public String CreateController
         {

@@ -264,8 +264,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                                 options.CRUDOperationsDesc.ReadController != null ? options.CRUDOperationsDesc.ReadController : defaultControllerName,
                                 options.CRUDOperationsDesc.ReadRouteValues);
                             read.DataType("json");
-                            if (options.CRUDOperationsDesc.ReadData != null)
-                                read.Data(options.CRUDOperationsDesc.ReadData);
+                            if (options.CRUDOperationsDesc.ReadDataHandler != null)
+                                read.Data(options.CRUDOperationsDesc.ReadDataHandler);
                             // OData endpoints are read with GET. Everything else is read with
                             // POST.
                             read.Type(options.IsUsingOData ? HttpVerbs.Get : HttpVerbs.Post);
