@@ -10,5 +10,7 @@ namespace QuabeLor.Core.Interfaces
         string Location { set; get; }
         string Description { set; get; }
         string FileName { set; get; }
+        /// <summary>The report group (ID of one of CommonServices.GetNameReports).</summary>
+        long refReportGroup { set; get; }
     }
 }
