@@ -10,7 +10,6 @@ using QuabeLor.Core.Utils;
 using QuabeLor.Core.Types;
 using System.IO;
 using Kendo.Mvc.UI.Fluent;
-using QuabeLor.Core.CustomException;
 using System.Reflection;
 using QuabeLor.Pages.Resources;
 using System.Threading;

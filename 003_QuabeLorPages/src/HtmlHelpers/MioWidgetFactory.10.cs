@@ -1,7 +1,6 @@
 using SIGE.Business.Exceptions;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.UI.Fluent;
-using QuabeLor.Core.Business;
 using QuabeLor.Core.Extensions;
 using QuabeLor.Pages.Localizations;
 using QuabeLor.Pages.Resources;

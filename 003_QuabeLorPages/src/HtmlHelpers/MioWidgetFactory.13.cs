@@ -6,7 +6,6 @@ using QuabeLor.Core.Data;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Utils;
-using QuabeLor.Pages.Dtos.ViewModels;
 using QuabeLor.Pages.Enums;
 using QuabeLor.Pages.Extensions;
 using QuabeLor.Pages.MVC;

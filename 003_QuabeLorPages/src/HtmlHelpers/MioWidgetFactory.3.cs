@@ -3,8 +3,6 @@ using Kendo.Mvc.UI.Fluent;
 using QuabeLor.Core;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
-using QuabeLor.Pages.Exceptions;
-using QuabeLor.Pages.Security;
 using QuabeLor.Pages.ViewModels;
 using SIGE.Business.Exceptions;
 using System;

@@ -9,7 +9,6 @@ using Kendo.Mvc.UI;
 using Kendo.Mvc.UI.Fluent;
 using System.Web.Mvc;
 using QuabeLor.Core.Extensions;
-using QuabeLor.Pages.Common.UI.Widgets;
 using MioResources;
 
 namespace QuabeLor.Pages.HtmlHelpers
