@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Routing;
@@ -31,7 +30,6 @@ namespace QuabeLor.Pages.HtmlHelpers
             /// <summary>
             /// Create a mock Http context and request object.
             /// Real HttpContext cannot be instantiated outside the ASP.NET runtime.
-            /// Reflection is used to create the session state attached to the context.
             /// </summary>
             public static HttpContext FakeHttpContext()
             {
@@ -52,16 +50,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                                                    HttpCookieMode.AutoDetect,
                                                    SessionStateMode.InProc,
                                                    false);
-                // HttpSessionState has no public constructor, so its non-public one is invoked by
-                // reflection. Storing the result under "AspSession" is what makes
-                // HttpContext.Session return it.
-                httpContext.Items["AspSession"] =
-                    typeof(HttpSessionState).GetConstructor(
-                                                BindingFlags.NonPublic | BindingFlags.Instance,
-                                                null,
-                                                CallingConventions.Standard,
-                                                new[] { typeof(HttpSessionStateContainer) },
-                                                null).Invoke(new object[] { sessionContainer });
+                // Attaches the session to the context; the framework's own call works on .NET and on Mono
+                // (setting Items["AspSession"] by hand does not reach HttpContext.Session under Mono).
+                SessionStateUtility.AddHttpSessionStateToContext(httpContext, sessionContainer);
 
                 return httpContext;
             }
