@@ -17,10 +17,8 @@
         
         #line default
         #line hidden
-        using QuabeLor.Core.Utilities;
         
         #line 3 "CurrencyKeypadTouch.cshtml"
-        using QuabeLor.Pages.Utilities;
         
         #line default
         #line hidden

@@ -18,10 +18,8 @@
         
         #line default
         #line hidden
-        using QuabeLor.Core.Utilities;
         
         #line 3 "Keyboard.cshtml"
-        using QuabeLor.Pages.Utilities;
         
         #line default
         #line hidden

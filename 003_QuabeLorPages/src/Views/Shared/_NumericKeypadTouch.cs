@@ -17,14 +17,11 @@ namespace QuabeLor.Pages.Views.Shared
     using Kendo.Mvc.UI;
     using QuabeLor;
     using QuabeLor.Core;
-    using QuabeLor.Core.Caching;
     using QuabeLor.Core.Services;
     using QuabeLor.Pages;
     using QuabeLor.Pages.MVC.Extensions;
-    using QuabeLor.Pages.MVC.Providers;
     using QuabeLor.Pages.Resources;
     using QuabeLor.Pages.ViewModels;
-    using QuabeLor.Pages.Web.Helpers.Constants;
     using Newtonsoft.Json;
     using Telerik.Reporting;
     using Telerik.Reporting.Processing;

@@ -20,7 +20,6 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using System.Web.UI;
     using System.Web.WebPages.Html;
     using System.Web.Security;
-    using System.Data.Entity;
     using System.ComponentModel.DataAnnotations;
     using System.Web;
     
@@ -28,15 +27,11 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     
     using QuabeLor.Core.Extensions;
     
-    using QuabeLor.Pages.Dictionaries;
     
-    using QuabeLor.Pages.Helpers;
     
-    using QuabeLor.Services;
     
     using QuabeLor.Pages.Resources;
     
-    using QuabeLor.Pages.Webgrid;
     
     using QuabeLor.Pages.Controllers;
     

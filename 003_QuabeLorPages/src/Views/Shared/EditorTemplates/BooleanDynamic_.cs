@@ -14,6 +14,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using System.Web.Security;
     using System.Web.UI;
     using System.Web.WebPages;
+    using Kendo.Mvc.UI;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Shared/EditorTemplates/BooleanDynamic.cshtml")]

@@ -28,7 +28,6 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using QuabeLor.Pages.Resources;
     
     #line 7 "..\..\Views\Shared\EditorTemplates\ComboBox.cshtml"
-    using QuabeLor.Pages.Resources.Views;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Shared/EditorTemplates/ComboBox.cshtml")]

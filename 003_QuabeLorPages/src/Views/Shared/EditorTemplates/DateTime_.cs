@@ -13,12 +13,6 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     #line default
     #line hidden
     ;
-    #line 3 "..\..\Views\Shared\EditorTemplates\DateTime.cshtml"
-    using QuabeLor.Core.UI
-
-    #line default
-    #line hidden
-    ;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Shared/EditorTemplates/DateTime.cshtml")]

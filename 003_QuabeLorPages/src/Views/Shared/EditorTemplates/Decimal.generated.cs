@@ -31,7 +31,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     
     #line default
     #line hidden
-    using MioResources = global::QuabeLor.Pages.Resources.Lang;
+    using MioResources = global::QuabeLor.Pages.Resources.QuabeLorPages;
     using Telerik.Reporting.Processing;
     using TRD = global::Telerik.Reporting.Diagram;
     using TRI = global::Telerik.Reporting.Interfaces;

@@ -23,12 +23,9 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using System.Web.WebPages;
     using Kendo.Mvc.Extensions;
     using Kendo.Mvc.UI;
-    using QuabeLor.Core.Security;
     using QuabeLor.Pages;
-    using QuabeLor.Pages.Localization;
     
     #line 2 "..\..\Views\Shared\EditorTemplates\DropDownListCascade.cshtml"
-    using Resources;
     
     #line default
     #line hidden
@@ -156,13 +153,10 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using Kendo.Mvc.Extensions;
     using Kendo.Mvc.UI;
     using QuabeLor.Core.Extensions;
-    using QuabeLor.Core.Security;
     using QuabeLor.Pages;
-    using QuabeLor.Pages.Localization;
     using QuabeLor.Pages.Resources;
     
     #line 2 "..\..\Views\Shared\EditorTemplates\Email.cshtml"
-    using Resources;
     
     #line default
     #line hidden

@@ -14,15 +14,11 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using QuabeLor.Core.Extensions;
     using QuabeLor.Core.Types;
     using QuabeLor.Pages;
-    using QuabeLor.Pages.Classes;
     using QuabeLor.Pages.Enums;
     using QuabeLor.Pages.Extensions;
     using QuabeLor.Pages.Resources;
     using QuabeLor.Pages.Models;
-    using QuabeLor.Pages.Objects;
-    using QuabeLor.Pages.Database;
     using Telerik.Reporting;
-    using QuabeLor.Pages.Filters;
     
     #line 2 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
     
@@ -30,13 +26,11 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     #line hidden
     
     #line 3 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
-    using Dapper;
     
     #line default
     #line hidden
     
     #line 4 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
-    using Z.Expressions;
     
     #line default
     #line hidden
@@ -48,25 +42,21 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     #line hidden
     
     #line 6 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
-    using static QuabeLor.Pages.Filters.UserRestrictionsFilterAttribute;
     
     #line default
     #line hidden
     
     #line 7 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
-    using Security = QuabeLor.Pages.SecurityContextHolder.SecurityContextHolder;
     
     #line default
     #line hidden
     
     #line 8 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
-    using SecurityPermissionsModel = QuabeLor.Pages.SecurityContextHolder.SecurityPermissionsModel;
     
     #line default
     #line hidden
     
     #line 9 "..\..\Views\Shared\EditorTemplates\DropDownList.cshtml"
-    using SecurityPermissionsModels = QuabeLor.Pages.SecurityContextHolder.SecurityPermissionsModels;
 
     
     #line default

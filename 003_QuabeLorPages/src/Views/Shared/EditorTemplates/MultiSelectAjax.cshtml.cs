@@ -11,6 +11,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using System.Web.Http;
     using System.Web.UI;
     using System.Web.WebPages;
+    using Kendo.Mvc.UI;
     using System.Web.Mvc;
     using System.Web.Mvc.Ajax;
     using System.Web.Mvc.Html;

@@ -12,7 +12,6 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using CalteviaResources;
 
     using QuabeLor.Core;
-    using QuabeLor.Core.Extensions.DependencyExtension;
     using QuabeLor.Core.Types;
     using QuabeLor.Core.Extensions;
 

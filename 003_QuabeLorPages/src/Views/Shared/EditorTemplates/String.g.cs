@@ -11,6 +11,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using System.Web;
     using System.Web.Helpers;
     using System.Web.Mvc;
+    using System.Web.Mvc.Html;
     using System.Web.Routing;
     using System.Web.Security;
     using System.Web.UI;
@@ -30,7 +31,6 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     #line default
     #line hidden
     using MioResources;
-    using MioResources.Resources;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
     [System.Web.WebPages.PageVirtualPathAttribute("~/Views/Shared/EditorTemplates/String.cshtml")]

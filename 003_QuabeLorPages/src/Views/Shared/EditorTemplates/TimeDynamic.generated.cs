@@ -24,7 +24,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using Kendo.Mvc;
     using Kendo.Mvc.UI;
     using QuabeLor.Pages;
-    using MioResources = global::QuabeLor.Pages.Resources.Lang;
+    using MioResources = global::QuabeLor.Pages.Resources.QuabeLorPages;
     using Telerik.Reporting.Processing;
     using TRD = global::Telerik.Reporting.Diagram;
     using TRI = global::Telerik.Reporting.Interfaces;
