@@ -7,6 +7,7 @@ using System.Web;
 using System.Web.Mvc;
 
 using QuabeLor.Core.Utils;
+using QuabeLor.Core.Extensions;
 using QuabeLor.Core.Types;
 using System.IO;
 using Kendo.Mvc.UI.Fluent;

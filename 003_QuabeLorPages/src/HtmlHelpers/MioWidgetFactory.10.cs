@@ -16,6 +16,7 @@ using System.Web.Mvc;
 using System.Web.Mvc.Ajax;
 using System.Web.Mvc.Html;
 using System.Web.UI;
+using ButtonBuilder = Kendo.Mvc.UI.Fluent.ButtonBuilder;
 
 namespace QuabeLor.Pages.HtmlHelpers
 {

@@ -6,6 +6,7 @@ using QuabeLor.Core.Data;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Utils;
+using QuabeLor.Core.Extensions;
 using QuabeLor.Pages.Enums;
 using QuabeLor.Pages.Extensions;
 using QuabeLor.Pages.MVC;

@@ -105,13 +105,13 @@ namespace QuabeLor.Pages.HtmlHelpers
 
 
                 var first = options.ContextMenuItems.AddAtTop(QuabeLor.Pages.Resources.QuabeLorPages.Relatorios, "SemSeguranca",
-                    htmlAttributes: style
+                    htmlAtributesDictionary: style
                 );
 
                 foreach (var grupo in gruposDistintos)
                 {
                     // With several groups, each group gets a bold, disabled, non-clickable header
-                    // under the reports entry, and its reports go under that header. With a single
+                    // under the reports entry, and its reports follow that header. With a single
                     // group, the reports go straight under the reports entry with no header.
                     if (gruposDistintos.Count() > 1)
                     {
@@ -124,10 +124,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                         };
 
                         var second = first.AddChild(grupoNome, "SemSeguranca",
-                            preventRequestDefault: true,
-                            htmlAttributes: htmlAttributes,
-                            disabled: true,
-                            isIndicator: true
+                            htmlAtributesDictionary: htmlAttributes
                         );
 
                         foreach (var report in grupo)

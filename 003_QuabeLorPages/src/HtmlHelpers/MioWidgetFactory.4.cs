@@ -37,7 +37,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
                 // The reports submenu is inserted at the top, ahead of any items the caller
                 // already added.
-                var reportsMenu = options.ContextMenuItems.AddAtTop(Resources.QuabeLorPages.Relatorios, "SemSeguranca", secure: false);
+                var reportsMenu = options.ContextMenuItems.AddAtTop(Resources.QuabeLorPages.Relatorios, "SemSeguranca");
 
                 foreach (var report in reports)
                 {

@@ -309,7 +309,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 			// through ReflectionCache.
 			T teste = new T();
 
-			if (ReflectionCache.Get<T>().Exists(teste, "ModelType"))
+			if (ReflectionCache.Get<T>().Exists<Type>(teste, "ModelType"))
 			{
 				Type modalType = ReflectionCache.Get<T>().Get<Type>(teste, "ModelType");
 
