@@ -462,7 +462,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                         "data-ajax-url=\"" + HttpUtility.HtmlAttributeEncode(button.Url) + "\" " +
                         "href=\"" + HttpUtility.HtmlAttributeEncode(button.Url) + "\" " +
                         "id=\"" + HttpUtility.HtmlAttributeEncode(button.Name) + "\" " +
-                        "type=\"button\"" +
+                        "type=\"button\" " +
                         "data-role=\"button\" " +
                         "role=\"button\" " +
                         "aria-disabled=\"false\" " +

@@ -373,7 +373,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
             //Validation
             if (showValidationSummary)
-                innerContentContainer.InnerHtml += this.Helper.ValidationSummary().ToString();
+                innerContentContainer.InnerHtml += this.Helper.ValidationSummary()?.ToString();
 
             //Conteudo
             innerContentContainer.InnerHtml += formContent;

@@ -171,7 +171,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
             // The {0} placeholder is never formatted here, so it stays in the class attribute as
             // written.
-            var baseTypeEditorClass = "edit-area-container col-xs-12 {0} text-align-left col-md-12 no-side-padding";
+            var baseTypeEditorClass = "edit-area-container col-xs-12 text-align-left col-md-12 no-side-padding";
 
             typeEditors.AddCssClass(baseTypeEditorClass);
 
