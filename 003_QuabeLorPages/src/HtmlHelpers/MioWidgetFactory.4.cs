@@ -169,8 +169,6 @@ namespace QuabeLor.Pages.HtmlHelpers
 
             var typeEditors = new TagBuilder("div");
 
-            // The {0} placeholder is never formatted here, so it stays in the class attribute as
-            // written.
             var baseTypeEditorClass = "edit-area-container col-xs-12 text-align-left col-md-12 no-side-padding";
 
             typeEditors.AddCssClass(baseTypeEditorClass);
