@@ -7,6 +7,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
     using System.Web.Mvc.Html;
     using System.Web.UI;
     using QuabeLor.Core;
+    using QuabeLor.Core.Extensions;
 
     using Kendo.Mvc.Extensions;
 
