@@ -14,7 +14,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
         public override void Execute()
         {
             Write(Html.Kendo().DateTimePicker()
-                        .HtmlAttributes(new { tabindex = 1, style = (ViewData["Name"] == null ? "":ViewData["Name"].ToString() ), @class = "width90"})
+                        .HtmlAttributes(new { tabindex = 1, name = (ViewData["Name"] == null ? "":ViewData["Name"].ToString() ), @class = "width90"})
                         .Name(ViewData["Id"].ToString())
                         .Value(Parser.Parse<DateTime>(ViewData["Value"].ToString()))
                         .Events(ev => ev.Change("function(){ $('#" + ViewData["Id"].ToString() + "').attr('changed',true);}"))

@@ -41,7 +41,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
             
             #line 10 "..\..\Views\Shared\EditorTemplates\TimeDynamic.cshtml"
 Write(Html.Kendo().TimePicker()
-			.HtmlAttributes(new { @tabindex = 1, @Class = ViewData["Name"] == null ? "" : ViewData["Name"].ToString(), @Style = "width90" })
+			.HtmlAttributes(new { @tabindex = 1, @name = ViewData["Name"] == null ? "" : ViewData["Name"].ToString(), @class = "width90" })
 			.Name(ViewData["Id"].ToString())
 			.Value(QuabeLor.Core.Utils.Parser.Parse<TimeSpan>(@ViewData["Value"].ToString()))
 			.Events(ev =>ev.Change("function(){ $('#" + @ViewData["Id"].ToString() + "').attr('changed',true);}" )));
