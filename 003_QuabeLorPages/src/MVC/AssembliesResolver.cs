@@ -24,7 +24,8 @@ namespace QuabeLor.Pages.MVC {
             
                 Files.ForEach((f) => {
                     System.Reflection.Assembly controllerAsm = System.Reflection.Assembly.LoadFrom(f);
-                    assemblies.Add(controllerAsm);
+                    if (!assemblies.Contains(controllerAsm))
+                        assemblies.Add(controllerAsm);
                 });
             return assemblies;
         }
