@@ -11,6 +11,7 @@ namespace QuabeLor.Pages
     {
         protected void Application_Start()
         {
+            QuabeLor.Core.CommonServices.Translator = (key, culture) => Resources.QuabeLorPages.ResourceManager.GetString(key, culture) ?? MioResources.Strings.ResourceManager.GetString(key, culture);
             AreaRegistration.RegisterAllAreas();
 
             GlobalConfiguration.Configure(WebApiConfig.Register);

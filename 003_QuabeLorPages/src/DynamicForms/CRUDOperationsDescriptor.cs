@@ -113,6 +113,12 @@ namespace QuabeLor.Pages.DynamicForms
             get;
             set;
         }
+        public object DeleteRouteValues
+        {
+            get;
+            set;
+        }
+
         public String DeleteDataHandler
         {
             get;

@@ -7,10 +7,10 @@ using System.Web;
 using System.Web.Mvc;
 
 using QuabeLor.Core.Utils;
+using QuabeLor.Core.Extensions;
 using QuabeLor.Core.Types;
 using System.IO;
 using Kendo.Mvc.UI.Fluent;
-using QuabeLor.Core.CustomException;
 using System.Reflection;
 using QuabeLor.Pages.Resources;
 using System.Threading;

@@ -1,7 +1,6 @@
 using SIGE.Business.Exceptions;
 using Kendo.Mvc.UI;
 using Kendo.Mvc.UI.Fluent;
-using QuabeLor.Core.Business;
 using QuabeLor.Core.Extensions;
 using QuabeLor.Pages.Localizations;
 using QuabeLor.Pages.Resources;
@@ -17,6 +16,7 @@ using System.Web.Mvc;
 using System.Web.Mvc.Ajax;
 using System.Web.Mvc.Html;
 using System.Web.UI;
+using ButtonBuilder = Kendo.Mvc.UI.Fluent.ButtonBuilder;
 
 namespace QuabeLor.Pages.HtmlHelpers
 {
@@ -64,7 +64,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                 )
                 .DataSource(c => c
                     .Ajax()
-                    .Read(read => read.Action(options.SourceReadActionName, options.SourceReadControllerName))
+                    .Read(read => read.Action(options.SourceReadAction, options.ReadController))
                     .ServerOperation(false) //client side operations
                 );
 

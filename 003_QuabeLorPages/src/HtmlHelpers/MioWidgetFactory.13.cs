@@ -6,7 +6,7 @@ using QuabeLor.Core.Data;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
 using QuabeLor.Core.Utils;
-using QuabeLor.Pages.Dtos.ViewModels;
+using QuabeLor.Core.Extensions;
 using QuabeLor.Pages.Enums;
 using QuabeLor.Pages.Extensions;
 using QuabeLor.Pages.MVC;
@@ -38,7 +38,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// stored.
         /// </summary>
         protected new HtmlHelper<T> Helper { get { return base.Helper as HtmlHelper<T>; } }
-        protected new WidgetFactory<T> Kendo { get { return base.Kendo as WidgetFactory<T>; } }
+        protected new WidgetFactory<T> Kendo { get { return Helper.Kendo(); } }
 
         /// <summary>
         /// The template is chosen by the first matching type: Boolean, then Entity subclass or

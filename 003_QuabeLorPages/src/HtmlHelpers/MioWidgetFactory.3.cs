@@ -3,8 +3,6 @@ using Kendo.Mvc.UI.Fluent;
 using QuabeLor.Core;
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.Types;
-using QuabeLor.Pages.Exceptions;
-using QuabeLor.Pages.Security;
 using QuabeLor.Pages.ViewModels;
 using SIGE.Business.Exceptions;
 using System;
@@ -107,13 +105,13 @@ namespace QuabeLor.Pages.HtmlHelpers
 
 
                 var first = options.ContextMenuItems.AddAtTop(QuabeLor.Pages.Resources.QuabeLorPages.Relatorios, "SemSeguranca",
-                    htmlAttributes: style
+                    htmlAtributesDictionary: style
                 );
 
                 foreach (var grupo in gruposDistintos)
                 {
                     // With several groups, each group gets a bold, disabled, non-clickable header
-                    // under the reports entry, and its reports go under that header. With a single
+                    // under the reports entry, and its reports follow that header. With a single
                     // group, the reports go straight under the reports entry with no header.
                     if (gruposDistintos.Count() > 1)
                     {
@@ -126,10 +124,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                         };
 
                         var second = first.AddChild(grupoNome, "SemSeguranca",
-                            preventRequestDefault: true,
-                            htmlAttributes: htmlAttributes,
-                            disabled: true,
-                            isIndicator: true
+                            htmlAtributesDictionary: htmlAttributes
                         );
 
                         foreach (var report in grupo)
@@ -221,7 +216,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             {
                 container2 = HtmlExtensions.Micro(Helper).BlockContainer(
                     name: name + "_block-container",
-                    viewModel: new BlockContainerViewModel
+                    options: new BlockContainerViewModel
                     {
                         HtmlAttributes = options.HtmlAttributes,
                         Title = options.Title,
@@ -231,8 +226,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                         RightMenuAlwaysVisible = options.RightMenuAlwaysVisible,
                         RightMenuStartOpen = options.RightMenuStartOpen,
                         RightMenuContent = (HtmlExtensions.Micro(Helper).ContextMenu(
-                            id: name + "_context-menu",
-                            menuItems: options.ContextMenuItems
+                            name: name + "_context-menu",
+                            itemsToRender: options.ContextMenuItems
                         ) as HtmlString).ToHtmlString(),
                         Content = (HtmlExtensions.Micro(Helper).AjaxFormItemViewerWrapper(
                             name: formId,
@@ -262,7 +257,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             {
                 container2 = HtmlExtensions.Micro(Helper).BlockContainer(
                     name: name + "_block-container",
-                    viewModel: new BlockContainerViewModel
+                    options: new BlockContainerViewModel
                     {
                         HtmlAttributes = options.HtmlAttributes,
                         Title = options.Title,
@@ -272,8 +267,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                         RightMenuAlwaysVisible = options.RightMenuAlwaysVisible,
                         RightMenuStartOpen = options.RightMenuStartOpen,
                         RightMenuContent = (HtmlExtensions.Micro(Helper).ContextMenu(
-                            id: name + "_context-menu",
-                            menuItems: options.ContextMenuItems
+                            name: name + "_context-menu",
+                            itemsToRender: options.ContextMenuItems
                         ) as HtmlString).ToHtmlString(),
                         Content = options.Content
                     });
@@ -378,7 +373,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
             //Validation
             if (showValidationSummary)
-                innerContentContainer.InnerHtml += this.Helper.ValidationSummary().ToString();
+                innerContentContainer.InnerHtml += this.Helper.ValidationSummary()?.ToString();
 
             //Conteudo
             innerContentContainer.InnerHtml += formContent;

@@ -8,9 +8,7 @@ using Kendo.Mvc.UI.Fluent;
 using QuabeLor.Core;
 using QuabeLor.Core.Enums;
 using QuabeLor.Core.Types;
-using QuabeLor.Pages.Attributes;
 using QuabeLor.Pages.DynamicForms;
-using QuabeLor.Pages.Routing;
 using QuabeLor.Pages.ViewModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
@@ -39,7 +37,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
                 // The reports submenu is inserted at the top, ahead of any items the caller
                 // already added.
-                var reportsMenu = options.ContextMenuItems.AddAtTop(Resources.QuabeLorPages.Relatorios, "SemSeguranca", secure: false);
+                var reportsMenu = options.ContextMenuItems.AddAtTop(Resources.QuabeLorPages.Relatorios, "SemSeguranca");
 
                 foreach (var report in reports)
                 {
@@ -171,9 +169,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
             var typeEditors = new TagBuilder("div");
 
-            // The {0} placeholder is never formatted here, so it stays in the class attribute as
-            // written.
-            var baseTypeEditorClass = "edit-area-container col-xs-12 {0} text-align-left col-md-12 no-side-padding";
+            var baseTypeEditorClass = "edit-area-container col-xs-12 text-align-left col-md-12 no-side-padding";
 
             typeEditors.AddCssClass(baseTypeEditorClass);
 

@@ -4,7 +4,6 @@ using QuabeLor.Core;
 using QuabeLor.Pages.MVC;
 using QuabeLor.Pages.Resources;
 using QuabeLor.Pages.ViewModels;
-using QuabeLor.Pages.ViewsModels.Menu;
 using MioResources;
 using System;
 using System.Collections.Generic;
@@ -14,7 +13,6 @@ using System.Net.Http.Formatting;
 using System.Text;
 using System.Web.Hosting;
 using System.Web.Mvc;
-using QuabeLor.Pages.Config;
 using Newtonsoft.Json;
 using System.Web.Mvc.Html;
 using QuabeLor.Core.DataObjects;
@@ -26,6 +24,11 @@ namespace QuabeLor.Pages.HtmlHelpers
 {
 	public partial class MioWidgetFactory
 	{
+		/// <summary>
+		/// Script put before the grid's own change handler of the filter bar's date pickers.
+		/// </summary>
+		public string ExtraDatePickerEvents { get; set; } = "";
+
 		/// <summary>
 		/// Renders each filter item in order into one div; the index used for a default id must
 		/// match the one used by GetFilterFunctionContent, so both must iterate the same builder in
@@ -306,7 +309,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 			// through ReflectionCache.
 			T teste = new T();
 
-			if (ReflectionCache.Get<T>().Exists(teste, "ModelType"))
+			if (ReflectionCache.Get<T>().Exists<Type>(teste, "ModelType"))
 			{
 				Type modalType = ReflectionCache.Get<T>().Get<Type>(teste, "ModelType");
 
