@@ -71,8 +71,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                         name,
                         templateName,
                         new {
-                            propertyName = name,
-                            propertyType = returnType,
+                            Id = name,
+                            Type = returnType,
                             value = value, 
                             label = label 
                         }
@@ -203,10 +203,10 @@ namespace QuabeLor.Pages.HtmlHelpers
                             forcedImputID != "" ? forcedImputID : pi.Key.Name,
                             UIHintStr,
                             new {
-                                propertyName = forcedImputID != "" ? forcedImputID : pi.Key.Name,
-                                propertyType = returnType,
+                                Id = forcedImputID != "" ? forcedImputID : pi.Key.Name,
+                                Type = returnType,
                                 value = value,
-                                ListActionName = NamedItemListActionAttribute == null ? "" : NamedItemListActionAttribute.ActionName,
+                                ReadAction = NamedItemListActionAttribute == null ? "" : NamedItemListActionAttribute.ActionName,
                                 ignoreNegativeEnums = ignoreNegativeEnums,
                                 min,
                                 filter
@@ -234,8 +234,8 @@ namespace QuabeLor.Pages.HtmlHelpers
                             forcedImputID != "" ? forcedImputID : pi.Key.Name,
                             UIHintStr,
                             new {
-                                propertyName = forcedImputID != "" ? forcedImputID : pi.Key.Name,
-                                propertyType = returnType,
+                                Id = forcedImputID != "" ? forcedImputID : pi.Key.Name,
+                                Type = returnType,
                                 value = value,
                                 label = label
                             }
@@ -289,9 +289,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                             propertyName, 
                             templateName,
                             new { 
-                                propertyName = propertyName, 
+                                Id = propertyName, 
                                 name = name, 
-                                propertyType = returnType, 
+                                Type = returnType, 
                                 value = value 
                             }).ToHtmlString() + 
                         Helper.Raw("</div>")?.ToString() + 
@@ -309,9 +309,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                             propertyName,
                             templateName,
                             new {
-                                propertyName = propertyName,
+                                Id = propertyName,
                                 name = name,
-                                propertyType = returnType,
+                                Type = returnType,
                                 value = value,
                                 label = label
                             }).ToHtmlString() + 
@@ -374,9 +374,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                             propertyName, 
                             templateName,
                             new { 
-                                propertyName = propertyName, 
+                                Id = propertyName, 
                                 name = name, 
-                                propertyType = returnType, 
+                                Type = returnType, 
                                 value = value 
                             }).ToHtmlString() + 
                         Helper.Raw("</span>")?.ToString() + 
@@ -393,9 +393,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                             propertyName,
                             templateName,
                             new {
-                                propertyName = propertyName,
+                                Id = propertyName,
                                 name = name,
-                                propertyType = returnType,
+                                Type = returnType,
                                 value = value,
                                 label = label
                             }).ToHtmlString() + 

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Web;
+using System.Web.Hosting;
 using System.Web.Mvc;
 using System.Web.Routing;
 using System.Web.SessionState;
@@ -33,11 +35,10 @@ namespace QuabeLor.Pages.HtmlHelpers
             /// </summary>
             public static HttpContext FakeHttpContext()
             {
-                // Anything written to this response goes into stringWriter, never to a client.
-                var httpRequest = new HttpRequest(string.Empty, "http://app.example/", string.Empty);
+                // Anything written to this response goes into stringWriter, never to a client. The request
+                // stands on a worker request (a bare HttpRequest throws under Mono when a view asks IsLocal).
                 var stringWriter = new StringWriter();
-                var httpResponse = new HttpResponse(stringWriter);
-                var httpContext = new HttpContext(httpRequest, httpResponse);
+                var httpContext = new HttpContext(new RootWorkerRequest(stringWriter));
 
                 // Arguments in order: session id "id", a 10-minute timeout, a new session, cookie
                 // mode AutoDetect, in-process mode, not read-only.
@@ -58,12 +59,30 @@ namespace QuabeLor.Pages.HtmlHelpers
             }
 
             /// <summary>
+            /// A request for the application's root, "/" also as its raw URL (Mono's SimpleWorkerRequest
+            /// leaves it empty, and UrlHelper.Content builds on it).
+            /// </summary>
+            private class RootWorkerRequest : SimpleWorkerRequest
+            {
+                public RootWorkerRequest(TextWriter output)
+                    : base("/", AppDomain.CurrentDomain.BaseDirectory, string.Empty, string.Empty, output)
+                {
+                }
+
+                public override string GetRawUrl()
+                {
+                    return "/";
+                }
+            }
+
+            /// <summary>
             /// A simple controller that lets us render a RazorView without an action
             /// </summary>
             public class FakeController : Controller
             {
                 /// <summary>
-                /// The route data is left empty, so the context has no controller or action values.
+                /// The route data names the controller "Fake", which the view engines require to search for a
+                /// view by name (~/Views/Fake/, then ~/Views/Shared/); a view elsewhere is given by its path.
                 /// </summary>
                 public FakeController()
                 {
@@ -72,6 +91,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 
                     //finally - the routedata
                     var routeData = new RouteData();
+                    routeData.Values.Add("controller", "Fake");
 
                     //pass everything to this class context
                     this.ControllerContext = new ControllerContext(new RequestContext(contextWrapper, routeData), this);
