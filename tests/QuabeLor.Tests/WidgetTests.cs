@@ -6,8 +6,8 @@ using Xunit;
 namespace QuabeLor.Tests
 {
     /// <summary>
-    /// The widget factory Html.Micro(): each group of controls on its page of the started site (the plug-in
-    /// tests/QuabeLor.Tests.WidgetPages), checked in the markup the controls write.
+    /// The widget factory Html.Micro(): each group of controls on its page of the started site (the example
+    /// application's /Widgets pages, examples/QuabeLor.Example/Widgets), checked in the markup the controls write.
     /// </summary>
     public class WidgetTests
     {

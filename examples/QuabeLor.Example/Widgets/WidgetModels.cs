@@ -11,9 +11,9 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 
-namespace QuabeLor.Tests.WidgetPages.Models
+namespace QuabeLor.Example.Widgets
 {
-    /// <summary>A row of the example's lists and grids.</summary>
+    /// <summary>Uma linha das listas e grelhas das páginas.</summary>
     public class WidgetRow
     {
         [PrimaryKey]
@@ -47,7 +47,7 @@ namespace QuabeLor.Tests.WidgetPages.Models
         }
     }
 
-    /// <summary>An event of the example's schedulers.</summary>
+    /// <summary>Um evento das agendas.</summary>
     public class WidgetEvento : ISchedulerEvent
     {
         public long ID { get; set; }
@@ -56,7 +56,7 @@ namespace QuabeLor.Tests.WidgetPages.Models
         public DateTime End { get; set; }
     }
 
-    /// <summary>The model of the typed form helpers' page.</summary>
+    /// <summary>O modelo da página dos helpers de formulário (Html.Micro&lt;T&gt;()).</summary>
     public class WidgetForm
     {
         [QuabeLor.Core.DataObjects.Key]
@@ -78,14 +78,14 @@ namespace QuabeLor.Tests.WidgetPages.Models
         public string Telefone { get; set; }
     }
 
-    /// <summary>A line of the form's entity grid.</summary>
+    /// <summary>Uma linha da grelha de entidades do formulário.</summary>
     public class WidgetLinha : IEntityWidthID
     {
         public long ID { get; set; }
         public string Nome { get; set; }
     }
 
-    /// <summary>A report registered for a page (table widgets_relatorio).</summary>
+    /// <summary>Um relatório de uma página (tabela widgets_relatorio).</summary>
     public class WidgetRelatorio : IReport
     {
         public long ID { get; set; }
@@ -96,14 +96,14 @@ namespace QuabeLor.Tests.WidgetPages.Models
         public long refReportGroup { get; set; }
     }
 
-    /// <summary>The model of the grid columns' page.</summary>
+    /// <summary>O modelo da página das colunas de grelha.</summary>
     public class WidgetColumnsPage
     {
         public List<WidgetRow> Rows { get; set; }
         public WidgetRow Primeiro { get; set; }
     }
 
-    /// <summary>Parameters edited with LinkAndEditor.</summary>
+    /// <summary>Parâmetros editados com LinkAndEditor.</summary>
     public class WidgetParametros
     {
         [ParameterTooltip("Nome")]

@@ -1,5 +1,5 @@
 #pragma warning disable 1591
-namespace QuabeLor.Tests.WidgetPages.Views.Widgets
+namespace QuabeLor.Example.Widgets.Views
 {
     using System;
     using System.Collections.Generic;
@@ -9,7 +9,7 @@ namespace QuabeLor.Tests.WidgetPages.Views.Widgets
     using System.Web.Mvc.Html;
     using System.Web.WebPages;
     using Kendo.Mvc.UI;
-    using QuabeLor.Tests.WidgetPages.Models;
+    using QuabeLor.Example.Widgets;
     using QuabeLor.Pages.DynamicForms;
     using QuabeLor.Pages.HtmlHelpers;
     using QuabeLor.Pages.ViewModels;

@@ -1,9 +1,6 @@
 using QuabeLor.Core;
-using QuabeLor.Core.DataObjects;
-using QuabeLor.Core.DataObjects.MySQL;
 using QuabeLor.Core.Interfaces;
 using QuabeLor.Core.Types;
-using QuabeLor.Tests.WidgetPages.Models;
 using QuabeLor.Pages.Enums;
 using QuabeLor.Pages.HtmlHelpers;
 using QuabeLor.Pages.ViewModels;
@@ -11,15 +8,14 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Composition;
-using System.Configuration;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Mvc;
 
-namespace QuabeLor.Tests.WidgetPages.Controllers
+namespace QuabeLor.Example.Widgets
 {
     /// <summary>
-    /// Pages showing the widget factory's controls, one page per group.
+    /// As páginas dos controlos da fábrica de widgets (Html.Micro()), uma por grupo.
     /// </summary>
     [Export(typeof(IController))]
     [PartCreationPolicy(CreationPolicy.NonShared)]
@@ -42,7 +38,7 @@ namespace QuabeLor.Tests.WidgetPages.Controllers
 
         public ActionResult MissingOption(string control) { return View((object)control); }
 
-        /// <summary>A partial rendered to text on a thread with no request (MvcUtils), sent back as the page.</summary>
+        /// <summary>Uma partial desenhada em texto numa thread sem pedido (MvcUtils), devolvida como a página.</summary>
         public ActionResult RenderOutside()
         {
             var model = new UserPersonalDetailsViewModel { Nome = "Fora do pedido", ImageUrl = "~/Content/foto.png" };
@@ -51,13 +47,12 @@ namespace QuabeLor.Tests.WidgetPages.Controllers
         }
     }
 
-    /// <summary>The example application's wiring of the core's hooks: its MariaDB context and the reports registered per page.</summary>
+    /// <summary>O que a aplicação liga no core para estas páginas: os relatórios de cada página (em MariaDB) e os textos dos enums.</summary>
     public static class WidgetsApp
     {
         public static void Init()
         {
-            if (CommonServices.GetObjectContext == null)
-                CommonServices.GetObjectContext = () => new WidgetsContext();
+            LojaContext.Registar();
 
             using (var db = CommonServices.GetObjectContext())
             {
@@ -66,7 +61,7 @@ namespace QuabeLor.Tests.WidgetPages.Controllers
                                Location VARCHAR(200) NOT NULL, Description VARCHAR(200) NOT NULL, FileName VARCHAR(200) NOT NULL, refReportGroup BIGINT NOT NULL);");
             }
 
-            // Enum values are shown by their Description, or by their name when they have none.
+            // Um valor de enum mostra-se pela sua Description, ou pelo nome quando não a tem.
             CommonServices.EnumTranslator = (type, value) =>
             {
                 var name = Enum.GetName(type, value);
@@ -85,25 +80,5 @@ namespace QuabeLor.Tests.WidgetPages.Controllers
                     return db.Read<NamedItem>("SELECT ID, Nome AS Name FROM widgets_grupo_relatorio ORDER BY ID").ToList();
             };
         }
-    }
-
-    /// <summary>The example's MariaDB context (connection string "QuabeLor").</summary>
-    public class WidgetsContext : MySQLObjectContext
-    {
-        public WidgetsContext() : base(ConfigurationManager.ConnectionStrings["QuabeLor"].ConnectionString, DefaultLogger.Instance) { }
-
-        protected override long GetUSR() { return 0; }
-
-        protected override long GetPC() { return 0; }
-
-        public override Result SoftDelete<T>(T item) { throw new NotSupportedException(); }
-
-        public override Result SoftDelete<T>(long id) { throw new NotSupportedException(); }
-
-        public override Result SoftDelete<T>(string where, object parameters = null) { throw new NotSupportedException(); }
-
-        public override Result SoftDeleteRange<T>(IEnumerable<T> range) { throw new NotSupportedException(); }
-
-        public override Result SoftDeleteRange<T>(List<long> ids) { throw new NotSupportedException(); }
     }
 }

@@ -1,5 +1,5 @@
 #pragma warning disable 1591
-namespace QuabeLor.Tests.WidgetPages.Views.Widgets
+namespace QuabeLor.Example.Widgets.Views
 {
     using System;
     using System.Collections.Generic;
@@ -11,7 +11,7 @@ namespace QuabeLor.Tests.WidgetPages.Views.Widgets
     using System.Web.WebPages;
     using Kendo.Mvc.UI;
     using QuabeLor.Core.Types;
-    using QuabeLor.Tests.WidgetPages.Models;
+    using QuabeLor.Example.Widgets;
     using QuabeLor.Pages.DynamicForms;
     using QuabeLor.Pages.Enums;
     using QuabeLor.Pages.HtmlHelpers;
