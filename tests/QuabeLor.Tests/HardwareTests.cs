@@ -230,10 +230,9 @@ namespace QuabeLor.Tests
 
                     // Maintenance requests left unanswered are reported once the wait times out.
                     cards[1].SendResetUCRequest();
+                    Assert.Contains("0001DcTt", pty.ReadUntil(s => s.Contains(EOF)));
                     cards[4].SendDebugModeRequest(true);
-                    var sent = pty.ReadUntil(s => s.Split('\x7e').Length > 2);
-                    Assert.Contains("0001DcTt", sent);
-                    Assert.Contains("0004DcD1", sent);
+                    Assert.Contains("0004DcD1", pty.ReadUntil(s => s.Contains(EOF)));
                     Assert.True(Wait.Until(() => { lock (errors) return errors.Exists(e => e.Contains("No response") && e.Contains("0001DTt")) && errors.Exists(e => e.Contains("0004DD1")); }, Constantes.WAIT_RESPONSE_TIMEOUT + 3000));
                 }
                 finally
