@@ -27,6 +27,45 @@ namespace QuabeLor.Tests
         }
 
         [Fact]
+        public void Crud_CreatesReadsAPageUpdatesDeletesAndListsNames()
+        {
+            var mark = Mark();
+            foreach (var s in new[] { "a", "b" })
+            {
+                var created = SitePost.Form("Produtos/Create", "Nome", mark + s, "Preco", "1.5");
+                Assert.Equal(302, (int)created.StatusCode);
+                Assert.EndsWith("/Produtos/Index", created.Headers.Location.ToString());
+            }
+
+            var page = JObject.Parse(SitePost.FormString("Produtos/Read", "page", "1", "pageSize", "1", "sort", "Nome-desc", "filter", "Nome~contains~'" + mark + "'"));
+            Assert.Equal(2, (int)page["Total"]);
+            Assert.Equal(mark + "b", (string)page["Data"].Single()["Nome"]);
+            long b = (long)page["Data"][0]["ID"];
+            long a = (long)JObject.Parse(SitePost.FormString("Produtos/Read", "filter", "Nome~eq~'" + mark + "a'"))["Data"].Single()["ID"];
+
+            var updated = JObject.Parse(SitePost.FormString("Produtos/Update", "ID", b.ToString(), "Nome", mark + "B", "Preco", "3"));
+            Assert.True((bool)updated["Ok"], updated.ToString());
+            Assert.Equal(b, (long)updated["Value"]);
+            Assert.True((bool)JObject.Parse(SitePost.FormString("Produtos/DeleteByID/" + a))["Ok"]);
+
+            var names = JArray.Parse(Site.GetString("Produtos/GetNamedItemList")).Where(t => ((string)t["Name"]).StartsWith(mark)).ToList();
+            Assert.Equal(new[] { b }, names.Select(t => (long)t["ID"]));
+            Assert.Equal(mark + "B", (string)names[0]["Name"]);
+        }
+
+        [Fact]
+        public void Results_DynamicRowsAreJsonObjectsAndSeveralPartialViewsMakeOneAnswer()
+        {
+            var row = JArray.Parse(Site.GetString("Produtos/Contagens")).Single();
+            Assert.Equal(JTokenType.Integer, row["Total"].Type);
+
+            var mark = Mark();
+            SitePost.FormString("ProdutosRepositorio/Insert", "Nome", mark, "Preco", "3");
+            var id = (long)JObject.Parse(SitePost.FormString("Produtos/Read", "filter", "Nome~eq~'" + mark + "'"))["Data"].Single()["ID"];
+            Assert.Equal("<h1>" + mark + "</h1><p class=\"preco\">3.00</p>", Site.GetString("Produtos/Resumo/" + id));
+        }
+
+        [Fact]
         public void Repository_InsertsReadsAPageSortedAndFilteredUpdatesAndDeletes()
         {
             var mark = Mark();

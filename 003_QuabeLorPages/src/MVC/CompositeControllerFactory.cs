@@ -46,7 +46,7 @@ namespace QuabeLor.Core.Plugins.MVC
         private static bool HasCrudBase(Type type, Type entity)
         {
             for (var t = type; t != null; t = t.BaseType)
-                if (t.IsGenericType && t.GetGenericTypeDefinition().FullName == "QuabeLor.Pages.MVC.CrudController`1" && t.GetGenericArguments()[0] == entity)
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(CrudController<>) && t.GetGenericArguments()[0] == entity)
                     return true;
             return false;
         }
