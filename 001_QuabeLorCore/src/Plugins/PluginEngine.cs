@@ -23,7 +23,7 @@ namespace QuabeLor.Core.Plugins
         /// <summary>
         /// Pasta dos plug-ins (absoluta).
         /// </summary>
-        public static string PluginsFolder
+        private static string PluginsFolder
         {
             get
             {
@@ -47,8 +47,6 @@ namespace QuabeLor.Core.Plugins
         {
             get { var c = container.Value; return assemblies; }
         }
-
-        public static CompositionContainer Container => container.Value;
 
         /// <summary>
         /// Preenche os imports do objeto com as partes exportadas.

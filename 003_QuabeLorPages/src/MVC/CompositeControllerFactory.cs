@@ -13,34 +13,28 @@ namespace QuabeLor.Core.Plugins.MVC
     /// </summary>
     public class CompositeControllerFactory : DefaultControllerFactory
     {
-        private static readonly Lazy<Dictionary<string, ControllerInfo>> controllers = new Lazy<Dictionary<string, ControllerInfo>>(Load, true);
-        private static Dictionary<Type, ControllerInfo> types;
+        private static readonly Lazy<Dictionary<Type, ControllerInfo>> types = new Lazy<Dictionary<Type, ControllerInfo>>(
+            () => PluginEngine.GetPartTypes(typeof(IController)).ToDictionary(t => t, t => new ControllerInfo(t)), true);
+
+        private static readonly Lazy<Dictionary<string, ControllerInfo>> controllers = new Lazy<Dictionary<string, ControllerInfo>>(() =>
+        {
+            var result = new Dictionary<string, ControllerInfo>(StringComparer.OrdinalIgnoreCase);
+            foreach (var info in types.Value.Values)
+                result[info.Name] = info;
+            return result;
+        }, true);
 
         /// <summary>
         /// Controllers exportados, pelo nome (sem o sufixo "Controller").
         /// </summary>
         public static Dictionary<string, ControllerInfo> ControllerFactory => controllers.Value;
 
-        private static Dictionary<string, ControllerInfo> Load()
-        {
-            var result = new Dictionary<string, ControllerInfo>(StringComparer.OrdinalIgnoreCase);
-            types = new Dictionary<Type, ControllerInfo>();
-            foreach (var type in PluginEngine.GetPartTypes(typeof(IController)))
-            {
-                var info = new ControllerInfo(type);
-                result[info.Name] = info;
-                types[type] = info;
-            }
-            return result;
-        }
-
         /// <summary>
         /// Nome do controller cuja cadeia de bases contém CrudController&lt;entity&gt;.
         /// </summary>
         public static string GetCrudControllerName(Type entity)
         {
-            var all = ControllerFactory;
-            return types.Where(t => HasCrudBase(t.Key, entity)).Select(t => t.Value.Name).FirstOrDefault();
+            return types.Value.Where(t => HasCrudBase(t.Key, entity)).Select(t => t.Value.Name).FirstOrDefault();
         }
 
         private static bool HasCrudBase(Type type, Type entity)
