@@ -1,40 +1,21 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using QuabeLor.Tests.Helpers.Services;
-using QuabeLor.Tests.Helpers.Web;
 using Xunit;
 
 namespace QuabeLor.Tests
 {
-    [Collection(SiteSettings.Collection)]
     public class AutomaticUpdatesTests
     {
         [Fact]
         public void MarkAsUpdated_PostsTheStationsVersionToTheUpdatesServer()
         {
-            using (var peer = new HttpPeer(r => new HttpPeer.Response { Body = "{\"Ok\":true,\"Message\":\"\"}" }))
+            // The site was started with ServerQuabeLorUpdatesUrl pointing at this port (scripts/test.sh, QL_REMOTE_UPDATES_URL).
+            var port = new Uri(Environment.GetEnvironmentVariable("QL_REMOTE_UPDATES_URL")).Port;
+            using (var peer = new HttpPeer(r => new HttpPeer.Response { Body = "{\"Ok\":true,\"Message\":\"\"}" }, port))
             {
-                SiteSettings.Set("ServerQuabeLorUpdatesUrl", peer.Url);
-                // The site restarts on the change: ask until the restarted site answers (a request met by the
-                // restart may get no answer or an empty one, so each try has a short timeout).
-                string body = null;
-                using (var client = new HttpClient { BaseAddress = Site.Url, Timeout = TimeSpan.FromSeconds(10) })
-                    for (int i = 0; i < 30 && body == null; i++)
-                    {
-                        try
-                        {
-                            var response = client.GetAsync("AutomaticUpdates/MarkAsUpdated?applicationId=APP1&posto=POSTO1&versionMajor=2&versionMinor=1&versionBuild=3&versionRevision=4").Result;
-                            var text = response.Content.ReadAsStringAsync().Result;
-                            if (response.IsSuccessStatusCode && text.Length > 0)
-                                body = text;
-                        }
-                        catch (AggregateException) { }
-                        if (body == null)
-                            Thread.Sleep(500);
-                    }
+                var body = Site.GetString("AutomaticUpdates/MarkAsUpdated?applicationId=APP1&posto=POSTO1&versionMajor=2&versionMinor=1&versionBuild=3&versionRevision=4");
 
                 Assert.True((bool)JObject.Parse(body)["Ok"], body);
                 Assert.Equal("/api/WSMain/MarkAsUpdated", peer.Requests.Last().Path);

@@ -27,13 +27,14 @@ namespace QuabeLor.Tests.Helpers.Services
             public string Body = "";
         }
 
-        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly TcpListener listener;
         readonly Func<Request, Response> handler;
         public readonly List<Request> Requests = new List<Request>();
 
-        public HttpPeer(Func<Request, Response> handler)
+        public HttpPeer(Func<Request, Response> handler, int port = 0)
         {
             this.handler = handler;
+            listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             new Thread(Loop) { IsBackground = true }.Start();
         }
