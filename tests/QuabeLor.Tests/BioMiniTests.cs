@@ -1,5 +1,6 @@
 using BioMini;
 using QuabeLor.Core.Hardware.Suprema;
+using QuabeLor.Tests.Helpers.Hardware;
 using QuabeLor.Tests.Helpers.Sdk;
 using System;
 using System.Collections.Concurrent;
@@ -49,7 +50,7 @@ namespace QuabeLor.Tests
             read[0] ^= 0xFF;
             sensor.PutFinger(read, 80);
 
-            Assert.True(Until.True(() => found.Count == 1));
+            Assert.True(Wait.Until(() => found.Count == 1));
             Assert.Equal(5, found.Single());
             bio.Stop();
         }
@@ -73,18 +74,18 @@ namespace QuabeLor.Tests
             sensor.PutFinger(otherRead, 40);
             sensor.PutFinger(otherRead, 80);
             sensor.PutFinger(otherRead, 80);
-            Assert.True(Until.True(() => steps.Contains("2:0")));
+            Assert.True(Wait.Until(() => steps.Contains("2:0")));
             bio.GravarBiometriaClient(9, 1);
-            Assert.True(Until.True(() => steps.Contains("99:11")));
+            Assert.True(Wait.Until(() => steps.Contains("99:11")));
 
             var mine = Template(6, 384);
             bio.RegistarBiometriaClient(9, 1);
             sensor.PutFinger(mine, 90);
             sensor.PutFinger(mine, 90);
-            Assert.True(Until.True(() => steps.Count(s => s == "2:0") == 2));
+            Assert.True(Wait.Until(() => steps.Count(s => s == "2:0") == 2));
             bio.GravarBiometriaClient(9, 1);
 
-            Assert.True(Until.True(() => steps.Contains("99:0")));
+            Assert.True(Wait.Until(() => steps.Contains("99:0")));
             Assert.Equal(new[] { "0:0", "0:1", "1:0", "2:0", "99:11", "0:0", "1:0", "2:0", "99:0" }, steps);
             Assert.Equal(mine.Concat(mine), saved.Take(768));
             bio.Stop();

@@ -2,6 +2,7 @@ using QuabeLor.Core.Enums;
 using QuabeLor.Core.Hardware;
 using QuabeLor.Core.Hardware.CardReaders;
 using QuabeLor.Core.Hardware.Ethernet;
+using QuabeLor.Tests.Helpers.Hardware;
 using QuabeLor.Tests.Helpers.Sdk;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -41,7 +42,7 @@ namespace QuabeLor.Tests
 
                 peer.Send("EPC 0 E2000017221101441890ABCDEF01");
                 peer.Send("EPC 0 E20000172211014418901234");
-                Assert.True(Until.True(() => cards.Count == 2));
+                Assert.True(Wait.Until(() => cards.Count == 2));
                 Assert.Equal("E20000172211014418901234", cards.Last().Serial);
                 Assert.Null(peer.Next(1500));
                 reader.Disconect();
@@ -60,12 +61,12 @@ namespace QuabeLor.Tests
             try
             {
                 File.WriteAllBytes(device, new byte[] { 0x02, 0x10, 0, 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 });
-                Assert.True(Until.True(() => cards.Count == 1));
+                Assert.True(Wait.Until(() => cards.Count == 1));
                 Thread.Sleep(1000);
                 Assert.Equal("0C0B0A090807060504030201", cards.Single());
 
                 File.WriteAllBytes(device, new byte[] { 0x02, 0x10, 0, 0, 0xA1, 0xB2, 0xC3, 0xD4, 0, 0, 0, 0, 0, 0, 0, 0 });
-                Assert.True(Until.True(() => cards.Count == 2));
+                Assert.True(Wait.Until(() => cards.Count == 2));
                 Assert.Equal("0000000000000000D4C3B2A1", cards.Last());
             }
             finally

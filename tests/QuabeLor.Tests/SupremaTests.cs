@@ -3,6 +3,7 @@ using QuabeLor.Core.Hardware;
 using QuabeLor.Core.Hardware.Suprema;
 using QuabeLor.Core.Hardware.Suprema.SDKv1;
 using QuabeLor.Core.Hardware.Suprema.SDKv2;
+using QuabeLor.Tests.Helpers.Hardware;
 using QuabeLor.Tests.Helpers.Sdk;
 using Suprema;
 using System;
@@ -59,7 +60,7 @@ namespace QuabeLor.Tests
             v2.OnEvento += (t, e) => { e.ForEach(events.Enqueue); return true; };
 
             Assert.True(v2.Connect());
-            Assert.True(Until.True(() => results.Count == 1));
+            Assert.True(Wait.Until(() => results.Count == 1));
             var result = results.Single();
             Assert.True(result.Ok, result.Info);
             Assert.Equal(7, result.TerminalTransferID);
@@ -71,7 +72,7 @@ namespace QuabeLor.Tests
             Assert.Equal(Template(1, 768), user.Fingers.Single().data);
 
             device.AddEvent(BS2EventCodeEnum.AP_AUTH_OPENED_BY_CARD, "42", tnaKey: 1);
-            Assert.True(Until.True(() => events.Count > 0));
+            Assert.True(Wait.Until(() => events.Count > 0));
             var ev = events.Single();
             Assert.Equal(2, ev.ID);
             Assert.Equal("42", ev.UserID);
@@ -98,7 +99,7 @@ namespace QuabeLor.Tests
             Assert.Null(device.GetUser("8"));
 
             device.AddEvent(BS2EventCodeEnum.AP_AUTH_OPENED_BY_CARD, "7", dateTime: (uint)Suprema.Util.ConvertToUnixTimestamp(DateTime.UtcNow));
-            Assert.True(Until.True(() => taken.Contains("7")));
+            Assert.True(Wait.Until(() => taken.Contains("7")));
             Assert.Empty(device.GetUser("7").AccessGroups);
             v2.Disconnect();
         }
@@ -155,7 +156,7 @@ namespace QuabeLor.Tests
             v1.OnEvento += (t, e) => { batches.Enqueue(e); return true; };
 
             v1.Connect();
-            Assert.True(Until.True(() => results.Count == 1 && batches.Sum(b => b.Count) == 12));
+            Assert.True(Wait.Until(() => results.Count == 1 && batches.Sum(b => b.Count) == 12));
             Assert.True(results.Single().Ok, results.Single().Info);
             BSSDK.BEUserHdr hdr;
             byte[] templates;
@@ -170,7 +171,7 @@ namespace QuabeLor.Tests
             Assert.Equal(new DateTime(1970, 1, 1).AddSeconds(start + 11), terminal.LastEventTime);
 
             device.AddLog(EVENT.EVENT_VERIFY_NOT_GRANTED, 43, TnaEvento.TNA_F1);
-            Assert.True(Until.True(() => batches.Count == 3));
+            Assert.True(Wait.Until(() => batches.Count == 3));
             Assert.Equal("43", batches.Last().Single().UserID);
             Assert.False(batches.Last().Single().AccessAllowed);
         }
@@ -192,7 +193,7 @@ namespace QuabeLor.Tests
             device.PutFinger(Template(2, 384));
             device.PutFinger(Template(3, 384));
 
-            Assert.True(Until.True(() => saved != null));
+            Assert.True(Wait.Until(() => saved != null));
             Assert.Equal(new[] { "P1:0:0", "P1:1:0", "P1:2:0" }, steps);
             Assert.Equal(77, saved.Item1);
             Assert.Equal(Template(2, 384).Concat(Template(3, 384)), saved.Item2);

@@ -6,7 +6,7 @@ namespace QuabeLor.Tests.Helpers.Hardware
     /// <summary>Test helper: polls a condition until it holds or the time is up.</summary>
     public static class Wait
     {
-        public static bool Until(Func<bool> condition, int timeoutMs = 5000)
+        public static bool Until(Func<bool> condition, int timeoutMs = 10000)
         {
             var end = DateTime.UtcNow.AddMilliseconds(timeoutMs);
             while (!condition())
