@@ -75,6 +75,15 @@ namespace QuabeLor.Tests
         }
 
         [Fact]
+        public void NotificationList_ReadsFromTheActionAndControllerItsCallerNames()
+        {
+            var body = Site.GetString("Widgets/Notifications");
+
+            AssertContainsAll(body, "id=\"grid-notification\"", "data-field=\"FileName\"",
+                "\"url\":\"/Notificacoes/Ler\"", "\"dataBound\":notificacoesCarregadas");
+        }
+
+        [Fact]
         public void NavigationControls_Render()
         {
             var body = Site.GetString("Widgets/Navigation");

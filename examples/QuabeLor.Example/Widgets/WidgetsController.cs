@@ -36,6 +36,15 @@ namespace QuabeLor.Example.Widgets
 
         public ActionResult GridColumns() { var rows = WidgetRow.Sample(); return View(new WidgetColumnsPage { Rows = rows, Primeiro = rows[0] }); }
 
+        /// <summary>A lista de notificações do programa, com a ação de leitura e o evento escolhidos por quem a mostra.</summary>
+        public ActionResult Notifications()
+        {
+            ViewBag.ReadAction = "Ler";
+            ViewBag.ReadController = "Notificacoes";
+            ViewBag.OnDataBound = "notificacoesCarregadas";
+            return PartialView("~/Views/NotificationEditor/_IndexNotification.cshtml");
+        }
+
         public ActionResult MissingOption(string control) { return View((object)control); }
 
         /// <summary>Uma partial desenhada em texto numa thread sem pedido (MvcUtils), devolvida como a página.</summary>
