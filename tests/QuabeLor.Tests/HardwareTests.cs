@@ -13,6 +13,7 @@ using QuabeLor.Core.Hardware.Ethernet.Vending;
 using QuabeLor.Core.Hardware.MoneyReaders.CashDro;
 using QuabeLor.Core.Types;
 using QuabeLor.Tests.Helpers.Hardware;
+using QuabeLor.Tests.Helpers.Services;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
@@ -331,14 +332,15 @@ namespace QuabeLor.Tests
         [Fact]
         public void CashDro_RunsAnOperationOverHttpsWithItsOwnCertificate()
         {
-            using (var peer = new HttpPeer(target =>
+            using (var peer = new HttpPeer(request =>
             {
+                var target = request.Path;
                 var op = target.Split(new[] { "operation=" }, StringSplitOptions.None)[1].Split('&')[0];
                 var json = op == "startOperation" ? "{\"code\":1,\"data\":\"77\"}"
                     : op == "askOperation" ? "{\"code\":1,\"data\":\"{\\\"operation\\\":{\\\"operationId\\\":77,\\\"state\\\":\\\"F\\\",\\\"total\\\":500,\\\"totalIn\\\":1000,\\\"totalOut\\\":500}}\"}"
                     : op == "setOperationImported" ? "{\"code\":0,\"data\":\"unknown operation\"}"
                     : "{\"code\":1,\"data\":\"\"}";
-                return Encoding.UTF8.GetBytes(json);
+                return new HttpPeer.Response { Body = json };
             }, https: true))
             {
                 var client = new CashDroClient("127.0.0.1:" + peer.Port, "pos", "secret", 5, 9);
@@ -357,10 +359,10 @@ namespace QuabeLor.Tests
                 Assert.Equal("unknown operation", set.Message);
 
                 Assert.Equal(new[] { "startOperation", "acknowledgeOperationId", "askOperation", "finishOperation", "setOperationImported" },
-                    peer.Requests.Select(r => r.Split(new[] { "operation=" }, StringSplitOptions.None)[1].Split('&')[0]));
+                    peer.Requests.Select(r => r.Path.Split(new[] { "operation=" }, StringSplitOptions.None)[1].Split('&')[0]));
                 Assert.Equal("/Cashdro3WS/index.php?operation=startOperation&name=pos&password=secret&type=3&posid=5&posuser=9&parameters={\"amount\":500}",
-                    Uri.UnescapeDataString(peer.Requests[0]));
-                Assert.EndsWith("operationId=77&type=1", peer.Requests[3]);
+                    Uri.UnescapeDataString(peer.Requests[0].Path));
+                Assert.EndsWith("operationId=77&type=1", peer.Requests[3].Path);
             }
         }
 
@@ -368,12 +370,12 @@ namespace QuabeLor.Tests
         public void ReportingRestClient_DownloadsTheDocument()
         {
             var xps = new byte[] { 0x50, 0x4B, 3, 4, 0xFF, 0 };
-            using (var peer = new HttpPeer(target => xps))
+            using (var peer = new HttpPeer(request => new HttpPeer.Response { Bytes = xps }))
             using (var client = new ReportingRestClient("http://127.0.0.1:" + peer.Port + "/api/reports/doc.xps"))
             {
                 Assert.Equal(xps, client.GetXPS());
-                Assert.Equal("/api/reports/doc.xps", peer.Requests.Single());
-                Assert.Contains("Accept: application/octet-stream", peer.Headers.Single());
+                Assert.Equal("/api/reports/doc.xps", peer.Requests.Single().Path);
+                Assert.Equal("application/octet-stream", peer.Requests.Single().Headers["Accept"]);
             }
         }
 
