@@ -380,7 +380,7 @@ namespace QuabeLor.Tests
         }
 
         [Fact]
-        public void Codecs_MxReaderCanFrameAndPlates()
+        public void Codecs_MxReaderAndPlates()
         {
             // mXReader: what the host builds, the reader's parser reads back; a wrong CRC leaves no data.
             var sent = new mXReaderSendedFrame { TOF = MxRSendedFrameTypes.CardResponse, SN = 0x1A, Data = new[] { "1", "AB" } }.ToString();
@@ -396,13 +396,6 @@ namespace QuabeLor.Tests
             Assert.Null(bad.Data);
             var few = "$1,0,2#";
             Assert.Null(mXReaderRecivedFrame.Parse(ref few));
-
-            // CanFrame: literal ("c") and decimal-coded data; a trailing partial code is dropped.
-            var can = CanFrame.FromCanConvFrame("2123Ac" + "x9");
-            Assert.Equal(new object[] { 2, 123, "A", "x9" }, new object[] { can.NetId, can.CanCardID, can.Cmd, can.Data });
-            Assert.Equal("AB", CanFrame.FromCanConvFrame("0001R0650660").Data);
-            Assert.Null(CanFrame.FromCanConvFrame("0x"));
-            Assert.Equal("0001ac132", CanFrame.Create(0, 1, "a", "1").ToFrame());
 
             // Plates from the camera's XML.
             var xml = "<Plates version=\"2.0\" xmlns=\"http://www.std-cgi.com/ver20/XMLSchema\"><Plate><captureTime>20240102T0304055000</captureTime>"

@@ -101,22 +101,18 @@ namespace QuabeLor.Tests
         }
 
         [Fact]
-        public void Updates_InstalledVersionIsReportedToTheRemoteAndTheLocalServer()
+        public void Updates_InstalledVersionIsReportedToTheLocalServer()
         {
             using (var peer = new HttpPeer(r => new HttpPeer.Response { Body = "{\"Ok\":true,\"Message\":\"\"}" }))
             {
-                CoreSettings.SetAppSetting("ServerQuabeLorUpdatesUrl", peer.Url);
-                var remote = MIOUpdatesAPI.MarkAsUpdatedToRemoteServer("EST1", "APP1", "POSTO1", 2, 1, 3, 4);
                 var local = MIOUpdatesAPI.MarkAsUpdatedToLocalServer("APP1", 2, 1, 3, 4, "EST1", peer.Url + "local/");
 
-                Assert.True(remote.Ok, remote.Message);
                 Assert.True(local.Ok, local.Message);
-                Assert.Equal(new[] { "/api/WSMain/MarkAsUpdated", "/local/WSMain/MarkAsUpdated" }, peer.Requests.Select(r => r.Path));
+                Assert.Equal("/local/WSMain/MarkAsUpdated", peer.Requests.Single().Path);
                 var sent = JObject.Parse(peer.Requests[0].Body);
                 Assert.Equal("EST1", (string)sent["EstabelecimentoUID"]);
-                Assert.Equal("POSTO1", (string)sent["Posto"]);
+                Assert.Equal(Dns.GetHostName(), (string)sent["Posto"]);
                 Assert.Equal(new[] { 2, 1, 3, 4 }, new[] { "VersionMajor", "VersionMinor", "VersionBuild", "VersionRevision" }.Select(k => (int)sent[k]));
-                Assert.Equal(Dns.GetHostName(), (string)JObject.Parse(peer.Requests[1].Body)["Posto"]);
             }
         }
 

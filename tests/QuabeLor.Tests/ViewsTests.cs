@@ -44,7 +44,7 @@ namespace QuabeLor.Tests
         }
 
         [Fact]
-        public void TextTemplates_RenderTheirInputs()
+        public void Templates_RenderEachEditorWithTheModelsValues()
         {
             var html = ficha.Value;
             Assert.Contains("<input class=\"k-textbox\" id=\"Nome\" name=\"Nome\" type=\"text\" value=\"Café\" />", Campo(html, "Nome"));
@@ -54,12 +54,6 @@ namespace QuabeLor.Tests
             Assert.Contains("type=\"url\" value=\"http://exemplo.pt\"", Campo(html, "Site"));
             Assert.Contains("type=\"text\" value=\"Texto\"", Campo(html, "TextoDinamico"));
             Assert.Contains("type=\"password\" value=\"segredo\"", Campo(html, "SenhaDinamica"));
-        }
-
-        [Fact]
-        public void NumberTemplates_RenderNumericTextBoxesWithTheirFormats()
-        {
-            var html = ficha.Value;
             Assert.Contains("value=\"12\"", Campo(html, "Quantidade"));
             Assert.Contains("\"format\":\"n0\",\"decimals\":0,\"min\":-2147483648,\"max\":2147483647", Campo(html, "Quantidade"));
             Assert.Contains("value=\"3000000000\"", Campo(html, "Stock"));
@@ -71,12 +65,6 @@ namespace QuabeLor.Tests
             Assert.Contains("\"format\":\"p0\",\"min\":0,\"max\":100", Campo(html, "Iva"));
             Assert.Contains("value=\"7\"", Campo(html, "NumeroDinamico"));
             Assert.Contains("\"format\":\"c\"", Campo(html, "MoedaDinamica"));
-        }
-
-        [Fact]
-        public void BooleanTemplates_RenderCheckBoxYesOrNoAndRadioButtons()
-        {
-            var html = ficha.Value;
             Assert.Contains("data-role=\"checkbox\" id=\"Promocao\" name=\"Promocao\" type=\"checkbox\" value=\"true\" />", Campo(html, "Promocao"));
             Assert.Contains("<input name=\"Promocao\" type=\"hidden\" value=\"false\" />", Campo(html, "Promocao"));
             Assert.Contains("\"dataSource\":[{\"Name\":\"Não\",\"Value\":\"false\"},{\"Name\":\"Sim\",\"Value\":\"true\"}],\"value\":\"true\"", Campo(html, "Disponivel"));
@@ -85,12 +73,6 @@ namespace QuabeLor.Tests
             Assert.Contains("<input Checked=\"checked\" class=\"k-radio\" id=\"Tipo1\" name=\"Tipo\" type=\"radio\" value=\"1\" />", tipo);
             Assert.Contains("for=\"Tipo1\">Servi&#231;o</label>", tipo);
             Assert.Contains("checked=\"checked\"", Campo(html, "BooleanoDinamico"));
-        }
-
-        [Fact]
-        public void DateTemplates_RenderThePickers()
-        {
-            var html = ficha.Value;
             Assert.Contains("data-role=\"datepicker\" id=\"Validade\"", Campo(html, "Validade"));
             Assert.Contains("2030", Campo(html, "Validade"));
             Assert.Contains("data-role=\"datetimepicker\" id=\"Criado\"", Campo(html, "Criado"));
@@ -98,6 +80,14 @@ namespace QuabeLor.Tests
             Assert.Contains("data-role=\"datetimepicker\" id=\"DataHoraDinamica\" name=\"DataHoraDinamica\"", Campo(html, "DataHoraDinamica"));
             Assert.Contains("id=\"HoraDinamica\" name=\"HoraDinamica\" tabindex=\"1\" value=\"08:30\"", Campo(html, "HoraDinamica"));
             Assert.Contains("data-role=\"timepicker\" id=\"HoraDataDinamica\"", Campo(html, "HoraDataDinamica"));
+            Assert.Contains("data-role=\"editor\" id=\"Descricao\"", Campo(html, "Descricao"));
+            Assert.Contains("&lt;p&gt;Lote &lt;b&gt;especial&lt;/b&gt;&lt;/p&gt;", Campo(html, "Descricao"));
+            Assert.Contains("\"linkOpenInNewWindow\":\"Abrir numa nova janela\"", Campo(html, "Descricao"));
+            Assert.Contains("value=\"1000-001\" /><script>jQuery(function(){jQuery(\"#CodigoPostal\").kendoMaskedTextBox({\"mask\":\"0000-000\"", Campo(html, "CodigoPostal"));
+            Assert.Contains("data-role=\"colorpicker\" id=\"CorDinamica\"", Campo(html, "CorDinamica"));
+            foreach (var campo in new[] { "IDProcura", "IDAjax", "ComplementosAjax" })
+                Assert.Contains("\"transport\":{\"read\":{\"type\":\"POST\",\"url\":\"/Ficha/Produtos\"}}", Campo(html, campo));
+            Assert.Contains("\"placeholder\":\"Seleccionar...\"", Campo(html, "IDAjax"));
         }
 
         [Fact]
@@ -128,20 +118,6 @@ namespace QuabeLor.Tests
             var outros = JArray.Parse(Site.GetString("Ficha/Outros?id=" + id));
             Assert.DoesNotContain(outros, p => (long)p["ID"] == id);
             Assert.NotEmpty(JArray.Parse(Site.GetString("Ficha/Outros?id=0")).Where(p => (long)p["ID"] == id));
-        }
-
-        [Fact]
-        public void OtherTemplates_RenderEditorMaskColorPickerAndAjaxLists()
-        {
-            var html = ficha.Value;
-            Assert.Contains("data-role=\"editor\" id=\"Descricao\"", Campo(html, "Descricao"));
-            Assert.Contains("&lt;p&gt;Lote &lt;b&gt;especial&lt;/b&gt;&lt;/p&gt;", Campo(html, "Descricao"));
-            Assert.Contains("\"linkOpenInNewWindow\":\"Abrir numa nova janela\"", Campo(html, "Descricao"));
-            Assert.Contains("value=\"1000-001\" /><script>jQuery(function(){jQuery(\"#CodigoPostal\").kendoMaskedTextBox({\"mask\":\"0000-000\"", Campo(html, "CodigoPostal"));
-            Assert.Contains("data-role=\"colorpicker\" id=\"CorDinamica\"", Campo(html, "CorDinamica"));
-            foreach (var campo in new[] { "IDProcura", "IDAjax", "ComplementosAjax" })
-                Assert.Contains("\"transport\":{\"read\":{\"type\":\"POST\",\"url\":\"/Ficha/Produtos\"}}", Campo(html, campo));
-            Assert.Contains("\"placeholder\":\"Seleccionar...\"", Campo(html, "IDAjax"));
         }
 
         [Fact]
