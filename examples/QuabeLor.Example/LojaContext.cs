@@ -19,7 +19,7 @@ namespace QuabeLor.Example
         private static bool registado;
 
         /// <summary>
-        /// Define o contexto da aplicação (CommonServices.GetObjectContext) e cria a tabela; uma vez.
+        /// Define o contexto da aplicação (CommonServices.GetObjectContext) e cria as tabelas; uma vez.
         /// </summary>
         public static void Registar()
         {
@@ -31,7 +31,9 @@ namespace QuabeLor.Example
                 using (var db = new LojaContext())
                     db.Execute(@"CREATE TABLE IF NOT EXISTS loja_produto (ID BIGINT AUTO_INCREMENT PRIMARY KEY, Nome VARCHAR(100) NOT NULL,
                                  Preco DECIMAL(10,2) NOT NULL, Promocao TINYINT(1) NOT NULL DEFAULT 0, Desconto DECIMAL(10,2) NULL,
-                                 deleted TINYINT(1) NOT NULL DEFAULT 0, USR BIGINT NULL, PC BIGINT NULL, UPD DATETIME NULL)");
+                                 deleted TINYINT(1) NOT NULL DEFAULT 0, USR BIGINT NULL, PC BIGINT NULL, UPD DATETIME NULL);
+                                 CREATE TABLE IF NOT EXISTS loja_notificacao (ID BIGINT AUTO_INCREMENT PRIMARY KEY, FileName VARCHAR(200) NOT NULL,
+                                 `Group` VARCHAR(100) NOT NULL, Name VARCHAR(100) NOT NULL)");
                 registado = true;
             }
         }

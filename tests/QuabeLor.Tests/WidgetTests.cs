@@ -1,5 +1,8 @@
+using Newtonsoft.Json.Linq;
 using QuabeLor.Tests.Helpers.Data;
+using QuabeLor.Tests.Helpers.Web;
 using System;
+using System.Linq;
 using System.Net;
 using Xunit;
 
@@ -80,7 +83,23 @@ namespace QuabeLor.Tests
             var body = Site.GetString("Widgets/Notifications");
 
             AssertContainsAll(body, "id=\"grid-notification\"", "data-field=\"FileName\"",
-                "\"url\":\"/Notificacoes/Ler\"", "\"dataBound\":notificacoesCarregadas");
+                "\"url\":\"/Notificacoes/Ler\"", "\"sort\":[{\"field\":\"Name\",\"dir\":\"asc\"}]", "\"dataBound\":notificacoesCarregadas");
+
+            SitePost.FormString("Notificacoes/Ler"); // the example application creates its table
+            var mark = Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (var db = new DtContext())
+            {
+                db.Execute("INSERT INTO loja_notificacao (FileName, `Group`, Name) VALUES ('c.xml', @g, 'Carla'), ('a.xml', @g, 'Ana'), ('b.xml', @g, 'Bruno')", new { g = mark });
+                try
+                {
+                    var rows = JObject.Parse(SitePost.FormString("Notificacoes/Ler", "sort", "Name-asc", "page", "1", "pageSize", "25", "filter", "Group~eq~'" + mark + "'"))["Data"];
+                    Assert.Equal(new[] { "Ana", "Bruno", "Carla" }, rows.Select(r => (string)r["Name"]));
+                }
+                finally
+                {
+                    db.Execute("DELETE FROM loja_notificacao WHERE `Group` = @g", new { g = mark });
+                }
+            }
         }
 
         [Fact]

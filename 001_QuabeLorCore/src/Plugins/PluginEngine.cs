@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.ReflectionModel;
-using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -12,7 +11,7 @@ namespace QuabeLor.Core.Plugins
 {
     /// <summary>
     /// Composição MEF sobre os assemblies da aplicação (os que referenciam QuabeLor.Core, na pasta bin) e os
-    /// plug-ins da pasta indicada pela appSetting «PluginsFolder» (por omissão a pasta Plugins da aplicação).
+    /// plug-ins da pasta Plugins da aplicação.
     /// </summary>
     public static class PluginEngine
     {
@@ -21,16 +20,9 @@ namespace QuabeLor.Core.Plugins
         private static List<Assembly> assemblies;
 
         /// <summary>
-        /// Pasta dos plug-ins (absoluta).
+        /// Pasta dos plug-ins (absoluta): a pasta Plugins da aplicação.
         /// </summary>
-        private static string PluginsFolder
-        {
-            get
-            {
-                var folder = ConfigurationManager.AppSettings["PluginsFolder"];
-                return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, string.IsNullOrEmpty(folder) ? "Plugins" : folder);
-            }
-        }
+        private static string PluginsFolder => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins");
 
         /// <summary>
         /// Ficheiros dos plug-ins carregados.

@@ -27,7 +27,7 @@ using CalteviaResources;
 
 namespace QuabeLor.Pages.HtmlHelpers
 {
-    public partial class MioWidgetFactory
+    public partial class CalteviaWidgetFactory
     {
         public CalteviaListPagerHelper<T> CreateListPagerHelper<T>(ListPagerOptionsViewModel options, String updatePagerHandler = null) where T : class
         {
@@ -191,7 +191,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         private sealed partial class GridAjaxBuildState<T> where T : class, new()
         {
             public GridAjaxViewModel<T> Options;
-            public MioWidgetFactory Factory;
+            public CalteviaWidgetFactory Factory;
             public bool ToolbarShown;
             public string GridName;
             public string DefaultControllerName;

@@ -23,14 +23,8 @@ namespace QuabeLor.Pages.HtmlHelpers
     /// <summary>
     /// Kendo widget factory
     /// </summary>
-    public partial class MioWidgetFactory
+    public partial class CalteviaWidgetFactory
     {
-        /// <summary>Page sizes offered by the grids' pagers.</summary>
-        private static readonly int[] PageSizes = { 10, 25, 50, 100 };
-
-        /// <summary>Number of page buttons shown by the grids' pagers.</summary>
-        private const int PageButtonCount = 5;
-
         /// <summary>
         /// Grid ajax widget
         /// </summary>
@@ -181,7 +175,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             .Pageable(pager =>
             {
                 pager.Enabled(options.Pageable);
-                pager.PageSizes(PageSizes).ButtonCount(PageButtonCount);
+                pager.PageSizes(CalteviaHtmlHelper.PageSizes).ButtonCount(CalteviaHtmlHelper.PageButtonCount);
             })
             .TableHtmlAttributes(new { cellspacing = "0", width = "100%" })
             .AutoBind(options.AutoBind != null && !(bool)options.AutoBind ? false : true);
@@ -530,7 +524,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// <param name="options">options</param>
         /// <typeparam name="T">T</typeparam>
         /// <returns>rt</returns>
-        private GridBuilder<T> GroupEditorDefault<T>(HtmlHelper helper, string name, GroupEditorViewModel<T> options) where T : class
+        private GridBuilder<T> GroupEditorDefault<T>(ICalteviaHtmlHelper helper, string name, GroupEditorViewModel<T> options) where T : class
         {
             // Group editors always work on rows loaded in a single read, because server operations
             // are off. Sorting, paging and filtering therefore happen in the browser.
@@ -552,7 +546,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             .Pageable(pager =>
             {
                 pager.Enabled(options.Pageable);
-                pager.PageSizes(PageSizes).ButtonCount(PageButtonCount);
+                pager.PageSizes(CalteviaHtmlHelper.PageSizes).ButtonCount(CalteviaHtmlHelper.PageButtonCount);
             })
                 .Events(evt => evt.DataBound("function(evt){$('#" + name + "').data('quabelorGroupEditor').updateExchangeButtons();}"))
             .TableHtmlAttributes(new { width = "100%" })
@@ -635,7 +629,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// <param name="options">options</param>
         /// <typeparam name="T">T</typeparam>
         /// <returns>rtn</returns>
-        private GridBuilder<T> GroupEditorDropDownFilter<T>(HtmlHelper helper, string name, GroupEditorViewModel<T> options) where T : class
+        private GridBuilder<T> GroupEditorDropDownFilter<T>(ICalteviaHtmlHelper helper, string name, GroupEditorViewModel<T> options) where T : class
         {
             var gridBuilder = helper.Kendo().Grid<T>()
                 .Name(name)
@@ -655,7 +649,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             .Pageable(pager =>
             {
                 pager.Enabled(options.Pageable);
-                pager.PageSizes(PageSizes).ButtonCount(PageButtonCount);
+                pager.PageSizes(CalteviaHtmlHelper.PageSizes).ButtonCount(CalteviaHtmlHelper.PageButtonCount);
             })
                     .Events(evt => evt.DataBound("function(evt){$('#" + name + "').data('quabelorGroupEditor').updateExchangeButtons();}"))
                 .TableHtmlAttributes(new { width = "100%" })
@@ -678,7 +672,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// <param name="helper">helper</param>
         /// <param name="filterItens">filterItens</param>
         /// <returns>returns dropdown filter template</returns>
-        public string GetFilterDropdownTemplate(string gridName, HtmlHelper helper, List<GridAjaxFilterItem> filterItens)
+        public string GetFilterDropdownTemplate(string gridName, ICalteviaHtmlHelper helper, List<GridAjaxFilterItem> filterItens)
         {
             // The top-level call renders the "default" group without a fieldset wrapper.
             return "<div class='row'>" +
@@ -693,7 +687,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// <param name="isInitialCall">isInitialCall</param>
         /// <param name="groupLabel">groupLabel</param>
         /// <returns>returns filter list</returns>
-        public string GetDropDownFilterList(HtmlHelper helper, string gridName, List<GridAjaxFilterItem> filterItensRoot, bool isInitialCall, string groupLabel = "default")
+        public string GetDropDownFilterList(ICalteviaHtmlHelper helper, string gridName, List<GridAjaxFilterItem> filterItensRoot, bool isInitialCall, string groupLabel = "default")
         {
             // This uses the same partitioning as GetFilterFunctionContent. Items of the current
             // group render as columns, and every other group is rendered by a recursive call.
@@ -729,7 +723,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         /// <param name="gridAjaxId">gridAjaxId</param>
         /// <param name="item">item</param>
         /// <returns>rtn</returns>
-        public string GetFilter(HtmlHelper helper, string gridAjaxId, GridAjaxFilterItem item)
+        public string GetFilter(ICalteviaHtmlHelper helper, string gridAjaxId, GridAjaxFilterItem item)
         {
             // The closing label tag is removed so the widget markup sits inside the label element.
             // Each case appends "</label>" again after the widget.

@@ -107,7 +107,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                                             ReadAction = "GetGruposMultiSelect",
                                             Columns = new List<ViewModels.MultiSelectColumn>()
                                             {
-                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, CalteviaResources.Strings.Nome, "90%", true)
+                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, MioResources.Strings.Nome, "90%", true)
                                             }
                                         }, "", false
                                     ) +
@@ -150,7 +150,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                                             ReadDataParametersHandler = "_onSelectReceiverTurmaDataParametersHandler",
                                             Columns = new List<ViewModels.MultiSelectColumn>()
                                             {
-                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, CalteviaResources.Strings.Nome, "90%", true)
+                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, MioResources.Strings.Nome, "90%", true)
                                             }
                                         }, "", false
                                     ) +
@@ -167,7 +167,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                                             ReadDataParametersHandler = "_onSelectReceiverUtilizadorDataParametersHandler",
                                             Columns = new List<ViewModels.MultiSelectColumn>()
                                             {
-                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, CalteviaResources.Strings.Nome, "70%", true)
+                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, MioResources.Strings.Nome, "70%", true)
                                             }
                                         }, "", false
                                     ) +

@@ -1,6 +1,6 @@
 using QuabeLor.Core.Extensions;
 using QuabeLor.Core.Enums;
-using CalteviaResources;
+using MioResources;
 
 
 namespace QuabeLor.Pages.ViewModels

@@ -1,5 +1,5 @@
 using QuabeLor.Core;
-using CalteviaResources;
+using MioResources;
 
 namespace QuabeLor.Pages.ViewModels
 {

@@ -1,6 +1,6 @@
 using QuabeLor.Pages.Resources;
 using System.Web;
-using CalteviaResources;
+using MioResources;
 
 namespace QuabeLor.Pages.ViewModels
 {

@@ -1,5 +1,5 @@
 using QuabeLor.Core;
-using CalteviaResources;
+using MioResources;
 using SIGE.Business.Exceptions;
 using System;
 using System.Collections.Generic;

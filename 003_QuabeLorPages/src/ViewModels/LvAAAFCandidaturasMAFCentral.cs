@@ -1,6 +1,6 @@
 using QuabeLor.Core.DataObjects;
 using QuabeLor.Pages.Enums;
-using CalteviaResources;
+using MioResources;
 using System.ComponentModel.DataAnnotations;
 
 namespace QuabeLor.Pages.ViewModels

@@ -41,12 +41,16 @@ namespace QuabeLor.Pages.Views.WidgetTurma
     
     #line default
     #line hidden
+    using QuabeLor.Pages.Controls;
+    using QuabeLor.Pages.Controls.Base;
     
     #line 9 "..\..\Views\WidgetTurma\_WidgetTurmaIndex.cshtml"
     using QuabeLor.Pages.Models;
     
     #line default
     #line hidden
+    using QuabeLor.Pages.Models.Base;
+    using QuabeLor.Pages.Models.Interfaces;
     
     #line 10 "..\..\Views\WidgetTurma\_WidgetTurmaIndex.cshtml"
     using QuabeLor.Pages.ViewModels;

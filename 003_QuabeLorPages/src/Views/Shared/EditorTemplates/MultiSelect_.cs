@@ -9,7 +9,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
 
     using Kendo.Mvc.UI;
 
-    using CalteviaResources;
+    using MioResources;
 
     using QuabeLor.Core;
     using QuabeLor.Core.Types;
