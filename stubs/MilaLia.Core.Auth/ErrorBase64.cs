@@ -1,7 +1,8 @@
-// Stand-in for the exception MilaLia.Core.Auth raises on invalid base64 (library not served).
+// Stand-in for the exception MilaLia.Core.Auth raises on invalid base64 (library not served), in the
+// namespace the code names it by (QuabeLor.Core.Exceptions).
 using System;
 
-namespace MilaLia.Core.Exceptions
+namespace QuabeLor.Core.Exceptions
 {
     public class ErrorBase64 : Exception
     {

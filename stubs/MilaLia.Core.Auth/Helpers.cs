@@ -3,7 +3,7 @@
 // ('-' and '_' instead of '+' and '/', padding left off), and string <-> base64 over UTF-8.
 using System;
 using System.Text;
-using MilaLia.Core.Exceptions;
+using QuabeLor.Core.Exceptions;
 
 namespace MilaLia.Core.Auth
 {

@@ -19,8 +19,10 @@ namespace QuabeLor.Tests
         [Fact]
         public void Query_PutsTopAfterSelectAndFiltersDeletedRows()
         {
-            new SqlTextContext(conn).Query<DtCliente>().Where("Nome = @n").Parameters(new { n = "a" }).OrderBy("Nome").Top(5).ToList();
+            var db = new SqlTextContext(conn);
+            db.Query<DtCliente>().Where("Nome = @n").Parameters(new { n = "a" }).OrderBy("Nome").Top(5).ToList();
             Assert.Equal(Select.Replace("SELECT", "SELECT TOP 5") + " AND (Nome = @n) ORDER BY Nome ASC", conn.Commands.Single());
+            Assert.Equal(Select.Replace("dt_cliente.", "c.").Replace("FROM dt_cliente", "FROM dt_cliente as c"), db.CreateQuery<DtCliente>(db, "c").GetQuery());
         }
 
         [Fact]
@@ -49,7 +51,7 @@ namespace QuabeLor.Tests
             db.Update(c);
             Assert.Equal(new[] {
                 "INSERT INTO dt_cliente (Nome, Idade, IDGrupo, deleted, USR, PC, UPD) VALUES (@Nome, @Idade, @IDGrupo, @deleted, @USR, @PC, getdate()); SELECT SCOPE_IDENTITY()",
-                "UPDATE dt_cliente SET Nome=@Nome, Idade=@Idade, IDGrupo=@IDGrupo, deleted=@deleted, USR=7, PC=3, UPD=getdate() WHERE ID=@ID" }, conn.Commands);
+                "UPDATE dt_cliente SET Nome=@Nome, Idade=@Idade, IDGrupo=@IDGrupo, deleted=@deleted, USR=@AuditUSR, PC=@AuditPC, UPD=getdate() WHERE ID=@ID" }, conn.Commands);
         }
 
         [Fact]

@@ -184,6 +184,9 @@ namespace QuabeLor.Tests
                 Assert.Equal(c.Nome, db.ReadAsDataTable("SELECT Nome FROM dt_cliente WHERE ID=@id", p).Rows[0]["Nome"]);
                 Assert.Equal(new object[] { c.Nome }, db.ReadValues<string>("SELECT Nome FROM dt_cliente WHERE ID=@id", p));
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@id", p));
+                Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@0 AND Nome=@1", new object[] { c.ID, c.Nome }));
+                Assert.Equal(14, db.Scalar<int>("SELECT" + MySQLDbFunctions.Hour("'2021-03-05 14:05:09'")));
+                Assert.True(db.Scalar<bool>("SELECT" + MySQLDbFunctions.HoraMaior(new DateTime(2021, 1, 1, 15, 0, 0), "'2021-03-05 14:05:09'")));
                 Assert.True(Math.Abs((db.NowUtc - DateTime.UtcNow).TotalMinutes) < 5);
             }
         }

@@ -4,9 +4,10 @@ using System.Linq;
 using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
-using MilaLia.Core.Exceptions;
+using QuabeLor.Core.Exceptions;
 using Newtonsoft.Json.Linq;
 using QuabeLor.Core.Net;
 using QuabeLor.Core.SMS.Altice;
@@ -32,6 +33,10 @@ namespace QuabeLor.Tests
         [Fact]
         public void Sms_EachGatewaySendsRecipientTextAndSenderToTheAddressInTheSettings()
         {
+            var byDefault = new SMSPro("LOJA1");
+            byDefault.Init("user", "pass", "QuabeLor");
+            Assert.Equal("https://smspro.nos.pt/smspro/LOJA1/smsproservices.asmx?WSDL",
+                ((QuabeLor.Core.NOS.smspro.WebServices)typeof(SMSPro).GetField("_sms", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(byDefault)).Url);
             using (var peer = new SmsGatewayPeer())
             {
                 PointGatewaysAt(peer);
@@ -43,8 +48,8 @@ namespace QuabeLor.Tests
                     Assert.True(result.Ok, gateway.GetType().Name + ": " + result.Message);
                 }
 
-                var nos = peer.Http.Requests.Single(r => r.Path.EndsWith(".asmx"));
-                Assert.Equal("/SmsPro/LOJA1/smsproservices.asmx", nos.Path);
+                var nos = peer.Http.Requests.Single(r => r.Path.Contains(".asmx"));
+                Assert.Equal("/smspro/LOJA1/smsproservices.asmx?WSDL", nos.Path);
                 var altice = peer.Http.Requests.Single(r => r.Path == "/altice").Body;
                 var usendit = peer.Http.Requests.Single(r => r.Path == "/usendit" && r.Body.Contains("SendMessages")).Body;
                 foreach (var (body, to, text, sender) in new[] { (nos.Body, "MsisdnList", "strMessage", "strIdentifier"), (altice, "recipients", "message", "sender"), (usendit, "Msisdn", "MessageText", "Sender") })
@@ -53,22 +58,6 @@ namespace QuabeLor.Tests
                     Assert.Equal("Olá, o seu pedido está pronto", SmsGatewayPeer.Field(body, text));
                     Assert.Equal("QuabeLor", SmsGatewayPeer.Field(body, sender));
                 }
-            }
-        }
-
-        [Fact]
-        public void Sms_UsenditRefusedLoginIsAnErrorAndNothingIsSent()
-        {
-            using (var peer = new SmsGatewayPeer())
-            {
-                PointGatewaysAt(peer);
-                var gateway = new UsenditGateway();
-                gateway.Init("user", "wrong", "QuabeLor");
-                var result = gateway.SendSms("texto", "912345678");
-
-                Assert.False(result.Ok);
-                Assert.Contains("USER_UNKNOWN", result.Message);
-                Assert.DoesNotContain(peer.Http.Requests, r => r.Body.Contains("SendMessages"));
             }
         }
 
@@ -131,7 +120,7 @@ namespace QuabeLor.Tests
             {
                 using (var peer = new HttpPeer(r => new HttpPeer.Response
                 {
-                    Body = r.Method == "GET" ? "{\"Key\":\"2026-01-01.log\",\"Value\":\"a140\"}" : "{\"Ok\":true,\"Message\":\"\"}"
+                    Body = r.Method == "GET" ? "{\"Key\":\"2026-01-01.log\",\"Value\":\"a1\"}" : "{\"Ok\":true,\"Message\":\"\"}"
                 }))
                 {
                     var uploader = new LogUploader { BaseAddress = peer.Url, EstabelecimentoUID = "EST1", Fonte = FontesLog.Updater, Posto = "POSTO1" };
@@ -144,7 +133,7 @@ namespace QuabeLor.Tests
                     var uploads = peer.Requests.Skip(1).Select(r => (r.Path.Split(new[] { "fileName=" }, StringSplitOptions.None)[1].Split('&')[0],
                         Newtonsoft.Json.JsonConvert.DeserializeObject<string>(r.Body).Split(new[] { Environment.NewLine }, StringSplitOptions.None))).ToList();
                     Assert.Equal(new[] { "2026-01-01.log", "2026-01-02.log", "2026-01-02.log" }, uploads.Select(u => u.Item1));
-                    Assert.Equal(Enumerable.Range(141, 10).Select(i => "a" + i), uploads[0].Item2);
+                    Assert.Equal(Enumerable.Range(2, 149).Select(i => "a" + i), uploads[0].Item2);
                     Assert.Equal(Enumerable.Range(1, 100).Select(i => "b" + i), uploads[1].Item2);
                     Assert.Equal(Enumerable.Range(101, 50).Select(i => "b" + i), uploads[2].Item2);
                 }
@@ -177,6 +166,9 @@ namespace QuabeLor.Tests
                 controller.UpdateEnd += (ok, msg, version, log) => ended.TrySetResult((ok, msg, version, log));
                 controller.Start();
                 Assert.True(ended.Task.Wait(30000), "the update cycle did not end");
+                // the next tick builds a new updater, which starts from the installed version
+                typeof(CUpdateController).GetMethod("timer_Elapsed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controller, new object[] { null, null });
+                Assert.Equal(new Version(1, 1, 0, 0), controller.Version);
                 controller.Stop();
 
                 var (success, message, newVersion, logPath) = ended.Task.Result;

@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using QuabeLor.Core.Enums;
 using QuabeLor.Core.Impressao;
@@ -43,11 +45,20 @@ namespace QuabeLor.Tests
             print.AddText(0, 0, 72, 6, "Loja 1");
             print.AddLine(0, 7, 72, 0);
             print.AddQRCode(0, 10, 24, 24, "ATCUD:ABC-123");
+            using (var logo = new Bitmap(20, 20))
+            using (var png = new MemoryStream())
+            {
+                using (var g = Graphics.FromImage(logo))
+                    g.Clear(Color.Black);
+                logo.Save(png, ImageFormat.Png);
+                using (var peer = new HttpPeer(r => new HttpPeer.Response { ContentType = "image/png", Bytes = png.ToArray() }))
+                    print.AddBitmap(40, 12, 20, 20, peer.Url + "logo.png");
+            }
             var items = print.GetDocGrafic();
             int y = 40;
             items.AddRange(Receipt().GetLinhasDraw(ref y, 72));
 
-            Assert.Equal(new[] { "DrawText", "DrawLine", "DrawQRCode", "DrawLine", "DrawText", "DrawText", "DrawLine", "DrawText", "DrawText", "DrawText", "DrawText" },
+            Assert.Equal(new[] { "DrawText", "DrawLine", "DrawQRCode", "TicketImage", "DrawLine", "DrawText", "DrawText", "DrawLine", "DrawText", "DrawText", "DrawText", "DrawText" },
                 items.Select(i => i.Type));
             Assert.Equal(54, y);
 
@@ -56,6 +67,7 @@ namespace QuabeLor.Tests
                 Assert.Equal("ATCUD:ABC-123", new ZXing.BarcodeReader().Decode(bmp)?.Text);
                 bool Dark(int xMm, int yMm) => bmp.GetPixel((int)(xMm * Drawing.res * TicketRenderer.Scale), (int)(yMm * Drawing.res * TicketRenderer.Scale)).GetBrightness() < 0.5f;
                 Assert.True(Dark(36, 7) && Dark(36, 40), "the ruled lines are drawn");
+                Assert.True(Dark(50, 22), "the image is drawn");
                 Assert.False(Dark(76, 20), "nothing is drawn beside the QR code");
             }
             using (var test = TicketRenderer.Render(TesteDocumento.GetLinhas()))

@@ -470,7 +470,7 @@ namespace QuabeLor.Core.DataObjects
             // "@0 and @2" binds p[0] and p[2]. A non-numeric name makes int.Parse throw, and an
             // index past the array end throws as well.
             var paramsname = Helper.ParameterNames(query)
-                .Select(j => int.Parse(j));
+                .Select(j => int.Parse(j.Substring(1)));
 
             return paramsname
                .Select(x =>

@@ -263,9 +263,9 @@ namespace QuabeLor.Core.DataObjects
 
                 IReflectionCacheType type = ReflectionCache.Get(item);
 
-                // The current user id, PC id and SQL date function are built into the UPDATE text.
-                // The parameters come from the adapter reading the item.
-                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(GetUSR(), GetPC(), GetDateFunction), adapter.ReadObject(item, null), true);
+                // The SQL date function is built into the UPDATE text. The parameters come from the
+                // adapter reading the item, with the current user id and PC id.
+                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(GetUSR(), GetPC(), GetDateFunction), WithAudit(adapter.ReadObject(item, null)), true);
 
                 // Changed properties are cleared before AfterUpdate, so the hook sees the item as
                 // unchanged.
@@ -299,7 +299,7 @@ namespace QuabeLor.Core.DataObjects
 
                 IReflectionCacheType reflectionType = ReflectionCache.Get(item);
 
-                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(GetUSR(), GetPC(), GetDateFunction), adapter.ReadObject(item, null), true);
+                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(GetUSR(), GetPC(), GetDateFunction), WithAudit(adapter.ReadObject(item, null)), true);
 
                 AfterUpdate(item);
 
@@ -324,7 +324,7 @@ namespace QuabeLor.Core.DataObjects
 
                 // Only the properties of the passed object go into the SET list. The filter text
                 // is used as the WHERE clause as given.
-                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(reflectionType.Properties, filter, GetDateFunction, GetUSR(), GetPC(), false), item, true);
+                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(reflectionType.Properties, filter, GetDateFunction, GetUSR(), GetPC(), false), WithAudit(item), true);
 
                 return QuabeLor.Core.Types.Result.NewOk("");
             }
@@ -345,7 +345,7 @@ namespace QuabeLor.Core.DataObjects
             // The IN clause on the key column is built with one parameter per id.
             string where = new INBuilder<long>(ids, adapter.KeyColumnName, 0, false).WhereWithParameters();
 
-            DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(reflectionType.Properties, where, GetDateFunction, GetUSR(), GetPC(), false), item, true);
+            DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(reflectionType.Properties, where, GetDateFunction, GetUSR(), GetPC(), false), WithAudit(item), true);
 
             return QuabeLor.Core.Types.Result.NewOk("");
 
@@ -358,7 +358,7 @@ namespace QuabeLor.Core.DataObjects
 
             string where = new INBuilder<long>(ids, adapter.KeyColumnName, 0, false).WhereWithParameters();
 
-            DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(item.Keys.ToArray(), where, GetDateFunction, GetUSR(), GetPC(), false), item, true);
+            DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(item.Keys.ToArray(), where, GetDateFunction, GetUSR(), GetPC(), false), WithAudit(item), true);
 
             return QuabeLor.Core.Types.Result.NewOk("");
 
@@ -443,7 +443,7 @@ namespace QuabeLor.Core.DataObjects
 
                 // The insert returns the new key through ExecuteScalar, using the GetLastID
                 // expression. That key is then set on the mapped model.
-                ID = DB.ExecuteScalar<long>(adapter.QueryBuilder.GetInsert(properties, filter, GetDateFunction, GetLastID, GetUSR(), GetPC(), true), item);
+                ID = DB.ExecuteScalar<long>(adapter.QueryBuilder.GetInsert(properties, filter, GetDateFunction, GetLastID, GetUSR(), GetPC(), true), WithAudit(item));
 
                 adapter.SetKey(model, ID);
 
@@ -457,11 +457,11 @@ namespace QuabeLor.Core.DataObjects
                     // On the restricted path, parameters are built only from the selected
                     // properties, not from the whole view model.
                     var parametersRGPD=DB.GetDynamicParametersByProperties(properties.ToList(), item);
-                    DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(properties, filter, GetDateFunction, GetUSR(), GetPC(), true),parametersRGPD, true);
+                    DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(properties, filter, GetDateFunction, GetUSR(), GetPC(), true), WithAudit(parametersRGPD), true);
                 }
                 else
                 {
-                    DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(properties, filter, GetDateFunction, GetUSR(), GetPC(), true), item, true);
+                    DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(properties, filter, GetDateFunction, GetUSR(), GetPC(), true), WithAudit(item), true);
                     
                 }
                 
@@ -533,7 +533,7 @@ namespace QuabeLor.Core.DataObjects
             {
                 BeforeInsert(model);
 
-                ID = DB.ExecuteScalar<long>(adapter.QueryBuilder.GetInsert(reflectionType.Properties, filter, GetDateFunction, GetLastID, GetUSR(), GetPC(), true), item);
+                ID = DB.ExecuteScalar<long>(adapter.QueryBuilder.GetInsert(reflectionType.Properties, filter, GetDateFunction, GetLastID, GetUSR(), GetPC(), true), WithAudit(item));
 
                 adapter.SetKey(model, ID);
 
@@ -543,7 +543,7 @@ namespace QuabeLor.Core.DataObjects
             {
                 BeforeUpdate(model);
 
-                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(reflectionType.Properties, filter, GetDateFunction, GetUSR(), GetPC(), true), item, true);
+                DB.ExecuteNonQuery(adapter.QueryBuilder.GetUpdate(reflectionType.Properties, filter, GetDateFunction, GetUSR(), GetPC(), true), WithAudit(item), true);
 
                 AfterUpdate(model);
             }
@@ -983,6 +983,21 @@ namespace QuabeLor.Core.DataObjects
 
         protected virtual void BeforeDelete(object iten)
         {
+        }
+
+        /// <summary>
+        /// The parameters pars with the current user id and PC id that SqlQueryBuilder's statements
+        /// write into the audit columns (@AuditUSR, @AuditPC).
+        /// </summary>
+        private DbParameter[] WithAudit(object pars)
+        {
+            var usr = DB.CreateParameter();
+            usr.ParameterName = "AuditUSR";
+            usr.Value = GetUSR();
+            var pc = DB.CreateParameter();
+            pc.ParameterName = "AuditPC";
+            pc.Value = GetPC();
+            return DB.GetParamters(pars, null).Concat(new[] { usr, pc }).ToArray();
         }
 
         /// <summary>

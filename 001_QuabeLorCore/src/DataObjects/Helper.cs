@@ -18,9 +18,9 @@ namespace QuabeLor.Core.DataObjects
         /// <returns></returns>
         public static List<string> ParameterNames(string query)
         {
-            // Only letters and underscores are captured, so "@p1" yields "@p". Each entry keeps
-            // the leading @, and repeated names appear once, in order of first use.
-            var r = new Regex("@([_a-zA-Z]+)", RegexOptions.Compiled);
+            // Letters, digits and underscores are captured, so "@p1" and "@0" are whole names. Each
+            // entry keeps the leading @, and repeated names appear once, in order of first use.
+            var r = new Regex("@([_a-zA-Z0-9]+)", RegexOptions.Compiled);
             var l = new List<string>();
             foreach (Match m in r.Matches(query))
             {

@@ -18,7 +18,8 @@ namespace QuabeLor.Core.DataObjects
             string filter = this.IgnoreFilters ? "" : DB.GetFilterForType(typeof(T));
 
             this.ExcludeDeleteds = excludeDeleted;
-            var tableName = Helper.GetTableName(typeof(T));
+            // The columns and the deleted filter name the table by its alias when one is given.
+            var tableName = string.IsNullOrWhiteSpace(alias) ? Helper.GetTableName(typeof(T)) : alias;
 
             // The security filter is joined to deleted=0 only when dataSecurity is on. Without a
             // deleted column, the else branch applies the filter as it stands.
@@ -26,7 +27,7 @@ namespace QuabeLor.Core.DataObjects
             else this.Where(filter == "" ? "" : filter);
 
             // Only properties accepted by IncludeInSelect are selected, each qualified by the
-            // table name.
+            // table name (or alias).
             this.Columns(this.ReflectionInfo.Properties.Where(GenericObjectContext.IncludeInSelect).Select(v => tableName + "." + Helper.GetColumnName(v)).ToArray());
 
 

@@ -10,8 +10,8 @@ namespace QuabeLor.Core.DataObjects
     /// properties. Parameters are named as Database names them: the entity's own values
     /// (ObjectAdapter.ReadObject) by property name, other objects' properties by column name.
     /// The key is left out of an INSERT unless the type is InsertKey or NoAutoID; the audit
-    /// columns USR, PC and UPD, when the entity has them, take the user, the PC and the date
-    /// function.
+    /// columns USR, PC and UPD, when the entity has them, take the user and the PC (parameters
+    /// @AuditUSR and @AuditPC) and the date function.
     /// </summary>
     public class SqlQueryBuilder
     {
@@ -61,13 +61,13 @@ namespace QuabeLor.Core.DataObjects
 
         /// <summary>
         /// The audit columns the entity has, with their values: UPD always takes the date
-        /// function; USR and PC take usr and pc when given.
+        /// function; USR and PC the parameters @AuditUSR and @AuditPC when usr and pc are given.
         /// </summary>
         private List<KeyValuePair<string, string>> AuditValues(string dateFunction, long? usr, long? pc)
         {
             var list = new List<KeyValuePair<string, string>>();
-            if (usr.HasValue && HasColumn("USR")) list.Add(new KeyValuePair<string, string>(ColumnOf("USR"), usr.Value.ToString()));
-            if (pc.HasValue && HasColumn("PC")) list.Add(new KeyValuePair<string, string>(ColumnOf("PC"), pc.Value.ToString()));
+            if (usr.HasValue && HasColumn("USR")) list.Add(new KeyValuePair<string, string>(ColumnOf("USR"), "@AuditUSR"));
+            if (pc.HasValue && HasColumn("PC")) list.Add(new KeyValuePair<string, string>(ColumnOf("PC"), "@AuditPC"));
             if (HasColumn("UPD")) list.Add(new KeyValuePair<string, string>(ColumnOf("UPD"), dateFunction + "()"));
             return list;
         }

@@ -1,4 +1,4 @@
-using MilaLia.Core.Exceptions;
+using QuabeLor.Core.Exceptions;
 
 namespace QuabeLor.Core.GalmelioAuth
 {

@@ -435,9 +435,9 @@ namespace QuabeLor.Core.Updates
                     {
                         LogInfo("ApplyUpdates -> Result = Success");
                         // Moves the tracked version forward only on success, and only when it is
-                        // not read from the host assembly.
+                        // not read from the host assembly; Version keeps it for the next tick's updater.
                         if(!Updater.UseHostAssemblyVersion)
-                            Updater.Version = Updater.CurrentUpdate.Version;
+                            Version = Updater.CurrentUpdate.Version;
                         if (UpdateEnd != null)
                         {
                             // When a listener is attached, it gets the new version and the log

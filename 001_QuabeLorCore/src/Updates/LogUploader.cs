@@ -215,7 +215,8 @@ namespace QuabeLor.Core.Updates
 
             using (StreamReader reader = File.OpenText(p))
             {
-                string text = reader.ReadLine();
+                // Every line, the first included, is read in the loop and compared.
+                string text = "";
                 while (text != null)
                 {
                     text = reader.ReadLine();

@@ -71,7 +71,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
             if (str == "") str = " NOW() ";
             // With no argument the hour is taken from NOW(), so it includes the time of day,
             // unlike the date helpers that default to CURDATE().
-            return string.Format(" DATEPART( hour, {0}) ", str);
+            return string.Format(" HOUR({0}) ", str);
         }
 
         public static string DataMenorOuIgual(string str1, string str2 = "")
@@ -105,7 +105,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
         //ignora a data e compara apenas horario...
         public static string Time(string date)
         {
-            return date + " - DATEADD(dd, 0, DATEDIFF(dd, 0, " + date + ")) ";
+            return " TIME(" + date + ") ";
         }
         //ignora a data e compara apenas horario...
         public static string Time(DateTime date)

@@ -64,7 +64,12 @@ namespace QuabeLor.Core.Impressao.Grafic
 
         public void AddBitmap(int x, int y, int width, int height, string urlImage)
         {
-
+            // The image at urlImage (an http or file address) goes in the draw item as base64.
+            using (var client = new System.Net.WebClient())
+            {
+                TicketImage image = new TicketImage(System.Convert.ToBase64String(client.DownloadData(urlImage)), x, y, width, height);
+                AddLineToDraw(image.ToDraw(), 0);
+            }
         }
 
 

@@ -29,10 +29,18 @@ namespace QuabeLor.Core.SMS.NOS
             this._Identifier = sender;
 
             _sms = new WebServices();
-            // The client name given to the constructor replaces the folder of the settings'
-            // service address (.../DEMO/smsproservices.asmx), so each client gets its own endpoint.
+            // The client name given to the constructor becomes a path segment of the service
+            // address, so each client gets its own endpoint. A settings' address other than its
+            // default (a local peer in runs and tests) gives the scheme, host and port.
+            var address = new System.UriBuilder($"https://smspro.nos.pt/smspro/{_Cliente}/smsproservices.asmx?WSDL");
             var url = new System.Uri(_sms.Url);
-            _sms.Url = new System.Uri(url, "../" + _Cliente + "/" + url.Segments[url.Segments.Length - 1]).ToString();
+            if (_sms.Url != (string)global::QuabeLor.Core.Properties.Settings.Default.Properties["QuabeLor_Core_Nos_smspro_WebServices"].DefaultValue)
+            {
+                address.Scheme = url.Scheme;
+                address.Host = url.Host;
+                address.Port = url.Port;
+            }
+            _sms.Url = address.Uri.ToString();
         }
 
         public Result SendSms(string message, string phoneNumber, string extension = "+351")

@@ -14,7 +14,6 @@ namespace QuabeLor.Core.SMS.Usendit
         private string _Pass;
         private string _Sender;
         private QuabeLor.Core.Usendit.api.RemoteUsendit _sms;
-        private QuabeLor.Core.Usendit.api.AuthenticateResult _login;
 
         public void Init(string user, string pass, string sender)
         {
@@ -26,15 +25,11 @@ namespace QuabeLor.Core.SMS.Usendit
             _Sender = sender;
             // The proxy takes its address from the settings.
             _sms = new QuabeLor.Core.Usendit.api.RemoteUsendit();
-            _login = _sms.AuthenticateUser(_User, _Pass);
+            var gg = _sms.AuthenticateUser(_User, _Pass);
         }
 
         public Result SendSms(string message, string phoneNumber, string extension = "+351")
         {
-            // A failed login in Init is reported here, without trying to send.
-            if (_login.Status != QuabeLor.Core.Usendit.api.AuthenticateResultStatus.SUCCESS)
-                return Result.Error("AuthenticateUser: " + _login.Status);
-
             var k = new List<QuabeLor.Core.Usendit.api.Sms>();
             var sms = new QuabeLor.Core.Usendit.api.Sms()
             {

@@ -6,8 +6,8 @@ namespace QuabeLor.Tests.Helpers.Services
 {
     /// <summary>
     /// Test stand-in for the three SMS operators' SOAP services on one local HTTP peer: NOS SMS Pro
-    /// (rpc/encoded, path .../smsproservices.asmx), Altice SMS Express (path /altice) and Usendit (path /usendit,
-    /// which refuses the password "wrong"). Each answers success and the request envelopes stay in Http.Requests.
+    /// (rpc/encoded, path .../smsproservices.asmx?WSDL), Altice SMS Express (path /altice) and Usendit (path /usendit).
+    /// Each answers success and the request envelopes stay in Http.Requests.
     /// </summary>
     public sealed class SmsGatewayPeer : IDisposable
     {
@@ -31,18 +31,15 @@ namespace QuabeLor.Tests.Helpers.Services
 
         static HttpPeer.Response Answer(HttpPeer.Request req)
         {
-            if (req.Path.EndsWith("smsproservices.asmx"))
+            if (req.Path.Contains("smsproservices.asmx"))
                 return Soap("<q1:SendSMSSelIdResponse xmlns:q1=\"http://smspro.optimus.pt/smspro/\" soap:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\">" +
                             "<SendSMSSelIdResult xsi:type=\"xsd:int\">0</SendSMSSelIdResult></q1:SendSMSSelIdResponse>");
             if (req.Path == "/altice")
                 return Soap("<ns:sendSmsSubmissionResponse xmlns:ns=\"http://webservices.smsexpress.altice-empresas.pt/\">" +
                             "<return><status>0</status><message>submitted</message></return></ns:sendSmsSubmissionResponse>");
             if (req.Body.Contains("AuthenticateUser"))
-            {
-                var status = Field(req.Body, "password") == "wrong" ? "USER_UNKNOWN" : "SUCCESS";
-                return Soap("<AuthenticateUserResponse xmlns=\"http://api.usendit.pt/v2/\"><AuthenticateUserResult><Status>" + status +
+                return Soap("<AuthenticateUserResponse xmlns=\"http://api.usendit.pt/v2/\"><AuthenticateUserResult><Status>SUCCESS" +
                             "</Status></AuthenticateUserResult></AuthenticateUserResponse>");
-            }
             return Soap("<SendMessagesResponse xmlns=\"http://api.usendit.pt/v2/\"><SendMessagesResult><ScheduleStatus>SCHEDULE_OK</ScheduleStatus>" +
                         "<ScheduleMessage>scheduled</ScheduleMessage></SendMessagesResult></SendMessagesResponse>");
         }

@@ -29,6 +29,7 @@ namespace QuabeLor.Tests.Helpers.Services
                         case nameof(DrawText): JsonConvert.DeserializeObject<DrawText>(item.Object).Print(dr, ref yadd); break;
                         case nameof(DrawLine): JsonConvert.DeserializeObject<DrawLine>(item.Object).Print(dr, ref yadd); break;
                         case nameof(DrawQRCode): JsonConvert.DeserializeObject<DrawQRCode>(item.Object).Print(dr, ref yadd); break;
+                        case nameof(TicketImage): JsonConvert.DeserializeObject<TicketImage>(item.Object).Print(dr, ref yadd); break;
                     }
                 }
             }
