@@ -45,6 +45,7 @@ namespace QuabeLor.Example
                 Validade = new DateTime(2030, 1, 31), Criado = new DateTime(2024, 5, 6, 7, 8, 0), Abertura = new DateTime(2024, 1, 1, 8, 30, 0),
                 Complementos = produtos.Take(1).Select(p => p.ID).ToList(),
                 Descricao = "<p>Lote <b>especial</b></p>", CodigoPostal = "1000-001",
+                TipoDinamico = TipoProduto.Servico, ComplementosDinamicos = produtos.Take(1).Select(p => (int)p.ID).ToArray(),
             });
         }
 

@@ -104,5 +104,9 @@ namespace QuabeLor.Example
 
         [CMultiSelectAjax(typeof(Produto), "Produtos", "Ficha")]
         public List<long> ComplementosAjax { get; set; }
+
+        public TipoProduto TipoDinamico { get; set; }
+
+        public int[] ComplementosDinamicos { get; set; }
     }
 }

@@ -42,6 +42,9 @@ namespace QuabeLor.Tests
             Assert.Equal(mark + "b", (string)page["Data"].Single()["Nome"]);
             long b = (long)page["Data"][0]["ID"];
             long a = (long)JObject.Parse(SitePost.FormString("Produtos/Read", "filter", "Nome~eq~'" + mark + "a'"))["Data"].Single()["ID"];
+            var either = "Nome~eq~'" + mark + "a'~or~Nome~eq~'" + mark + "b'";
+            Assert.Equal(2, (int)JObject.Parse(SitePost.FormString("Produtos/Read", "filter", either))["Total"]);
+            Assert.Equal(b, (long)JObject.Parse(SitePost.FormString("Produtos/Read", "filter", "(" + either + ")~and~Nome~endswith~'b'"))["Data"].Single()["ID"]);
 
             var updated = JObject.Parse(SitePost.FormString("Produtos/Update", "ID", b.ToString(), "Nome", mark + "B", "Preco", "3"));
             Assert.True((bool)updated["Ok"], updated.ToString());

@@ -124,6 +124,10 @@ namespace QuabeLor.Tests
             var cascata = Campo(html, "IDSegundoSubstituto");
             Assert.Contains("\"url\":\"/Ficha/Outros\",\"data\":filterIDSubstituto", cascata);
             Assert.Contains("\"cascadeFrom\":\"IDSubstituto\"", cascata);
+            Assert.Contains("\"dataSource\":[{\"Name\":\"Bem\",\"ID\":\"0\"},{\"Name\":\"Serviço\",\"ID\":\"1\"}],\"value\":\"1\"", Campo(html, "TipoDinamico"));
+            var primeiro = (long)JArray.Parse(Site.GetString("Produtos/GetNamedItemList"))[0]["ID"];
+            Assert.Contains("\"url\":\"/Produtos/GetNamedItemList\"}}},\"change\"", Campo(html, "ComplementosDinamicos"));
+            Assert.Contains("\"value\":[\"" + primeiro + "\"]", Campo(html, "ComplementosDinamicos"));
 
             var outros = JArray.Parse(Site.GetString("Ficha/Outros?id=" + id));
             Assert.DoesNotContain(outros, p => (long)p["ID"] == id);

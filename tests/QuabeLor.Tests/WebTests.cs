@@ -24,6 +24,7 @@ namespace QuabeLor.Tests
 
             Assert.Contains("<title>Teclado</title>", body);
             Assert.Contains("keyboard-container", body);
+            Assert.Contains("<button class=\"letter color-border\" data-role=\"button\" id=\"letterA-lowercase\"", body);
             Assert.EndsWith("</html>", body.Trim());
         }
     }

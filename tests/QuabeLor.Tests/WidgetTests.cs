@@ -25,7 +25,9 @@ namespace QuabeLor.Tests
             AssertContainsAll(body,
                 "id='keyboard-container-kb1'", "id=\"numberUmkb1\"",
                 "id=\"teclado-numerico_container\"", "isNumberWithDecimals: true", "comVirgula: true",
-                "id=\"teclado-moeda_container\"", "startValue: 2,",
+                "kendo.template($('#numeric-keypad-templateId').html())", "<script id=\"numeric-keypad-templateId\" type=\"text/x-kendo-template\">",
+                "id=\"teclado-moeda_container\"", "startValue: 2,", "<script id=\"currency-keypad-templateId\" type=\"text/x-kendo-template\">",
+                "<script id=\"confirm-dialog-window-templateId\" type=\"text/x-kendo-template\">",
                 "class=\"quabelor-numeric-up-down\"", "value=\"3\" data-min=\"1\" data-max=\"20\"",
                 "<h1>Produtos</h1><div class=\"quabelor-list-pager\" data-list-id=\"lista\">", "id=\"lista\"",
                 "id='cesto' class='shopping-basket-container'", "data-grid-id=\"cesto-grid\"",
@@ -34,6 +36,7 @@ namespace QuabeLor.Tests
                 "data-scheduler-id=\"agenda\"", "id=\"agenda-dia\"",
                 "id=\"consola\" class=\"quabelor-user-console\"", "<span class=\"bold\">Ana Lima</span>", "<b>Cartão activo</b>",
                 "<img src=\"/Imagem/View/0\" height=\"80\" />",
+                "<h1 class=\"float-left\">Cantina</h1>", "visible: userModel.nomevisivel\">Rui Sousa</span>",
                 "id='progresso' class='widget-progress-bar'", "id=\"progresso-pg\"");
         }
 
@@ -63,6 +66,8 @@ namespace QuabeLor.Tests
                         "data-widget-viewurl=\"/Widgets/Touch\"", "templateId:'vista-spa'", "data-content-url=\"/Widgets/Touch\"",
                         "id=\"spa\"", "id=\"documento_grid-ajax_grid\"", "btnRGPD",
                         "Listagens " + mark, "Mapas " + mark,
+                        "class=\"k-item k-state-disabled\" data-item-command=\"\" data-level=\"2\" data-onclick=\"\" data-page-title=\"Listagens " + mark,
+                        "Listagens " + mark + "</span><ul class=\"k-group\"><li class=\"k-item\" data-level=\"3\" data-page-title=\"Produtos " + mark,
                         "href=\"/GestorReportViewer/ReportByName/2?name=Produtos.trdx&amp;text=Produtos%20" + mark,
                         "Vendas " + mark);
                 }
@@ -91,6 +96,7 @@ namespace QuabeLor.Tests
             AssertContainsAll(body,
                 "<ul data-role=\"panelbar\" id=\"menu-contexto\">", "href=\"/Alunos/Create\"", "data-onclick=\"abrirAjuda()\"",
                 "<ul data-role=\"menu\" id=\"menu-topo\">", "onclick=\"abrirAjuda()\"",
+                "<div class=\"mainleft\">", "id=\"togglemenuleft\"",
                 "$('#migalhas').quabelorBreadCrumb({homeLink: '/Widgets/Navigation'});",
                 "id='destinatarios' class='selecionar-destinatario-container'", "id=\"destinatariosAnosDropDownList\"",
                 "parentViewModelPropertyName: 'Destinatarios'",

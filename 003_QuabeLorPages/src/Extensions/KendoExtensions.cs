@@ -77,8 +77,8 @@ namespace QuabeLor.Pages.Extensions
         }
 
         /// <summary>
-        /// Each call takes a fresh parameter name, adds its condition with query.Where and binds
-        /// ConvertedValue under that name. ConvertedValue must not be null, because its GetType
+        /// Each call takes a fresh parameter name, binds ConvertedValue under that name and returns
+        /// its condition for the caller's query.Where. ConvertedValue must not be null, because its GetType
         /// supplies the parameter type. An operator not listed leaves filter as "".
         /// </summary>
         public static string TranslateFilterDescriptor<T>(this FilterDescriptor filterDescriptor, IQueryBase<T> query )where T : class, new() 
@@ -130,7 +130,6 @@ namespace QuabeLor.Pages.Extensions
                     filter = filterDescriptor.Member + collate + " LIKE " + concat(new[] { "@" + parameterName, "'%'" });
                     break;
             }
-            query.Where(filter);
             query.Parameters(parameterName, filterDescriptor.ConvertedValue, filterDescriptor.ConvertedValue.GetType());
             return filter;
         }
@@ -222,7 +221,7 @@ namespace QuabeLor.Pages.Extensions
             if (request.Filters != null)
             {
                 var rct = ReflectionCache.Get<T>();
-                request.Filters.ToList().ForEach(w => w.Translate(query));
+                request.Filters.ToList().ForEach(w => query.Where(w.Translate(query)));
             }
         }
 

@@ -111,7 +111,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                 foreach (var grupo in gruposDistintos)
                 {
                     // With several groups, each group gets a bold, disabled, non-clickable header
-                    // under the reports entry, and its reports follow that header. With a single
+                    // under the reports entry, and its reports go under that header. With a single
                     // group, the reports go straight under the reports entry with no header.
                     if (gruposDistintos.Count() > 1)
                     {
@@ -120,12 +120,12 @@ namespace QuabeLor.Pages.HtmlHelpers
 
                         var htmlAttributes = new Dictionary<string, object>
                         {
-                            { "style", "font-weight: bold;pointer-events: none;" }
+                            { "style", "font-weight: bold;pointer-events: none;" },
+                            { "class", "k-state-disabled" }
                         };
 
-                        var second = first.AddChild(grupoNome, "SemSeguranca",
-                            htmlAtributesDictionary: htmlAttributes
-                        );
+                        var second = new DynamicForms.MenuItem { Text = grupoNome, HtmlAtributesDictionary = htmlAttributes };
+                        first.AddChild(second);
 
                         foreach (var report in grupo)
                         {

@@ -16,7 +16,7 @@ namespace QuabeLor.Pages.HtmlHelpers
     public partial class MioWidgetFactory
     {
         /// <summary>
-        /// Renders the configured items as a two-level Kendo PanelBar inside a
+        /// Renders the configured items as a Kendo PanelBar of up to three levels inside a
         /// "context-menu-container" div, followed by a script that runs each item's data-onclick
         /// code on click. A null itemsToRender still yields a valid panel with only the hidden
         /// placeholder item.
@@ -167,6 +167,24 @@ namespace QuabeLor.Pages.HtmlHelpers
                                                         if (itemLevel2.RestartBreadCrumb)
                                                             HtmlAttributes.Add ("data-breadcrumb-restart", "true");
                                                         itemLevel2Builder.LinkHtmlAttributes (HtmlAttributes);
+                                                    }
+                                                    // A level-2 item's children (the reports under a report
+                                                    // group's header) go one level down, with its URL and ajax rules.
+                                                    foreach (QuabeLor.Pages.DynamicForms.MenuItem itemLevel3 in itemLevel2.Childrens)
+                                                    {
+                                                        itemLevel2Builder.Items (level3 =>
+                                                        {
+                                                            var itemLevel3Builder = level3.Add ().Text (itemLevel3.Text).HtmlAttributes (new Dictionary<string, object> { { "data-level", "3" }, { "data-page-title", itemLevel3.Text } });
+                                                            if (string.IsNullOrEmpty (itemLevel3.JavaScriptCall))
+                                                                itemLevel3Builder.Url (Url.Action (itemLevel3.Action, itemLevel3.Controller, itemLevel3.RouteValues));
+                                                            if (itemLevel3.AjaxRequest)
+                                                            {
+                                                                RouteValueDictionary HtmlAttributes = GetDictionaryFromAjaxOptions (itemLevel3.AjaxOptions);
+                                                                HtmlAttributes.Add ("data-prevent-default", "true");
+                                                                HtmlAttributes.Add ("data-page-title", itemLevel3.Text);
+                                                                itemLevel3Builder.LinkHtmlAttributes (HtmlAttributes);
+                                                            }
+                                                        });
                                                     }
                                                 });
                                             }

@@ -5,6 +5,12 @@ namespace QuabeLor.Pages.ViewModels
     /// </summary>
     public class NumericKeypadViewModel : CurrencyKeypadViewModel
     {
+        /// <summary>The numeric keypad's own template (_NumericKeypadTouch).</summary>
+        public NumericKeypadViewModel()
+        {
+            KeypadTemplateId = "numeric-keypad-templateId";
+        }
+
         public bool IsCurrency { get; set; }
 
         public bool IsNumberWithDecimals { get; set; }

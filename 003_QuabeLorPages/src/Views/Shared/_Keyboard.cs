@@ -254,7 +254,7 @@ Write(Html.Raw("<div>"));
             #line 103 "Keyboard.cshtml"
                Write(Html.Kendo().Button()
                     .Name("letter" + keys[i, 1] + "-lowercase").Content(keys[i, 0].ToLower())
-                    .HtmlAttributes(new { button = "letter color-border" })
+                    .HtmlAttributes(new { @class = "letter color-border" })
                     .Events(ev => ev.Click("onClick")));
 
             

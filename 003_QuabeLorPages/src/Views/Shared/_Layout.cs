@@ -4,6 +4,7 @@ namespace QuabeLor.Pages.Views.Shared
     using System;
     using System.Web;
     using System.Web.Mvc;
+    using System.Web.Mvc.Html;
     using System.Web.WebPages;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("RazorGenerator", "2.0.0.0")]
@@ -20,6 +21,9 @@ namespace QuabeLor.Pages.Views.Shared
             WriteLiteral("</title>\r\n</head>\r\n<body>\r\n");
             Write(RenderBody());
             WriteLiteral("\r\n");
+            Write(Html.Partial("_NumericKeypadTouch"));
+            Write(Html.Partial("_CurrencyKeypadTouch"));
+            Write(Html.Partial("_DialogsTemplates"));
             Write(RenderSection("scripts", required: false));
             WriteLiteral("\r\n</body>\r\n</html>\r\n");
         }

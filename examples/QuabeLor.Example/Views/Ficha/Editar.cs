@@ -484,10 +484,32 @@ Write(Html.Editor("CorDinamica", "ColorPickerDynamic", new { Id = "CorDinamica",
             #line hidden
 WriteLiteral("</div>\r\n");
 
-WriteLiteral("    <button type=\"submit\">Guardar</button>\r\n");
+WriteLiteral("    <div class=\"editor-field\" id=\"campo-TipoDinamico\">");
 
             
             #line 48 "..\..\Views\Ficha\Editar.cshtml"
+Write(Html.Editor("TipoDinamico", "DropDownDynamic", new { Id = "TipoDinamico", Name = "TipoDinamico", Value = (int)Model.TipoDinamico, Type = typeof(TipoProduto) }));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("</div>\r\n");
+
+WriteLiteral("    <div class=\"editor-field\" id=\"campo-ComplementosDinamicos\">");
+
+            
+            #line 49 "..\..\Views\Ficha\Editar.cshtml"
+Write(Html.Editor("ComplementosDinamicos", "MultiSelectDynamic", new { Id = "ComplementosDinamicos", Name = "ComplementosDinamicos", Value = Model.ComplementosDinamicos, Type = typeof(Produto) }));
+
+            
+            #line default
+            #line hidden
+WriteLiteral("</div>\r\n");
+
+WriteLiteral("    <button type=\"submit\">Guardar</button>\r\n");
+
+            
+            #line 50 "..\..\Views\Ficha\Editar.cshtml"
 }
 
             

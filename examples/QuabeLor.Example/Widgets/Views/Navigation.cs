@@ -39,6 +39,7 @@ namespace QuabeLor.Example.Widgets.Views
 
             Write(micro.ContextMenu("menu-contexto", menu));
             Write(micro.TopMenu("menu-topo", menu));
+            Write(Html.Partial("_ModuleMenu"));
             Write(micro.BreadCrumb("migalhas", "/Widgets/Navigation"));
             Write(micro.SelectReceiver("destinatarios", new SelectReceiverViewModel { ParentViewModelPropertyName = "Destinatarios" }, "layout"));
             Write(micro.FullCalendar(p =>

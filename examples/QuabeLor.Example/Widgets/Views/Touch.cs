@@ -59,6 +59,7 @@ namespace QuabeLor.Example.Widgets.Views
             Write(micro.UserConsole("consola", "100%", new UserPersonalDetailsViewModel { Nome = "Ana Lima", Turma = "5A", Saldo = "12,50 €", ImageUrl = "~/Content/ana.png" },
                 "<b>Cartão activo</b>", buttons));
             Write(micro.UserPersonalDetails());
+            Write(micro.UserPersonalDetailsFullWidth(new UserPersonalDetailsFullWidthViewModel { Title = "Cantina", IconUrl = "/Content/icons/cantina.svg", Nome = "Rui Sousa", Turma = "7B", Saldo = "3,20 €" }));
             Write(micro.ProgressBar("progresso", "Progresso"));
         }
     }
