@@ -124,7 +124,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                             { "class", "k-state-disabled" }
                         };
 
-                        var second = new DynamicForms.MenuItem { Text = grupoNome, HtmlAtributesDictionary = htmlAttributes };
+                        var second = new DynamicForms.MenuItem { Text = grupoNome, SecurityKey = "SemSeguranca", HtmlAtributesDictionary = htmlAttributes };
                         first.AddChild(second);
 
                         foreach (var report in grupo)
