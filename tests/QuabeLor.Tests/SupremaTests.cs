@@ -55,7 +55,8 @@ namespace QuabeLor.Tests
             };
             var results = new ConcurrentQueue<TerminalTransferResult>();
             var events = new ConcurrentQueue<Event>();
-            v2.OnGetUsers += t => Interlocked.Exchange(ref pending, new List<UserBlob>());
+            int polls = 0;
+            v2.OnGetUsers += t => { Interlocked.Increment(ref polls); return Interlocked.Exchange(ref pending, new List<UserBlob>()); };
             v2.OnGetUsersResult += (t, r) => { r.ForEach(results.Enqueue); return true; };
             v2.OnEvento += (t, e) => { e.ForEach(events.Enqueue); return true; };
 
@@ -79,6 +80,8 @@ namespace QuabeLor.Tests
             Assert.True(ev.AccessAllowed);
             Assert.Equal(AcessoTipos.Entrada, ev.InOut);
             v2.Disconnect();
+            int polled = polls;
+            Assert.False(Wait.Until(() => polls > polled, 2500));
         }
 
         [Fact]
@@ -123,7 +126,8 @@ namespace QuabeLor.Tests
             v2.ResponseServerMatching(0, new UserBlob { v2UserID = "42", name = "Ana" }, seq);
             Assert.Equal("42", device.GetAnswer(seq).UserID);
 
-            Assert.True(v2.UpdateUsers(new List<UserBlob> { new UserBlob { v2UserID = "42" } }).Single().Ok);
+            Assert.True(v2.UpdateUsers(Enumerable.Range(42, 1025).Select(i => new UserBlob { v2UserID = i.ToString() }).ToList()).All(r => r.Ok));
+            Assert.Equal(1025, v2.UsersFromDevice().Dados.Select(b => string.Join(",", b.user.userID)).Distinct().Count());
             Assert.True(v2.RemoveUser(42).Ok);
             Assert.Null(device.GetUser("42"));
             Assert.False(v2.RemoveUser(42).Ok);
@@ -163,6 +167,9 @@ namespace QuabeLor.Tests
             Assert.True(device.GetUser(42, out hdr, out templates));
             Assert.Equal(0x00ABCDEFu, hdr.cardID);
             Assert.Equal(0x1A, hdr.cardCustomID);
+            var updated = v1.UpdateUsers(new List<UserBlob> { new UserBlob { v1UserID = 50, bioTerminalTransferID = 10, fingerChecksum = new ushort[2] }, new UserBlob { bioTerminalTransferID = 11, fingerChecksum = new ushort[2] } });
+            Assert.Equal(new[] { "10:True", "11:False" }, updated.Select(r => r.TerminalTransferID + ":" + r.Ok));
+            Assert.True(device.GetUser(50, out hdr, out templates));
 
             Assert.Equal(new[] { 10, 2 }, batches.Select(b => b.Count));
             var last = batches.Last().Last();
@@ -174,10 +181,14 @@ namespace QuabeLor.Tests
             Assert.True(Wait.Until(() => batches.Count == 3));
             Assert.Equal("43", batches.Last().Single().UserID);
             Assert.False(batches.Last().Single().AccessAllowed);
+
+            v1.Disconnect();
+            device.AddLog(EVENT.EVENT_IDENTIFY_SUCCESS, 44, TnaEvento.TNA_F1);
+            Assert.False(Wait.Until(() => batches.Count == 4, 2500));
         }
 
         [Fact]
-        public void BioStar1_EnrolsAFingerWithTwoScansOnTheTerminal()
+        public void BioStar1_EnrolsAFingerWithTwoScansAndReadsACardOnTheTerminal()
         {
             var device = VirtualTerminal.Add("127.0.0.1", 1472, 5002, BSSDK.BS_DEVICE_ID.BIOENTRY_R2);
             var v1 = new SupremaDeviceV1(new SupremaModel { ID = 5, IP = "127.0.0.1", Porto = 1472 });
@@ -198,6 +209,8 @@ namespace QuabeLor.Tests
             Assert.Equal(77, saved.Item1);
             Assert.Equal(Template(2, 384).Concat(Template(3, 384)), saved.Item2);
             Assert.Equal(1, saved.Item3);
+            device.PutCard(0xABCDEF);
+            Assert.Equal(0xABCDEFu, v1.ReadCardID(77).Dados);
         }
     }
 }

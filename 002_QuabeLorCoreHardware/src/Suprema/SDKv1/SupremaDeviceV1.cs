@@ -433,10 +433,10 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
             _posto = posto;
         }
 
-        public void ReadCardID(long utilizadorID)
+        public ResultBIO<uint> ReadCardID(long utilizadorID)
         {
             var c = new Commands(sdk, Handle, DeviceID, DeviceType);
-            c.ReadCardID();
+            return c.ReadCardID();
         }
 
         public void LoadAllUser(List<UserFingerprint> usersDataBase)
@@ -449,13 +449,22 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
         {
             List<TerminalTransferResult> terminalTransfers = new List<TerminalTransferResult>();
 
+            foreach (var user in users)
+            {
+                var c = new Commands(sdk, Handle, DeviceID, DeviceType);
+                var rt = c.EnrollUser(user);
+                terminalTransfers.Add(new TerminalTransferResult { TerminalTransferID = user.bioTerminalTransferID, UtilizadorID = user.utilizadorID, Ok = rt.Ok, Info = rt.Retorno });
+            }
             return terminalTransfers;
         }
 
 
         public void Disconnect()
         {
-
+            timerReconnect.Stop();
+            timerPooling?.Stop();
+            new Commands(sdk, Handle, DeviceID, DeviceType).DisConnect();
+            Handle = -1;
         }
 
 

@@ -711,7 +711,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
             }
 
             IntPtr pTmpUserIDs = pTmpBlob;
-            BS2UserBlob[] userBlobs = new BS2UserBlob[numLimit];
+            List<BS2UserBlob> userBlobs = new List<BS2UserBlob>();
             Log.Trace($"{Terminal.IP} | Number of users : ({numUser}).");
             for (int i = 0; i < numUser;)
             {
@@ -723,7 +723,9 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
 
 
 
-                err = (BS2ErrorCode)API.BS2_GetUserDatas(this.sdkContext, this.deviceID, pTmpUserIDs, query, userBlobs, 0xFFFF);
+                BS2UserBlob[] lote = new BS2UserBlob[query];
+                err = (BS2ErrorCode)API.BS2_GetUserDatas(this.sdkContext, this.deviceID, pTmpUserIDs, query, lote, 0xFFFF);
+                userBlobs.AddRange(lote);
 
                 if (err == BS2ErrorCode.BS_SDK_SUCCESS)
                 {
@@ -747,7 +749,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
 
             if (err != BS2ErrorCode.BS_SDK_SUCCESS)
             {
-                for (uint i = 0; i < userBlobs.Length; i++)
+                for (int i = 0; i < userBlobs.Count; i++)
                 {
                     if (userBlobs[i].cardObjs != IntPtr.Zero) API.BS2_ReleaseObject(userBlobs[i].cardObjs);
                     if (userBlobs[i].fingerObjs != IntPtr.Zero) API.BS2_ReleaseObject(userBlobs[i].fingerObjs);
@@ -757,7 +759,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
                 return new ResultBIO<BS2UserBlob[]>(null, err);
             }
 
-            return new ResultBIO<BS2UserBlob[]>(userBlobs, err);
+            return new ResultBIO<BS2UserBlob[]>(userBlobs.ToArray(), err);
         }
 
 
@@ -937,6 +939,8 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
         /// </summary>
         public void Disconnect()
         {
+            timerPooling?.Stop();
+            timerReconnect.Stop();
             try
             {
                 if (this.deviceID != 0)
