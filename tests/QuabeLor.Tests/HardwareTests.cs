@@ -48,7 +48,8 @@ namespace QuabeLor.Tests
             {
                 (parts.OfType<MF7>().Single(), new[] { "\x02" + "12345678901234567\r\n\x03" }, "12345678901234"),
                 (parts.OfType<RF3B>().Single(), new[] { "%XY0000123456ZW?" }, "123456"),
-                (parts.OfType<RF125>().Single(), new[] { "\x02" + "0102ABCDEF99\x03" }, "0102ABCDEF"),
+                // An empty frame before the card in the same read: the card is still taken.
+                (parts.OfType<RF125>().Single(), new[] { "\x02\x03\x02" + "0102ABCDEF99\x03" }, "0102ABCDEF"),
                 (parts.OfType<RF125_6H10D>().Single(), new[] { "\x02" + "0102ABCDEF99\x03" }, "ABCDEF"),
                 // Latin-1: a byte above 0x7F keeps its value.
                 (parts.OfType<DiamondBarCode>().Single(), new[] { "junk\x02" + "560123\xC7\r\x03" }, "560123\xC7"),
@@ -184,7 +185,7 @@ namespace QuabeLor.Tests
                 for (int id = 1; id <= 4; id++)
                 {
                     var c = CanCard.Create(conv, 100 + id, id, types[id - 1], modes[id - 1], TipoLeituraCartoes.N_Cartao, AcessoTipos.Indefinido, types[id - 1], 7, 0);
-                    c.OnAccessRequest += req => { lock (requests) requests.Add(req); return Task.FromResult(CanAccessRequestResult.Access(req, true, "", DateTime.Now, req.Sentido)); };
+                    c.OnAccessRequest += req => { lock (requests) requests.Add(req); return Task.FromResult(CanAccessRequestResult.Access(req, req.Serial != "0506", "", new DateTime(2024, 1, 1, 8, 5, 9), req.Sentido)); };
                     c.OnVersaoReceived += (card, v) => { lock (events) events.Add(card.CardID + " version " + v); return Task.FromResult(true); };
                     c.OnDoorRequest += (m, card) => { lock (events) events.Add(card.CardID + " door " + (int)m); return Task.FromResult(true); };
                     c.OnRexRequest += card => { lock (events) events.Add(card.CardID + " rex"); return Task.FromResult(true); };
@@ -207,10 +208,10 @@ namespace QuabeLor.Tests
                     Assert.Equal(SOF + "0001ac132" + EOF, exchange("0001A012034056001"));
                     Assert.Equal("123456", requests[0].Serial);
                     Assert.Equal(AcessoTipos.Entrada, requests[0].Sentido);
-                    // Mxs_K answers with "A" + the verdict byte; Mxs3 (1B18) with "A", 1, the time and its direction.
+                    // Mxs_K answers with "A" + the verdict byte; Mxs3 (1B18) with "A", the verdict, the time, 0 and its direction.
                     Assert.StartsWith(SOF + "0002Ac\x01", exchange("0002a099088001"));
                     Assert.Equal("9988", requests[1].Serial);
-                    Assert.StartsWith(SOF + "0003Ac\x01", exchange("0003ac\x05\x06" + "1"));
+                    Assert.StartsWith(SOF + "0003Ac\x00\x08\x05\x09" + "0\x01", exchange("0003ac\x05\x06" + "1"));
                     Assert.Equal(AcessoTipos.Entrada, requests[2].Sentido);
                     // Mxs_M20: every byte is the card, permit as "a1".
                     Assert.StartsWith(SOF + "0004ac1", exchange("0004A042043"));
@@ -221,19 +222,23 @@ namespace QuabeLor.Tests
                     Assert.Equal(SOF + "0002bc\x01" + "02" + EOF, exchange("0002b001"));
                     Assert.Equal(SOF + "0002Mc2C" + EOF, exchange("0002m"));
 
-                    // Version request: the board's reply is taken as the answer it waited for.
+                    // Version request: a card read while it waits is answered too, and the board's reply is taken as the answer it waited for.
                     cards[1].SendVersaoFWRequest();
                     Assert.Equal(SOF + "0001DcV70" + EOF, pty.ReadUntil(s => s.Contains(EOF)));
+                    pty.Write(SOF + "0001A012034056001" + EOF);
+                    Assert.True(Wait.Until(() => { lock (requests) return requests.Count == 5; }));
                     pty.Write(SOF + "0001DcV2.5" + EOF);
+                    Assert.Equal(SOF + "0001ac132" + EOF, pty.ReadUntil(s => s.Contains(EOF)));
                     Assert.True(Wait.Until(() => { lock (events) return events.Contains("1 version V2.5"); }));
                     lock (events)
                         Assert.Superset(new HashSet<string> { "1 door 2", "2 rex", "2 master" }, new HashSet<string>(events));
 
                     // Maintenance requests left unanswered are reported once the wait times out.
                     cards[1].SendResetUCRequest();
-                    Assert.Contains("0001DcTt", pty.ReadUntil(s => s.Contains(EOF)));
                     cards[4].SendDebugModeRequest(true);
-                    Assert.Contains("0004DcD1", pty.ReadUntil(s => s.Contains(EOF)));
+                    var sent = pty.ReadUntil(s => s.Split('\x7e').Length > 2);
+                    Assert.Contains("0001DcTt", sent);
+                    Assert.Contains("0004DcD1", sent);
                     Assert.True(Wait.Until(() => { lock (errors) return errors.Exists(e => e.Contains("No response") && e.Contains("0001DTt")) && errors.Exists(e => e.Contains("0004DD1")); }, Constantes.WAIT_RESPONSE_TIMEOUT + 3000));
                 }
                 finally
@@ -272,6 +277,9 @@ namespace QuabeLor.Tests
 
                     device.OpenDoor(new TerminalInfo { Leitor = 1, Sentido = AcessoTipos.Entrada });
                     Assert.Equal("%3GSW08AB110000?", peer.ReadUntil(s => s.EndsWith("?")));
+                    // The board drops before its ack: the new connection asks the version again.
+                    peer.Accept();
+                    Assert.Equal("%4GSW02DV?", peer.ReadUntil(s => s.EndsWith("?")));
                     // An acknowledgement of another message (other index and length) is out of sync.
                     peer.Write("%9gsw03?");
                     Assert.True(Wait.Until(() => { lock (errors) return errors.Contains("Out of sync"); }));
@@ -313,6 +321,12 @@ namespace QuabeLor.Tests
                     Assert.Equal("#V*", exchange("##V1**"));
                     // A card without balance gets its session cancelled.
                     Assert.Equal("#c*#E1*", Exchange2(peer, "##c99995678**"));
+                    // Two sessions back to back: the second waits for the first's ack.
+                    peer.Write("##E**");
+                    vending.StartSession(7, 10m);
+                    vending.StartSession(8, 20m);
+                    Assert.Equal("#B01000*", peer.ReadUntil(s => s.Split('*').Length > 2, 1000));
+                    Assert.Equal("#B02000*", exchange("##B**"));
                     lock (log)
                         Assert.Equal(new[] { "card 1234/5678", "product A12 00150", "buy A12 00150 1", "card 9999/5678" }, log);
                 }

@@ -46,6 +46,7 @@ namespace QuabeLor.Tests
                 Assert.Equal("E20000172211014418901234", cards.Last().Serial);
                 Assert.Null(peer.Next(1500));
                 reader.Disconect();
+                Assert.True(Wait.Until(() => peer.Closed));
             }
         }
 

@@ -42,8 +42,9 @@ namespace QuabeLor.Core.Hardware
         protected abstract void DoStop();
 
         /// <summary>
-        /// Takes every complete frame out of Buffer. A parser that throws or returns null (or an
-        /// empty frame) ends the round; the data it left waits for the next change.
+        /// Takes every complete frame out of Buffer while the parser consumes data; null or an empty
+        /// frame is not raised. A parser that consumes nothing ends the round; the data it left
+        /// waits for the next change.
         /// </summary>
         protected void DataChanged()
         {
@@ -67,12 +68,10 @@ namespace QuabeLor.Core.Hardware
                     continue;
                 }
 
-                if (IsEmpty(frame))
-                    return;
+                if (!IsEmpty(frame))
+                    RaiseNewFrame(frame);
 
-                RaiseNewFrame(frame);
-
-                // A parser that returns a frame without consuming anything would loop forever.
+                // A parser that returns without consuming anything would loop forever.
                 if (ReferenceEquals(before, Buffer))
                     return;
             }

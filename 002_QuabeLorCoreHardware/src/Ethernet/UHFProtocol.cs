@@ -61,15 +61,13 @@ namespace QuabeLor.Core.Hardware.Ethernet
                 // $11,V,E,E,SIZE,.....,C#
                 if (s == null) return false;
 
-                var indexOfEOF = s.IndexOf(EOF);
                 Frame = Core.Utils.Parser.Frame(SOF, EOF, ref s, true);
                 var framesData = Frame.Split(',');
 
-                // Fewer than 7 fields means at least one data field is missing; the text up to the
-                // first '#' is dropped so the next call moves past it.
+                // Fewer than 7 fields means at least one data field is missing; Parser.Frame has
+                // already taken the frame out of s, so the next call moves past it.
                 if (framesData.Length < 7)
                 {
-                    s = s.Substring(indexOfEOF + 1);
                     return false;
                 }
 
@@ -90,10 +88,6 @@ namespace QuabeLor.Core.Hardware.Ethernet
                 // check Data and not just the result.
                 if (CRC != crc)
                 {
-
-                    if (s.Length > indexOfEOF + 1)
-                        s = s.Substring(indexOfEOF + 1);
-
                     return true;
                 }
 

@@ -285,6 +285,7 @@ namespace QuabeLor.Core.Hardware.Ethernet
                     }
                 }
 
+                CloseConn();
                 bInit = false;
                 bConnState = false;
                 this.Raise(InfoTerminal, TipoLog.Disconnect);

@@ -289,30 +289,32 @@ namespace QuabeLor.Core.Hardware.CAN.Models
 
         /// <summary>
         /// Sends from the front of the list only. The frame is removed after it is sent, or, when a
-        /// reply is expected, after the reply arrives or the timeout passes. The whole wait runs
-        /// inside the FramesToSend lock, so AddCommandToSend blocks for up to
-        /// WAIT_RESPONSE_TIMEOUT.
+        /// reply is expected, after the reply arrives or the timeout passes. The frame is taken
+        /// under the FramesToSend lock and sent after releasing it, so AddCommandToSend never waits
+        /// for the reply.
         /// </summary>
         internal void CheckMessageToSend()
         {
             while (threadListenFramesToSendRunnig)
             {
+                CanFrame currentFrame = null;
                 FramesToSend.Locked(list =>
                 {
                     if (list.Count > 0)
-                    {
-                        CanFrame currentFrame = list.ElementAt(0);
-                        QuabeLor.Core.Hardware.CAN.Enums.CommandTypes tipoFrame = GetSendFrameType(currentFrame);
-                        if (ShouldWaitResponse(currentFrame, tipoFrame))
-                        {
-                            SendRequestWaitResponse(currentFrame, tipoFrame);
-                        }
-                        else
-                        {
-                            SendRequestNoResponse(currentFrame);
-                        }
-                    }
+                        currentFrame = list.ElementAt(0);
                 });
+                if (currentFrame != null)
+                {
+                    QuabeLor.Core.Hardware.CAN.Enums.CommandTypes tipoFrame = GetSendFrameType(currentFrame);
+                    if (ShouldWaitResponse(currentFrame, tipoFrame))
+                    {
+                        SendRequestWaitResponse(currentFrame, tipoFrame);
+                    }
+                    else
+                    {
+                        SendRequestNoResponse(currentFrame);
+                    }
+                }
 
                 // Polls every 10 ms instead of using a signal, so this thread does not hold the
                 // lock continuously.
@@ -328,6 +330,7 @@ namespace QuabeLor.Core.Hardware.CAN.Models
         {
             while (threadListenFramesToReceiveRunnig)
             {
+                List<CanFrame> framesToHandle = new List<CanFrame>();
                 FramesReceived.Locked(list =>
                 {
                     for (int i = list.Count - 1; i >= 0; i--)  // Alterado de if para for para check dos comandos
@@ -337,11 +340,11 @@ namespace QuabeLor.Core.Hardware.CAN.Models
                         if (tipoFrameReceived != QuabeLor.Core.Hardware.CAN.Enums.CommandTypes.Unknown)
                         {
                             // A frame of the awaited type stays in the list for
-                            // IsResponseReceived. Any other type is handled here as an unsolicited
-                            // message from the board.
+                            // IsResponseReceived. Any other type is taken out and handled below,
+                            // after releasing the lock, as an unsolicited message from the board.
                             if (!IsWaitingResponse || (IsWaitingResponse && tipoFrameReceived != WaitingResponseType))
                             {
-                                HandleMessageReceivedFromCard(frameReceived, tipoFrameReceived);
+                                framesToHandle.Add(frameReceived);
                                 list.Remove(frameReceived);
                             }
                         }
@@ -353,6 +356,8 @@ namespace QuabeLor.Core.Hardware.CAN.Models
                     }
 
                 });
+                foreach (CanFrame frameReceived in framesToHandle)
+                    HandleMessageReceivedFromCard(frameReceived, GetReceivedFrameType(frameReceived));
 
                 Thread.Sleep(10);
             }

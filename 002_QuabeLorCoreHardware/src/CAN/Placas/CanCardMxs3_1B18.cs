@@ -152,7 +152,7 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
         public override void SendEntradasResponse(CanAccessRequestResult res)
         {
             string cmd = "A";
-            string data = GetAccessResultFrame() + GetHora(DateTime.Now) + "0" + GetSentidoFrame(res.Sentido);
+            string data = GetAccessResultFrame(res.AccessResult) + GetHora(res.Hora) + "0" + GetSentidoFrame(res.Sentido);
             CanFrame frame = CanFrame.Create(0, CardID, cmd, data);
             AddCommandToSend(frame);
         }
@@ -245,10 +245,10 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
             hora += ((char)dt.Second).ToString();
             return hora;
         }
-        private string GetAccessResultFrame()
+        private string GetAccessResultFrame(AccessResults result)
         {
-            //01 permitido
-            return "\x01";
+            //01 permitido, 00 negado
+            return ((char)result).ToString();
         }
     }
 }

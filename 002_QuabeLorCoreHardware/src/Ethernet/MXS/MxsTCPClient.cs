@@ -205,7 +205,10 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
                 if (timerPing != null)
                     timerPing.Enabled = (arg2 == ConnectionStatus.Connected);
                 if (arg2 == ConnectionStatus.Disconnected || arg2 == ConnectionStatus.ControlledDisconnection || arg2 == ConnectionStatus.ClosedByHost || arg2 == ConnectionStatus.DownAfterTimeout || arg2 == ConnectionStatus.Error)
+                {
                     Messages.Locked(p => p.Clear());
+                    timeOutTimer.Stop();
+                }
             }
             catch (Exception ex)
             {

@@ -128,6 +128,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.Vending
 
         protected void SendMessage(string msg)
         {
+            timeOutTimer.Start();
             this.connection.Send(msg.ToString());
             Log.Trace(ipp+" | SendMessage:" + msg.ToString());
             this.OnDebug(this,"Send: "+msg.ToString());

@@ -23,8 +23,10 @@ namespace QuabeLor.Tests.Helpers.Hardware
 
         public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
 
+        /// <summary>Takes the driver's next connection, closing the one before.</summary>
         public void Accept(int timeoutMs = 5000)
         {
+            client?.Close();
             if (!listener.Server.Poll(timeoutMs * 1000, SelectMode.SelectRead))
                 throw new TimeoutException("the driver did not connect");
             client = listener.AcceptSocket();

@@ -26,6 +26,9 @@ namespace QuabeLor.Tests.Helpers.Sdk
             new Thread(Serve) { IsBackground = true }.Start();
         }
 
+        /// <summary>Set once the host closed the link.</summary>
+        public bool Closed { get; private set; }
+
         public int Port
         {
             get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
@@ -50,6 +53,7 @@ namespace QuabeLor.Tests.Helpers.Sdk
             catch (Exception)
             {
             }
+            Closed = true;
         }
 
         /// <summary>The next command the host sent, or null after the timeout.</summary>
