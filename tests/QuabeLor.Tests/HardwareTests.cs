@@ -400,16 +400,16 @@ namespace QuabeLor.Tests
             var sent = new mXReaderSendedFrame { TOF = MxRSendedFrameTypes.CardResponse, SN = 0x1A, Data = new[] { "1", "AB" } }.ToString();
             Assert.Equal("$2,0,1A,0,4,1,AB," + mXReaderRecivedFrame.CalculaCRC("$2,0,1A,0,4,1,AB,", 16).ToString("X") + "#", sent);
             Assert.Equal(0x24 ^ 0x31 ^ 0x2C, mXReaderRecivedFrame.CalculaCRC("$1,", 2));
-            var data = "noise" + sent + "$1,0,2,0,1,9,00#";
+            // A bad-CRC frame and a short one leave the good frame that follows them in the buffer whole.
+            var data = "noise$1,0,2,0,1,9,00#$1,0,2#" + sent;
+            var bad = mXReaderRecivedFrame.Parse(ref data);
+            Assert.NotNull(bad);
+            Assert.Null(bad.Data);
+            Assert.Null(mXReaderRecivedFrame.Parse(ref data));
             var frame = mXReaderRecivedFrame.Parse(ref data);
             Assert.Equal(MxRRecivedFrameTypes.IOChange, frame.TOF);
             Assert.Equal(0x1Au, frame.SN);
             Assert.Equal(new[] { "1", "AB" }, frame.Data);
-            var bad = mXReaderRecivedFrame.Parse(ref data);
-            Assert.NotNull(bad);
-            Assert.Null(bad.Data);
-            var few = "$1,0,2#";
-            Assert.Null(mXReaderRecivedFrame.Parse(ref few));
 
             // Plates from the camera's XML.
             var xml = "<Plates version=\"2.0\" xmlns=\"http://www.std-cgi.com/ver20/XMLSchema\"><Plate><captureTime>20240102T0304055000</captureTime>"

@@ -429,14 +429,17 @@ namespace QuabeLor.Core.Hardware.Ethernet.Vending
                     inStartup = true;
                 }
 
-                // After any kind of disconnect the queue is cleared, so messages are not replayed
-                // to a new session.
+                // After any kind of disconnect the queue is cleared and the reply timeout stopped, so
+                // messages are not replayed to a new session nor does a stale timeout drop it.
                 if (connectionStatus == ConnectionStatus.ConnectingFailed ||
                     connectionStatus == ConnectionStatus.ConnectionRefused ||
                     connectionStatus == ConnectionStatus.ConnectionFailed ||
                     connectionStatus == ConnectionStatus.ConnectionLost ||
                     connectionStatus == ConnectionStatus.Disconnected)
+                {
                     Messages.Locked(p => p.Clear());
+                    timeOutTimer.Stop();
+                }
             }
             catch (Exception ex)
             {
