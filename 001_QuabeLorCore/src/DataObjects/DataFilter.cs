@@ -18,7 +18,7 @@ namespace QuabeLor.Core.DataObjects
 		/// </summary>
 		protected internal string GetFilter(string tableName)
 		{
-			return tableName + "." + ColumnName + " IN (" + string.Join(",", Values) + ")";
+			return tableName + "." + ColumnName + " IN (" + (Values.Count == 0 ? "NULL" : string.Join(",", Values)) + ")";
 		}
 	}
 }
