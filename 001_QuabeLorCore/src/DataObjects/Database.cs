@@ -423,7 +423,7 @@ namespace QuabeLor.Core.DataObjects
                     return GetKeyValueParameters(kvs);
 
                 if (pars.GetType().IsArray)
-                    return GetArrayParameters(pars as object[], query);
+                    return GetArrayParameters(((Array)pars).Cast<object>().ToArray(), query);
                 return GetDynamicParameters(pars);
             }
         }
@@ -476,11 +476,11 @@ namespace QuabeLor.Core.DataObjects
                .Select(x =>
                {
                    var param = Provider.CreateParameter();
-                   // The type is read from the element itself, so a null element throws here
-                   // before ConvertIfNeeded can turn it into DBNull.
-                   param.DbType = GetDbType(p[x].GetType());
+                   // The type is read from the element itself; a null element keeps the
+                   // provider's default type and is sent as DBNull.
+                   if (p[x] != null) param.DbType = GetDbType(p[x].GetType());
                    param.ParameterName = "p" + x;
-                   param.Value = ConvertIfNeeded(p[x].GetType(), p[x]);
+                   param.Value = p[x] == null ? DBNull.Value : ConvertIfNeeded(p[x].GetType(), p[x]);
                    return param;
                }).ToArray();
 
