@@ -38,7 +38,11 @@ namespace QuabeLor.Core.DataObjects
             // Single-user mode with rollback immediate ends other sessions so the restore can take
             // exclusive access. The folder argument is the full backup file path.
             string restoreQuery = @"use master; ALTER DATABASE {0} SET SINGLE_USER WITH ROLLBACK IMMEDIATE;RESTORE DATABASE {0} FROM DISK = N'{1}' ";
-            DB.ExecuteNonQuery(string.Format(restoreQuery, QuoteName(name), QuoteString(folder)), null, false);
+            using (var conn = DB.OpenDBConnection())
+            {
+                // Same one-hour allowance as the backup, since a restore can run as long.
+                DB.ExecuteNonQuery(conn, string.Format(restoreQuery, QuoteName(name), QuoteString(folder)), null, false, 3600);
+            }
 
         }
 
