@@ -256,13 +256,13 @@ namespace QuabeLor.Core.DataObjects
         }
 
         /// <summary>
-        /// Produces one row per calendar day from inicio to fim inclusive. TimeSpan.Days drops
-        /// partial days, e.g. 1 Mar 10:00 to 3 Mar 09:00 counts 1, so only two rows.
+        /// Produces one row per calendar day from inicio to fim inclusive. Only the dates are
+        /// counted, e.g. 1 Mar 10:00 to 3 Mar 09:00 gives three rows.
         /// </summary>
         public static string DateSequenceTable(DateTime inicio, DateTime fim, string name = "")
         {
             var ret = "";
-            var difDays = (fim - inicio).Days;
+            var difDays = (fim.Date - inicio.Date).Days;
             for (var i = 0; i <= difDays; i++)
             {
                 ret += "SELECT CAST(" + Data(inicio.AddDays(i)) + " as DateTime)  as Data ";

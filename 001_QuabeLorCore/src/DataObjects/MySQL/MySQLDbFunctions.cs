@@ -146,9 +146,9 @@ namespace QuabeLor.Core.DataObjects.MySQL
         public static string DateSequenceTable(DateTime inicio, DateTime fim, string name = "")
         {
             string query = "";
-            // Days counts whole days only: from 1 March 10:00 to 3 March 09:00 gives 1, so two
+            // Only the dates are counted: from 1 March 10:00 to 3 March 09:00 gives 2, so three
             // rows.
-            int dias = (fim - inicio).Days;
+            int dias = (fim.Date - inicio.Date).Days;
 
             // The range is inclusive at both ends; with fim before inicio dias is negative and the
             // query stays empty.
