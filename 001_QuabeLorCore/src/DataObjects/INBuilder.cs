@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 
 namespace QuabeLor.Core.DataObjects
@@ -78,9 +79,9 @@ namespace QuabeLor.Core.DataObjects
         /// <returns></returns>
         public string Where()
         {
-            // An empty or null list renders IN (null). That matches no rows, and NOT IN (null)
-            // also matches none.
-            if (isNull || Params.Count == 0) return this.PropertyName + GetStringInOrNotIn() + " (null) ";
+            // An empty or null list renders IN (null), which matches no rows; for NOT IN it
+            // renders a condition that matches every row.
+            if (isNull || Params.Count == 0) return this._isNotIn ? " (1 = 1) " : this.PropertyName + GetStringInOrNotIn() + " (null) ";
 
             return this.PropertyName + GetStringInOrNotIn() + " ( " + string.Join(",", this.Params.Select(p => "@" + p)) + ")";
         }
@@ -91,11 +92,18 @@ namespace QuabeLor.Core.DataObjects
         /// <returns></returns>
         public string WhereWithParameters()
         {
-            if (isNull || List.Count == 0) return this.PropertyName + GetStringInOrNotIn() + " (null) ";
+            if (isNull || List.Count == 0) return this._isNotIn ? " (1 = 1) " : this.PropertyName + GetStringInOrNotIn() + " (null) ";
 
             // Values are written inline. Strings are quoted with single quotes doubled; any other
-            // type is written with ToString.
-            return this.PropertyName + GetStringInOrNotIn() + " ( " + string.Join(",", Enumerable.Range(0, List.Count).Select(j => typeof(T) == typeof(string) ? "'" + Convert.ToString(List[j]).Replace("'", "''") + "'" : List[j].ToString())) + ")";
+            // type is written with FormatValue.
+            return this.PropertyName + GetStringInOrNotIn() + " ( " + string.Join(",", Enumerable.Range(0, List.Count).Select(j => typeof(T) == typeof(string) ? "'" + Convert.ToString(List[j]).Replace("'", "''") + "'" : FormatValue(List[j]))) + ")";
+        }
+
+        private static string FormatValue(object value)
+        {
+            if (value == null) return "null";
+            if (value is DateTime) return "'" + ((DateTime)value).ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture) + "'";
+            return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }
