@@ -98,9 +98,9 @@ namespace QuabeLor.Core.DataObjects
             {
                 if (!NotMapped.Exists(pi))
                 {
-                    // With checkExistance the match is on the view model property name, yet the
-                    // write below uses the column name.
-                    if (!checkExistance || (checkExistance && M.Properties.Any(p => p.Name == pi.Name)))
+                    // With checkExistance the match is on the column name, the same name the
+                    // write below uses.
+                    if (!checkExistance || (checkExistance && M.Properties.Any(p => p.Name == ColumnAttribute.GetName(pi))))
                     {
                         // The view model name is mapped onto the model column name, the reverse of
                         // ViewModelFromModel.
