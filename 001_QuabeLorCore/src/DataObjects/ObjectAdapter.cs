@@ -257,9 +257,9 @@ namespace QuabeLor.Core.DataObjects
         private List<KeyValuePair<string, Action<DbDataReader, T>>> GetReaders(DbDataReader dataReader)
         {
             List<KeyValuePair<string, Action<DbDataReader, T>>> res = null;
-            // When the counts match, every reader is used without checking names, so a missing
-            // column throws at GetOrdinal.
-            if (dataReader.FieldCount == this.Readers.Count)
+            // When the counts match and every reader's column is present, all readers are used.
+            if (dataReader.FieldCount == this.Readers.Count
+                && this.Readers.Keys.All(k => Enumerable.Range(0, dataReader.FieldCount).Any(i => string.Equals(dataReader.GetName(i), k, StringComparison.OrdinalIgnoreCase))))
             {
                 res = Readers.ToList();
             }
