@@ -158,7 +158,7 @@ namespace QuabeLor.Core.DataObjects
                 if (NotMapped.Exists(prop)) continue;
                 // DataTable columns cannot be Nullable<T>, so the underlying type is used. Null
                 // values are stored as DBNull in the row loop.
-                table.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
+                table.Columns.Add(prop.Name, GetDbTypeInternal(prop.PropertyType) == DbType.Binary ? typeof(byte[]) : (Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType));
                 bcopy.ColumnMappings.Add(prop.Name, prop.Name);
             }
 
@@ -172,7 +172,7 @@ namespace QuabeLor.Core.DataObjects
                     if (!GetDbTypeInternal(prop.PropertyType).HasValue) continue;
                     if (NotMapped.Exists(prop)) continue;
                     object o = prop.GetValue(item, null);
-                    row[prop.Name] = o ?? DBNull.Value;
+                    row[prop.Name] = o is System.Drawing.Image ? new System.Drawing.ImageConverter().ConvertTo(o, typeof(byte[])) : (o ?? DBNull.Value);
                 }
                 table.Rows.Add(row);
             }
