@@ -72,6 +72,7 @@ namespace QuabeLor.Core.DataObjects
                     break;
 
                 case ExpressionType.Or:
+                case ExpressionType.OrElse:
                     sb.Append(" OR ");
                     break;
 
