@@ -12,6 +12,8 @@ namespace QuabeLor.Core.DataObjects
         Func<object, object> Getter;
         Action<object, object> Setter;
         Nullable<long> LastKey;
+        // What the parent's key property takes for no reference: 0 for a long key, else null.
+        object NoKey;
 
 
 
@@ -31,6 +33,7 @@ namespace QuabeLor.Core.DataObjects
             var p = AdapterCache.Instance.Get(parent.GetType()).GetAcessor(propertyName);
             this.Getter = p.Get;
             this.Setter = p.Set;
+            this.NoKey = p.PropertyType == typeof(long) ? (object)0L : null;
             // A LastKey of -1 never equals a real key, so the first read always loads the value.
             this.LastKey = -1;
 
@@ -53,7 +56,7 @@ namespace QuabeLor.Core.DataObjects
                     if (isLoaded && LastKey == currentKey && _Value != null) return _Value;
 
                     // Key 0 means no reference.
-                    if (currentKey == 0) _Value = null;
+                    if (currentKey == null || currentKey == 0) _Value = null;
                     else if (currentKey != null) _Value = Context.FindByKey<T>(currentKey.Value);
 
 
@@ -71,12 +74,17 @@ namespace QuabeLor.Core.DataObjects
             set
             {
                 // Assigning a value writes its ID into the parent's key property, so the cache
-                // stays valid. Assigning null changes only the cached value.
+                // stays valid. Assigning null clears the parent's key property.
                 _Value = value;
                 if (value != null)
                 {
                     Setter(Parent, value.ID);
                     LastKey = value.ID;
+                }
+                else
+                {
+                    Setter(Parent, NoKey);
+                    LastKey = null;
                 }
 
                 isLoaded = true;
