@@ -201,7 +201,7 @@ namespace QuabeLor.Core.DataObjects
             var rang = new List<T>(values);
             rang.ForEach(SetReference);
 
-            internalList.AddRange(values);
+            internalList.AddRange(rang);
             containsChanges = true;
         }
 
