@@ -21,7 +21,7 @@ namespace QuabeLor.Core.DataViewers
 		public object Value { get; set; }
 
 		/// <summary>
-		/// Only parameters with a non-null Value are bound.
+		/// Null parameters are bound as DBNull, or written as null for MultiSelect.
 		/// </summary>
 		public List<NamedItem> GetValues(List<DataViewParameter> parameters)
 		{
@@ -32,6 +32,10 @@ namespace QuabeLor.Core.DataViewers
 			{
 				if (item.Value == null)
 				{
+					if (item.Type != DataViewParameterTypes.MultiSelect)
+						values.Add(new SqlParameter { ParameterName = item.Name, DbType = item.GetDbType(), Value = DBNull.Value });
+					else
+						query = query.Replace("@" + item.Name, "null");
 					continue;
 				}
 				if (item.Type != DataViewParameterTypes.MultiSelect)

@@ -91,10 +91,14 @@ namespace QuabeLor.Core.DataViewers
 
 			foreach (var item in parameters)
 			{
-				// Null parameters are skipped, unlike GetQuery and GetColumns, which bind them as
-				// DBNull.
+				// Null parameters are bound as DBNull, or written as null for MultiSelect, as in
+				// GetQuery and GetColumns.
 				if (item.Value == null)
 				{
+					if (item.Type != DataViewParameterTypes.MultiSelect)
+						values.Add(new SqlParameter { ParameterName = item.Name, DbType = item.GetDbType(), Value = DBNull.Value });
+					else
+						query = query.Replace("@" + item.Name, "null");
 					continue;
 				}
 				if (item.Type != DataViewParameterTypes.MultiSelect)
