@@ -31,7 +31,7 @@ namespace QuabeLor.Core.Extensions
         /// </summary>
         /// <param name="paramName">The parameter name</param>
         /// <param name="paramValue">The parameter value</param>
-        /// <param name="urlEncode">True to do the UrlEncode on the new value - default is true.</param>
+        /// <param name="urlEncode">Not used: the query's ToString encodes each value once.</param>
         /// <returns>A Uri with the new parameter value</returns>
         public static Uri AddOrUpdateQueryParameter(this Uri url, string paramName, string paramValue, bool urlEncode = true)
         {
@@ -41,7 +41,7 @@ namespace QuabeLor.Core.Extensions
         /// <summary>
         /// Add or Updates a new value to the current Uri, so it does not replace all the parameters.
         /// </summary>
-        /// <param name="urlEncode">True to do the UrlEncode on the new values - default is true.</param>
+        /// <param name="urlEncode">Not used: the query's ToString encodes each value once.</param>
         /// <returns>A Uri with the new parameter values</returns>
         public static Uri AddOrUpdateQueryParameters(this Uri url, Dictionary<string, string> pars, bool urlEncode = true)
         {
@@ -50,7 +50,7 @@ namespace QuabeLor.Core.Extensions
             var query = HttpUtility.ParseQueryString(uri.Query, Encoding.UTF8);
 
             foreach (var par in pars)
-                query[par.Key] = urlEncode ? HttpUtility.UrlEncode(par.Value) : par.Value;
+                query[par.Key] = par.Value;
 
             uri.Query = query.ToString();
 
