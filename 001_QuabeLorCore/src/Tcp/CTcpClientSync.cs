@@ -82,18 +82,27 @@ namespace QuabeLor.Core.Tcp
             {
                 response = "";
 
-                if (!Send(data)) return false;
-
                 byte[] bytesReceived = new byte[1024];                                                 
+
+                // Discard any leftover of an earlier reply so it is not taken as this reply.
+                while (_client.Available > 0) _client.Receive(bytesReceived);
+
+                if (!Send(data)) return false;
                 
                 // Poll takes microseconds, so this waits 2 seconds; if nothing arrives, the method
                 // still returns true with an empty response.
                 if (_client.Poll(2*1000*1000, SelectMode.SelectRead))                
                 {
-                    // A single read of at most 1024 bytes; a longer or split reply is cut short.
+                    // Reads everything already received; a segment arriving later is not awaited.
                     int bytes = _client.Receive(bytesReceived);
                     
                     response = Encoding.ASCII.GetString(bytesReceived, 0, bytes);
+
+                    while (bytes > 0 && _client.Available > 0)
+                    {
+                        bytes = _client.Receive(bytesReceived);
+                        response += Encoding.ASCII.GetString(bytesReceived, 0, bytes);
+                    }
                 }
 
                 return true;
