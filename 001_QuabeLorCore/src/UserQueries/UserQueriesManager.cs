@@ -46,8 +46,8 @@ namespace QuabeLor.Core.UserQueries
         {
             var relations = AllRelations().Where(r => fileNames.Contains(r.LeftView)).ToList();
             // A relation whose RightView has no matching file yields null here, and the filter
-            // then throws on p.FileName.
-            return relations.Select(p => AllViews().FirstOrDefault(v => v.FileName == p.RightView)).Where(p => !fileNames.Contains(p.FileName)).ToList();
+            // then drops it.
+            return relations.Select(p => AllViews().FirstOrDefault(v => v.FileName == p.RightView)).Where(p => p != null && !fileNames.Contains(p.FileName)).ToList();
         }
 
         public static List<UserView> ByGroup(string groupName)
