@@ -149,6 +149,9 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
                 case CommandTypes.Access:
                     handleAcessRequestReceived(frameReceived);
                     break;
+                case CommandTypes.Door:
+                    SendPortasResponse(frameReceived.Data);
+                    break;
                 case CommandTypes.Rex:
                     handleRexRequestReceived(frameReceived);
                     break;
