@@ -263,7 +263,7 @@ namespace QuabeLor.Core.Hardware.CAN.Placas
 
         public override void SendMasterResponse()
         {
-            String Cmd = "M";
+            String Cmd = "m";
             string data = "";
 
             var frame = CanFrame.Create(0, CardID, Cmd, data);
