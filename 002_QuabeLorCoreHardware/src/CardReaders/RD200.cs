@@ -49,6 +49,7 @@ namespace QuabeLor.Core.Hardware.CardReaders
 
         public override void Start()
         {
+            Stopping = false;
             timerCheck.Start();
         }
 
