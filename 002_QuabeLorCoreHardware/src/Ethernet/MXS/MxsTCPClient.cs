@@ -96,7 +96,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.MXS
                         // queue, so it is sent but not kept.
                         if (NeedAck)
                             p.Add(msg);
-                        SendMessage(msg);
+                        SendMessage(NeedAck ? p[0] : msg);
                     }
                     else
                         p.Add(msg);
