@@ -231,7 +231,10 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
                 List<TerminalTransferResult> result = new List<TerminalTransferResult>();
                 foreach (UserBlob user in users)
                 {
-                    ResultBIO<bool> resultBIO = UserToEnroll(user);
+                    UserBlob blob = user;
+                    if (Refeicoes.ContainsKey(user.userID))
+                        blob.accessGroupId = new List<uint>() { 1 };
+                    ResultBIO<bool> resultBIO = UserToEnroll(blob);
                     if (resultBIO.Ok)
                     {
                         if (serviceUserBlobs.ContainsKey(user.userID))
@@ -279,7 +282,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
         }
 
         /// <summary>
-        /// Called for every recent authentication or denial event, including failures and denials.
+        /// Called for every recent successful authentication event.
         /// A user holding a pending meal has group access removed on the terminal and is dropped
         /// from Refeicoes, so the next meal needs a new grant.
         /// </summary>
@@ -334,9 +337,10 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
                 ub.accessGroupId.Add(1);
                 ResultBIO<bool> resultBIO = UserToEnroll(ub);
                 
-                // The user is recorded as granted even when enrolment failed, so a failed grant is
-                // not retried until that user leaves the pending list.
-                Refeicoes.Add(id, 1);
+                // The user is recorded as granted only when enrolment succeeded, so a failed grant
+                // is retried on the next refresh.
+                if (resultBIO.Ok)
+                    Refeicoes.Add(id, 1);
             }
 
             // Removal is collected first, because removing entries from a dictionary while
@@ -370,8 +374,8 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
         }
 
         /// <summary>
-        /// Reads new terminal events in pages of up to 1024. For each recent authentication or
-        /// denial event it hands the user to AcessoRefeitorio.
+        /// Reads new terminal events in pages of up to 1024. For each recent successful
+        /// authentication event it hands the user to AcessoRefeitorio.
         /// </summary>
         private void getLog()
         {
@@ -421,17 +425,20 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
                         // example, every VERIFY_SUCCESS variant under one case.
                         switch ((BS2EventCodeEnum)(item.code & 0xFF00))
                         {
-                            case BS2EventCodeEnum.VERIFY_SUCCESS:
                             case BS2EventCodeEnum.VERIFY_FAIL:
-                            case BS2EventCodeEnum.VERIFY_DURESS:
-                            case BS2EventCodeEnum.IDENTIFY_SUCCESS:
                             case BS2EventCodeEnum.IDENTIFY_FAIL:
-                            case BS2EventCodeEnum.IDENTIFY_DURESS:
                             case BS2EventCodeEnum.ACCESS_DENIED:
                             case BS2EventCodeEnum.ACCESS_DENIED_ACCESS_GROUP:
                             case BS2EventCodeEnum.ACCESS_DENIED_DISABLED:
                             case BS2EventCodeEnum.ACCESS_DENIED_EXPIRED:
                             case BS2EventCodeEnum.ACCESS_DENIED_SCHEDULED_LOCK:
+                                // Refused attempts leave the grant in place.
+                                break;
+
+                            case BS2EventCodeEnum.VERIFY_SUCCESS:
+                            case BS2EventCodeEnum.VERIFY_DURESS:
+                            case BS2EventCodeEnum.IDENTIFY_SUCCESS:
+                            case BS2EventCodeEnum.IDENTIFY_DURESS:
 
                                 // The userID field is a fixed buffer padded with NUL bytes.
                                 // Trimming makes it comparable with the dictionary keys, and an
@@ -483,9 +490,8 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
             }
 
             IntPtr ptr = pUsers;
-            // Only 1024 slots exist, and every page writes from slot 0, so with more users only
-            // the last page survives.
-            BS2UserBlob[] users = new BS2UserBlob[userCount];
+            // Each page is read into its own buffer and copied to its place in the full array.
+            BS2UserBlob[] users = new BS2UserBlob[totalNumOfUsers];
             Log.Trace("Number of users : ({0}).", totalNumOfUsers);
 
             uint count;
@@ -500,9 +506,11 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
 
                 // Page size here is 1024 IDs. The ID list is stepped by 32 bytes per ID, the fixed
                 // userID length.
-                result = (BS2ErrorCode)API.BS2_GetUserDatas(sdkContext, deviceID, ptr, count, users, 0xFFFF);
+                BS2UserBlob[] page = new BS2UserBlob[count];
+                result = (BS2ErrorCode)API.BS2_GetUserDatas(sdkContext, deviceID, ptr, count, page, 0xFFFF);
                 if (result == BS2ErrorCode.BS_SDK_SUCCESS)
                 {
+                    Array.Copy(page, 0, users, index, count);
                     index += count;
                     ptr += (Int32)count * 32;
                 }
@@ -709,6 +717,20 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
 
         public void Dispose()
         {
+            timerReconnect.Stop();
+            timerReconnect.Dispose();
+            if (timerPooling != null)
+            {
+                timerPooling.Elapsed -= this.TimerPooling_Elapsed;
+                timerPooling.Stop();
+                timerPooling.Dispose();
+            }
+            if (sdkContext != IntPtr.Zero)
+            {
+                API.BS2_DisconnectDevice(sdkContext, deviceID);
+                API.BS2_ReleaseContext(sdkContext);
+                sdkContext = IntPtr.Zero;
+            }
         }
 
         private ResultBIO<bool> SetAuthConfig()

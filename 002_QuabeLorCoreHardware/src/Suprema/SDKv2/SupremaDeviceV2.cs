@@ -517,9 +517,10 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
 
                 ResultBIO<Boolean> result = UserToEnroll(ut);
 
-                // The user is marked as granted even when the enrol failed, so no new attempt is
-                // made until the user leaves the list.
-                Refeicoes.Add(user, 1);
+                // The user is recorded as granted only when enrolment succeeded, so a failed grant
+                // is retried on the next refresh.
+                if (result.Ok)
+                    Refeicoes.Add(user, 1);
 
             }
 
@@ -954,6 +955,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
 
         public void Dispose()
         {
+            Disconnect();
         }
 
         /// <summary>
