@@ -76,6 +76,8 @@ namespace QuabeLor.Core.Hardware.Ethernet
                         if (!CReadCode())
                         {
                             Log.Debug("Failed to send read command!");
+                            CloseConn();
+                            InitOk = false;
                             return;
                         }
 
@@ -208,8 +210,8 @@ namespace QuabeLor.Core.Hardware.Ethernet
         }
 
         /// <summary>
-        /// Retries without delay until Init, Open and the read command all succeed, then re-enters
-        /// ReadCards on the calling thread; this runs nested inside the existing ReadCards call.
+        /// Retries without delay until Init, Open and the read command all succeed, then returns so
+        /// the calling ReadCards loop carries on with the new handle.
         /// </summary>
         private void Reconnect()
         {
@@ -239,9 +241,8 @@ namespace QuabeLor.Core.Hardware.Ethernet
                 }
 
                 InitOk = true;
-                // Reconnect only returns after this inner ReadCards ends, i.e. once bReadCodeState
-                // is cleared.
-                ReadCards();
+                // bReadCodeState is set, so the calling ReadCards loop keeps running after this
+                // returns.
                 break;
 
             }
