@@ -131,7 +131,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.Vending
             timeOutTimer.Start();
             this.connection.Send(msg.ToString());
             Log.Trace(ipp+" | SendMessage:" + msg.ToString());
-            this.OnDebug(this,"Send: "+msg.ToString());
+            this.OnDebug?.Invoke(this,"Send: "+msg.ToString());
         }
 
         protected void SendACK(string msg)
@@ -139,7 +139,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.Vending
             msg = "#" + msg + "*";
             this.connection.Send(msg.ToString());
             Log.Trace(ipp + " | SendACK:" + msg.ToString());
-            this.OnDebug(this, "Send: " + msg.ToString());
+            this.OnDebug?.Invoke(this, "Send: " + msg.ToString());
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace QuabeLor.Core.Hardware.Ethernet.Vending
             lock (RabbitLock)
             {
                 Log.Trace(ipp + " | connection_DataReceived: " + message);
-                this.OnDebug(this, "Recived: " + message);
+                this.OnDebug?.Invoke(this, "Recived: " + message);
                 Buffer = Buffer + message;
                 string frame;
                 // Takes each complete "##...**" frame out of Buffer and keeps any partial tail for
