@@ -127,7 +127,8 @@ namespace QuabeLor.Core.Hardware
         {
             var thread = new System.Threading.Thread(() =>
             {
-
+              try
+              {
                 LocalPrintServer ps = new LocalPrintServer();
                 PrintQueue queue = new PrintQueue(ps, printerName, PrintSystemDesiredAccess.UsePrinter);
                 var job = queue.AddJob();
@@ -135,10 +136,15 @@ namespace QuabeLor.Core.Hardware
                 // printer understands.
                 job.JobStream.Write(bytes, 0, bytes.Length);
                 job.JobStream.Close();
+              }
+              catch (Exception ex)
+              {
+                Log.ErrorException("SendToPrinter2", ex);
+              }
             });
             thread.SetApartmentState(System.Threading.ApartmentState.STA);
             // Unlike SendToPrinter, this thread is not joined: the method returns before the bytes
-            // reach the spooler, and exceptions on the thread are not caught here.
+            // reach the spooler, and exceptions on the thread are only logged, not surfaced here.
             thread.Start();
         }
 
