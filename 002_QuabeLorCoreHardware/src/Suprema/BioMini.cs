@@ -394,7 +394,11 @@ namespace QuabeLor.Core.Hardware.Suprema
             {
                 Execute.Try(() =>
                 {
-                    if (isStarted) return;
+                    if (isStarted)
+                    {
+                        if (stop) Open();
+                        return;
+                    }
 
                     // The matcher exists only after a successful Init. Until then ReadFinger and
                     // enrolment would find matcher null.
