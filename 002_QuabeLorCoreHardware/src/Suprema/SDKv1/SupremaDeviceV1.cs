@@ -21,6 +21,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
         Timer timerReconnect = new Timer();
 
         Timer timerPooling = null;
+        private readonly object poolingLock = new object();
 
         int cicloRefeicoes = 0;
         int cicloEstado = 0;
@@ -136,6 +137,8 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
         private void TimerPooling_Elapsed(object sender, ElapsedEventArgs e)
         {
             Log.Trace($"Suprema V1 | Timmer Pooling do do terminal  {Terminal.IP}");
+            lock (poolingLock)
+            {
             try
             {
                 // ***********************
@@ -188,6 +191,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
             // Polls therefore never overlap, even when a cycle takes longer than one second.
             // Exceptions are logged and polling continues.
             timerPooling.Start();
+            }
         }
         private int getLog()
         {
@@ -471,6 +475,9 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv1
         #region IDisposable Support
         public void Dispose()
         {
+            Disconnect();
+            timerReconnect.Dispose();
+            timerPooling?.Dispose();
         }
         #endregion
     }
