@@ -33,7 +33,7 @@ namespace QuabeLor.Pages.Controllers
             {
                 throw new ArgumentException("Invalid file path");
             }
-            if (reportName == null || reportName.Contains("../") || reportName.Contains("..\\"))
+            if (reportName == null || reportName.Contains("../") || reportName.Contains("..\\") || System.IO.Path.IsPathRooted(reportName))
             {
                 throw new ArgumentException("Invalid file path");
             }
