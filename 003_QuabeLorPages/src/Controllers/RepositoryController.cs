@@ -64,7 +64,7 @@ namespace QuabeLor.Pages.Controllers
                 Repo.Delete(item);
             }
 
-            return Json(new[] { item.ID }, JsonRequestBehavior.AllowGet);
+            return Json(new[] { ID }, JsonRequestBehavior.AllowGet);
         }
 
         public virtual ActionResult Grid()
