@@ -104,7 +104,7 @@ namespace QuabeLor.Pages.DataImport
                             value = cell.StringCellValue;
                             break;
                         case CellType.Formula:
-                            strValue = cell.StringCellValue.ToString();
+                            strValue = cell.CachedFormulaResultType == CellType.Numeric ? cell.NumericCellValue.ToString() : cell.StringCellValue.ToString();
                             value = XLSDataGetter<T>.Parse(i, prop, value, strValue);
                             break;
                     }
