@@ -317,7 +317,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                                     // With route values, the URL is built by hand from the
                                     // object's public properties instead of through Url.Action.
                                     // For new { id = 5, tipo = "a" } on controller Ctrl and action
-                                    // Edit this gives "/Ctrl/Edit?id=5&tipo=a&", with a trailing
+                                    // Edit at the site root this gives "/Ctrl/Edit?id=5&tipo=a&", with a trailing
                                     // '&'. A null property yields "name=&".
                                     if (Options.CRUDOperationsDesc.EditRouteValues != null)
                                     {
@@ -327,9 +327,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                                         Type routeValuesType = Options.CRUDOperationsDesc.EditRouteValues.GetType();
                                         foreach (PropertyInfo property in routeValuesType.GetProperties())
                                         {
-                                            query = query + property.Name + "=" + property.GetValue(Options.CRUDOperationsDesc.EditRouteValues, null)?.ToString() + "&";
+                                            query = query + HttpUtility.UrlEncode(property.Name) + "=" + HttpUtility.UrlEncode(property.GetValue(Options.CRUDOperationsDesc.EditRouteValues, null)?.ToString()) + "&";
                                         }
-                                        editUrl = "/" + controller + "/" + action + "?" + query;
+                                        editUrl = Factory.Url.Content("~/") + controller + "/" + action + "?" + query;
                                     }
                                     else
                                     {
