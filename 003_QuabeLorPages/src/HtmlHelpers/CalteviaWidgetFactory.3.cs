@@ -149,7 +149,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                     dsa.Sort(options.DataSourceSort);
             })
             .Events(a => {
-                gridBuilder.Events(options.GridEvents);
+                if (options.GridEvents != null) options.GridEvents(a);
             })
             .HtmlAttributes(new { style = options.Height != null ? ("height:" + options.Height + ";") : "" })
             .AutoGenerateColumns(false)
@@ -469,7 +469,7 @@ namespace QuabeLor.Pages.HtmlHelpers
         {
             // Items whose BelongsToGroup matches the current label are emitted at this level.
             // Items in every other group are handled by recursive calls, one per distinct label.
-            // Each recursive call receives all non-matching items and selects its own by label.
+            // Each recursive call receives only the items of its own label.
             var filterItens = filterItensRoot.Where(x => x.BelongsToGroup == groupLabel).ToList();
             var innerFilterItens = filterItensRoot.Where(x => x.BelongsToGroup != groupLabel);
 
@@ -496,10 +496,10 @@ namespace QuabeLor.Pages.HtmlHelpers
                 var innerGroupsLabels = innerFilterItens.GroupBy(innerFi => innerFi.BelongsToGroup).Select(x => x.Key);
                 foreach (var innerGroupLabel in innerGroupsLabels)
                 {
-                    filterslabels = filterslabels.Append(GetFilterFunctionContent(innerFilterItens.ToList(), gridName, false, innerGroupLabel));
+                    filterslabels = filterslabels.Append(GetFilterFunctionContent(innerFilterItens.Where(x => x.BelongsToGroup == innerGroupLabel).ToList(), gridName, false, innerGroupLabel));
                 }
             }
-            sb.Append(@"return $.extend(" + string.Join(",", filterslabels.ToArray()) + @");");
+            sb.Append((isInitialCall ? @"return " : "") + @"$.extend(" + string.Join(",", filterslabels.ToArray()) + @")" + (isInitialCall ? @";" : ""));
 
             return sb.ToString();
         }
@@ -560,7 +560,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             // Filter items take precedence over the plain search box. The search box alone is
             // shown only when Filterable is explicitly true.
             if(options.FilterItens != null)
-                gridBuilder.ToolBar(cmds => cmds.Template(p => GetSearchBoxAndFilters(options, name)));
+                gridBuilder.ToolBar(cmds => cmds.Template(p => GetFilterDropdownTemplate(name, helper, options.FilterItens)));
             else if (options.Filterable == true)
                 gridBuilder.ToolBar(cmds => cmds.Template(p => GetSearchBox(options, name)));
 
@@ -707,7 +707,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                 var innerGroupsLabels = innerFilterItens.GroupBy(innerFi => innerFi.BelongsToGroup).Select(x => x.Key);
                 foreach (var innerGroupLabel in innerGroupsLabels)
                 {
-                    filterslabels = filterslabels.Append("<div>" + GetDropDownFilterList(helper, gridName, innerFilterItens.ToList(), false, innerGroupLabel) + "</div>");
+                    filterslabels = filterslabels.Append("<div>" + GetDropDownFilterList(helper, gridName, innerFilterItens.Where(x => x.BelongsToGroup == innerGroupLabel).ToList(), false, innerGroupLabel) + "</div>");
                 }
             }
             sb.Append(string.Join(" ", filterslabels.ToArray()));
