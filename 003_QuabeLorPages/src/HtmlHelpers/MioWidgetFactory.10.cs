@@ -68,16 +68,16 @@ namespace QuabeLor.Pages.HtmlHelpers
                     .ServerOperation(false) //client side operations
                 );
 
-            // The filter toolbar's button calls name + "_src_grid_search", which is not defined in
-            // this method. The page or client script has to supply a function with that exact
-            // name.
+            // The filter toolbar's button calls name + "_src_grid_search", with every '-' in name
+            // replaced by '_', which is not defined in this method. The page or client script has
+            // to supply a function with that exact name.
             if (options.RenderFilter)
             {
                 srcGrid.ToolBar(toolbar =>
                 {
                     toolbar.Template(@"<input type='text' class='k-textbox k-space-right' placeholder='"+ LocalizationWrapper.EnterText +"' />" +
                         @"<select class='k-dropdown k-space-right src_grid_toolbar_options' data-value-field='Value1' data-text-field='Value2' data-bind='source: options'></select>" +
-                        @"<input type='button' class='k-button k-space-right' value='" + LocalizationWrapper.Filter + "' onclick=\"" + name + @"_src_grid_search();"">");
+                        @"<input type='button' class='k-button k-space-right' value='" + LocalizationWrapper.Filter + "' onclick=\"" + name.Replace("-", "_") + @"_src_grid_search();"">");
                 })
                 .HtmlAttributes(new { style = "padding:0" });
             }
