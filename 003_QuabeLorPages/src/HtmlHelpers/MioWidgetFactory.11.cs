@@ -134,15 +134,27 @@ namespace QuabeLor.Pages.HtmlHelpers
             {
                 result.Add("data-ajax", "true");
                 result.Add("data-ajax-method", ajaxOptions.HttpMethod);
-                // The insertion mode is lowercased, e.g. InsertionMode.Replace becomes "replace".
-                result.Add("data-ajax-mode", ajaxOptions.InsertionMode.ToString().ToLower());
+                // The insertion mode is written as the unobtrusive script reads it, e.g.
+                // InsertionMode.InsertBefore becomes "before".
+                result.Add("data-ajax-mode", GetUnobtrusiveInsertionMode(ajaxOptions.InsertionMode));
                 result.Add("data-ajax-update", ajaxOptions.UpdateTargetId);
                 result.Add("data-ajax-loading", ajaxOptions.LoadingElementId);
                 result.Add("data-ajax-success", ajaxOptions.OnSuccess);
                 result.Add("data-ajax-begin", ajaxOptions.OnBegin);
-                result.Add("data-ajax-error", ajaxOptions.OnFailure);
+                result.Add("data-ajax-failure", ajaxOptions.OnFailure);
             }
             return result;
+        }
+
+        private static string GetUnobtrusiveInsertionMode(InsertionMode mode)
+        {
+            switch (mode)
+            {
+                case InsertionMode.InsertBefore: return "before";
+                case InsertionMode.InsertAfter: return "after";
+                case InsertionMode.ReplaceWith: return "replace-with";
+                default: return "replace";
+            }
         }
 
         /// <summary>
