@@ -175,9 +175,9 @@ namespace QuabeLor.Pages.HtmlHelpers
                 if (returnType.IsArray) {
                     if (value != null) {
                        // Elements are converted to Int32 so the editor receives numeric keys, e.g.
-                       // an element 7L or "7" becomes 7. The value must be an array of a reference
-                       // element type for the object[] conversion to yield it.
-                       value = (value as object[]).Select(p => Convert.ToInt32(p)).ToArray();
+                       // an element 7L or "7" becomes 7. Any element type, value or reference,
+                       // is read through Array.
+                       value = (value as Array).Cast<object>().Select(p => Convert.ToInt32(p)).ToArray();
                     }
 
                     // For non-enum element types the template receives the element type, e.g.
@@ -825,7 +825,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                  Helper.Raw("<div class='editor-label" + editorClass + "'>").ToHtmlString() + 
                  Helper.Label(name, label, labelHtmlAttributes).ToHtmlString() + 
                  Helper.Raw("</div>").ToHtmlString() + 
-                 Helper.Raw("<div class='editor-field'>").ToHtmlString() + Helper.TextBox(name, string.IsNullOrEmpty(format) ? null : format, displayHtmlAttributes) + 
+                 Helper.Raw("<div class='editor-field'>").ToHtmlString() + Helper.TextBox(name, null, string.IsNullOrEmpty(format) ? null : format, displayHtmlAttributes) + 
                  Helper.Raw("</div>")?.ToString() + Helper.Raw("</div>")?.ToString()));
 
         }
