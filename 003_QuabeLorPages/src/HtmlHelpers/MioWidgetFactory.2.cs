@@ -441,14 +441,15 @@ namespace QuabeLor.Pages.HtmlHelpers
                                                     ExtraFormButtons: options.ExtraFormButtons
             );
 
-            // The handlers bind to every .k-save-button and .k-cancel-button on the page, not only
-            // those in this window, and are bound again on each open. Save suppresses the default
+            // The handlers bind to the .k-save-button and .k-cancel-button inside this window and
+            // replace those bound on an earlier open. Save suppresses the default
             // action and only closes the window.
             var onOpen = @"function(){ 
                                 var window = $('#" + name + @"').data('kendoWindow');
-                                $('.k-save-button').click(function(e){e.preventDefault();
+                                var element = $('#" + name + @"');
+                                element.find('.k-save-button').off('click.popupEditor').on('click.popupEditor', function(e){e.preventDefault();
                                                                       window.close();});
-                                $('.k-cancel-button').click(function(){window.close()});
+                                element.find('.k-cancel-button').off('click.popupEditor').on('click.popupEditor', function(){window.close()});
                                 window.center();
                             }";
 
