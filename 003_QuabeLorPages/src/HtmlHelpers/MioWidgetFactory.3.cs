@@ -530,7 +530,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                 }
 
                 // The cancel and save buttons are always shown or hidden together. When they are
-                // hidden, the whole buttons div is left out, extra form buttons included.
+                // hidden, the buttons div is only added if it holds extra form buttons.
                 if (!hideSaveCloseButtons)
                 {
                     buttonsContainer.InnerHtml += "<input type='button' class='k-button k-cancel-button' value='" + QuabeLor.Pages.Resources.QuabeLorPages.Cancel + "'>";
@@ -546,6 +546,10 @@ namespace QuabeLor.Pages.HtmlHelpers
                         })
                         .Tag("input");
 
+                    Html.InnerHtml += buttonsContainer.ToString();
+                }
+                else if (!string.IsNullOrEmpty(buttonsContainer.InnerHtml))
+                {
                     Html.InnerHtml += buttonsContainer.ToString();
                 }
 
