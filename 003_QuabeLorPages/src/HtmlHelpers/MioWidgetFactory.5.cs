@@ -357,6 +357,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                     }
                     else if (type == "Hora")
                     {
+                        filterTypes.AddRange(new List<DateFilterTypes> { DateFilterTypes.EntreHoras });
                     }
                     else if (type == "Mes")
                     {
