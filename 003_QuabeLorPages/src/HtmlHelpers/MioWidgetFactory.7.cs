@@ -160,7 +160,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                                                                                           };
                                                                                   }")));
 
-                        content.InnerHtml += "<div class='inline-block filter-item'><label>" + item.Label + "</label>" + cascadeDropDownBuilder + "</div>";
+                        content.InnerHtml += "<div class='inline-block filter-item'><label>" + item.Label + "</label>" + cascadeDropDownBuilder.ToClientTemplate() + "</div>";
                         break;
 
                     // Animation is turned off on both date pickers; the value starts from the
