@@ -159,13 +159,13 @@ namespace QuabeLor.Pages.HtmlHelpers
 						.Change("window.quabelor.ajaxWidgetGrid.widgetChangeHandler"));
 
 						// Request data comes from a client object keyed by grid id and then item
-						// id, so both ids must be valid JavaScript property names for this path to
-						// resolve.
+						// id; the grid id must be a valid JavaScript property name for this path to
+						// resolve, while the item id is read with bracket notation.
 						itemCombo.DataSource(source => source
 							.Read(read => read
 								.HttpMethod("POST")
 								.Url(itemGridFilter.DataSourceUrl)
-								.Data("window.quabelor.ajaxWidgetGrid.gwidgetcomboCascadeConfigSource." + gridAjaxId + "." + filterItemIdToUse + ".getComboCascadeDataRequestInputs")));
+								.Data("window.quabelor.ajaxWidgetGrid.gwidgetcomboCascadeConfigSource." + gridAjaxId + "['" + filterItemIdToUse + "'].getComboCascadeDataRequestInputs")));
 
 						resultTag.InnerHtml += "<div class='inline-block filter-item'><label>" + itemGridFilter.Label + "</label>" + itemCombo?.ToString() + "</div>";
 						break;
@@ -186,7 +186,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 							.Read(read => read
 								.HttpMethod("POST")
 								.Url(itemGridFilter.DataSourceUrl)
-								.Data("window.quabelor.ajaxWidgetGrid.gwidgetcomboCascadeConfigSource." + gridAjaxId + "." + filterItemIdToUse + ".getComboCascadeDataRequestInputs")));
+								.Data("window.quabelor.ajaxWidgetGrid.gwidgetcomboCascadeConfigSource." + gridAjaxId + "['" + filterItemIdToUse + "'].getComboCascadeDataRequestInputs")));
 
 						resultTag.InnerHtml += "<div class='inline-block filter-item'><label>" + itemGridFilter.Label + "</label>" + itemDrop?.ToString() + "</div>";
 						break;
