@@ -343,7 +343,7 @@ namespace QuabeLor.Pages.HtmlHelpers
             // Add JS to Menu
             TagBuilder jsFunc = new TagBuilder ("script");
             jsFunc.MergeAttribute ("type", "text/javascript");
-            jsFunc.InnerHtml += "$(function(){$('#" + name + "').on('click','li.k-panelbar-item:not(k-state-disabled)', function(evt){var codeToRun = $(this).data('onclick');if(codeToRun){evt.stopImmediatePropagation();eval(codeToRun);}})});";
+            jsFunc.InnerHtml += "$(function(){$('#" + name + "').on('click','li.k-item:not(k-state-disabled)', function(evt){var codeToRun = $(this).data('onclick');if(codeToRun){evt.stopImmediatePropagation();eval(codeToRun);}})});";
             result.InnerHtml += jsFunc.ToString (TagRenderMode.Normal);
 
             return MvcHtmlString.Create (result.ToString (TagRenderMode.Normal));
