@@ -56,12 +56,12 @@ namespace QuabeLor.Pages.HtmlHelpers
 				// nothing for them.
 				if (keys[i, 0] == "CLEAR")
 				{
-					result += Kendo.Button().Name(keys[i, 0].ToLower() +"-"+ keyboardId).ImageUrl(Url.Content("~/Content/icons/limpar.svg")).HtmlAttributes(new { button = "color-fill double-width k-button k-button-icon" })
+					result += Kendo.Button().Name(keys[i, 0].ToLower() +"-"+ keyboardId).ImageUrl(Url.Content("~/Content/icons/limpar.svg")).HtmlAttributes(new { @class = "color-fill double-width k-button k-button-icon" })
 						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 				}
 				else if (keys[i, 0] == "UPPER")
 				{
-					result += Kendo.Button().Name(keys[i, 0].ToLower() + "-" + keyboardId).ImageUrl(Url.Content("~/Content/icons/seta.svg")).HtmlAttributes(new { button = "color-fill k-button k-button-icon" })
+					result += Kendo.Button().Name(keys[i, 0].ToLower() + "-" + keyboardId).ImageUrl(Url.Content("~/Content/icons/seta.svg")).HtmlAttributes(new { @class = "color-fill k-button k-button-icon" })
 						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 				}
 				else if (keys[i, 0] == "SPACE")
@@ -69,12 +69,12 @@ namespace QuabeLor.Pages.HtmlHelpers
 					result += Kendo.Button()
 						.Name(keys[i, 0].ToLower() +  "-" + keyboardId)
 
-						.HtmlAttributes(new { button = "color-fill k-button keyboard-space-button" })
+						.HtmlAttributes(new { @class = "color-fill k-button keyboard-space-button" })
 						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 				}
 				else if (keys[i, 0] == "OK")
 				{
-					result += Kendo.Button().Name(keys[i, 0].ToLower() + "-" + keyboardId).Content(keys[i, 0]).HtmlAttributes(new { button = "color-fill double-width k-button" })
+					result += Kendo.Button().Name(keys[i, 0].ToLower() + "-" + keyboardId).Content(keys[i, 0]).HtmlAttributes(new { @class = "color-fill double-width k-button" })
 						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 				}
 				else
@@ -87,7 +87,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 						// separator, for example "numberUm" + keyboardId. Client code that looks
 						// keys up by name depends on this format.
 						result += Kendo.Button().Name("number" + keys[i, 1] + keyboardId).Content(keys[i,0])
-							.HtmlAttributes(new { button = "number color-fill k-button" })
+							.HtmlAttributes(new { @class = "number color-fill k-button" })
 							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 					}
 					else if (keys[i, 3] == "letter")
@@ -95,13 +95,13 @@ namespace QuabeLor.Pages.HtmlHelpers
 						// Letters start out lowercase, so both the name and the face carry the
 						// lowercase form. The UPPER key switches them on the client.
 						result += Kendo.Button().Name("letter" + keys[i, 1] + "-lowercase" + keyboardId).Content(keys[i, 0].ToLower() )
-							.HtmlAttributes(new { button = "letter color-border k-button" })
+							.HtmlAttributes(new { @class = "letter color-border k-button" })
 							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 					}
 					else if (keys[i, 3] == "symbol")
 					{
 						result += Kendo.Button().Name("symbol" + keys[i, 1] + keyboardId).Content(keys[i, 0])
-							.HtmlAttributes(new { button = "color-fill k-button" })
+							.HtmlAttributes(new { @class = "color-fill k-button" })
 							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 					}
 					else if (keys[i, 3] == "accent")
@@ -109,7 +109,7 @@ namespace QuabeLor.Pages.HtmlHelpers
 						// Accent names add a dash before the keyboard id. Number and symbol names
 						// don't.
 						result += Kendo.Button().Name("accent" + keys[i, 1] + "-" + keyboardId).Content(keys[i, 0])
-							.HtmlAttributes(new { button = "color-fill k-button" })
+							.HtmlAttributes(new { @class = "color-fill k-button" })
 							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
 					}
 				}

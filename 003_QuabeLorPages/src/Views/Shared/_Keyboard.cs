@@ -157,7 +157,7 @@ Write(Html.Raw("<div>"));
             #line 77 "Keyboard.cshtml"
            Write(Html.Kendo().Button()
                     .Name(keys[i, 0].ToLower()).ImageUrl(Url.Content("~/Content/icons/limpar.svg"))
-                    .HtmlAttributes(new { button="color-fill double-width"})
+                    .HtmlAttributes(new { @class="color-fill double-width"})
                     .Events(ev => ev.Click("onClick")));
 
             
@@ -176,7 +176,7 @@ Write(Html.Raw("<div>"));
             #line 82 "Keyboard.cshtml"
            Write(Html.Kendo().Button()
                     .Name(keys[i, 0].ToLower()).ImageUrl(Url.Content("~/Content/icons/seta.svg"))
-                    .HtmlAttributes(new { button="color-fill"})
+                    .HtmlAttributes(new { @class="color-fill"})
                     .Events(ev => ev.Click("onClick")));
 
             
@@ -195,7 +195,7 @@ Write(Html.Raw("<div>"));
             #line 87 "Keyboard.cshtml"
            Write(Html.Kendo().Button()
                     .Name(keys[i, 0].ToLower()) 
-                    .HtmlAttributes(new { button = "color-fill" })     
+                    .HtmlAttributes(new { @class = "color-fill" })     
                     .Events(ev => ev.Click("onClick")));
 
             
@@ -214,7 +214,7 @@ Write(Html.Raw("<div>"));
             #line 92 "Keyboard.cshtml"
            Write(Html.Kendo().Button()
                     .Name(keys[i, 0].ToLower()).Content(keys[i, 0])
-                    .HtmlAttributes(new { button="color-fill double-width"})
+                    .HtmlAttributes(new { @class="color-fill double-width"})
                     .Events(ev => ev.Click("onClick")));
 
             
@@ -235,7 +235,7 @@ Write(Html.Raw("<div>"));
             #line 98 "Keyboard.cshtml"
                Write(Html.Kendo().Button()
                     .Name("numberr" + keys[i, 1]).Content(keys[i, 0])
-                             .HtmlAttributes(new { button="number color-fill"})
+                             .HtmlAttributes(new { @class="number color-fill"})
                     .Events(ev => ev.Click("onClick")));
 
             
@@ -267,7 +267,7 @@ Write(Html.Raw("<div>"));
                 {
                     Write(Html.Kendo().Button()
                     .Name("symbol" + keys[i, 1]).Content(keys[i, 0])
-                    .HtmlAttributes(new { button = "color-fill" })
+                    .HtmlAttributes(new { @class = "color-fill" })
                     .Events(ev => ev.Click("onClick")));
                 }
                 else if (keys[i, 3] == "accent")
@@ -280,7 +280,7 @@ Write(Html.Raw("<div>"));
             #line 108 "Keyboard.cshtml"
                Write(Html.Kendo().Button()
                     .Name("accent" + keys[i, 1]).Content(keys[i, 0])
-                    .HtmlAttributes(new { button = "color-fill" })
+                    .HtmlAttributes(new { @class = "color-fill" })
                     .Events(ev => ev.Click("onClick")));
 
             
