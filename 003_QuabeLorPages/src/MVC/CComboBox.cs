@@ -88,7 +88,7 @@ namespace QuabeLor.Pages.MVC
 				// Reached only when DisplayProperty is empty, so Type has no DisplayName attribute
 				// here and attr is null.
 				DisplayNameAttribute attr = Type.GetCustomAttributes(typeof(DisplayNameAttribute), false).FirstOrDefault() as DisplayNameAttribute;
-				metadata.AdditionalValues.Add("DisplayProperty", attr.DisplayName);
+				metadata.AdditionalValues.Add("DisplayProperty", attr?.DisplayName ?? "");
 			}
 			else if (!Type.IsEnum)
 			{

@@ -88,7 +88,7 @@ namespace QuabeLor.Pages.MVC
             {
                 if (string.IsNullOrEmpty(this._DisplayProperty))
                 {
-                    return (Type.GetCustomAttributes(typeof(DisplayNameAttribute), false).FirstOrDefault() as DisplayNameAttribute).DisplayName;
+                    return (Type.GetCustomAttributes(typeof(DisplayNameAttribute), false).FirstOrDefault() as DisplayNameAttribute)?.DisplayName;
                 }
                 else
                     return this._DisplayProperty;
@@ -135,7 +135,7 @@ namespace QuabeLor.Pages.MVC
             else if (string.IsNullOrEmpty(this.DisplayProperty))
             {
                 var att = this.Type.GetCustomAttributes(typeof(DisplayNameAttribute), false).FirstOrDefault() as DisplayNameAttribute;
-                metadata.AdditionalValues.Add("DisplayProperty", att.DisplayName);
+                metadata.AdditionalValues.Add("DisplayProperty", att?.DisplayName ?? "");
             }
             else
                 metadata.AdditionalValues.Add("DisplayProperty", this.DisplayProperty);

@@ -47,9 +47,7 @@ namespace QuabeLor.Pages.MVC
 			{
 				if (string.IsNullOrEmpty(_DisplayProperty))
 				{
-					// With no DisplayName attribute on Type, the null cast makes this throw
-					// NullReferenceException.
-					return (Type.GetCustomAttributes(typeof(DisplayNameAttribute), false).FirstOrDefault() as DisplayNameAttribute).DisplayName;
+					return (Type.GetCustomAttributes(typeof(DisplayNameAttribute), false).FirstOrDefault() as DisplayNameAttribute)?.DisplayName;
 				}
 				else
 					return _DisplayProperty;
