@@ -35,6 +35,7 @@ namespace QuabeLor.Pages.MVC
                 this.OptionalLabel = optionaLabel == "false" ? "false" : QuabeLor.Core.CommonServices.Translate(optionaLabel, System.Globalization.CultureInfo.CurrentCulture);
 
             this.ForceEnumOrderByNameAsc = forceEnumOrderByNameAsc;
+            this.EnumValues = enumValues;
         }
 
         public CDropDownList(Type type, string methodName = null)
