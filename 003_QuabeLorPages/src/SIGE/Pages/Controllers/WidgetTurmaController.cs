@@ -162,6 +162,9 @@ namespace SIGE.Pages.Controllers
                     Convert<NamedItem>().
                     FirstOrDefault();
 
+                if (queryP == null)
+                    continue;
+
                 var param = new List<RefeicoesInfo> {
                      new RefeicoesInfo {
                          data = data,
@@ -199,6 +202,9 @@ namespace SIGE.Pages.Controllers
                     Columns("tblRefeicao.ID").
                     FirstOrDefault();
 
+                if (queryP == null)
+                    continue;
+
                 list.Add(DORefeicao.ConsomeRefeicao(queryP.ID, 1, null, null));
             }
 
@@ -222,6 +228,9 @@ namespace SIGE.Pages.Controllers
                     Parameters(new { utilizadorID = user.UtilizadorID, data = data, periodoID = periodoID, refeitorioID = refeitorioID }).
                     Columns("tblRefeicao.ID").
                     FirstOrDefault();
+
+                if (queryP == null)
+                    continue;
 
                 list.Add(DORefeicao.AnulaConsumo(queryP.ID, 1));
             }
