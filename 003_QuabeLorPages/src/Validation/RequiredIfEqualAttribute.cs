@@ -26,7 +26,7 @@ namespace QuabeLor.Pages.Validation
 
             var control = type.GetProperty(PropertyName).GetValue(instance, null);
 
-            if (control.ToString() == DesiredValue.ToString())
+            if (control != null && control.ToString() == DesiredValue.ToString())
             {
                 ValidationResult result = base.IsValid(value, context);
                 return result;
