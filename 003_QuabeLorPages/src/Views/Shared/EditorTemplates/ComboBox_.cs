@@ -77,8 +77,6 @@ WriteLiteral("\")\r\n</script>\r\n");
     var htmlAttr = htmlAttrCombo.DictionaryFromAnonymousObject();
     htmlAttr.Add("data-value-primitive", "true");
 
-    ViewData.ModelMetadata.AdditionalValues.TryGetValue("HtmlAttributes", out htmlAttrCombo);
-
     object placeholder;
     if (!ViewData.ModelMetadata.AdditionalValues.TryGetValue("Placeholder", out placeholder))
     {
