@@ -27,7 +27,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
             ViewData.ModelMetadata.AdditionalValues.TryGetValue("DecimalDigits", out LocalDecimalPlaces);
             // Only a positive field setting overrides the culture; zero keeps the culture's
             // currency digits.
-            if ((int)LocalDecimalPlaces > 0) { DecimalDigits = (int)LocalDecimalPlaces; }
+            if (LocalDecimalPlaces != null && (int)LocalDecimalPlaces > 0) { DecimalDigits = (int)LocalDecimalPlaces; }
 
             // With 2 digits the format becomes "{0:C2}", so display and input precision match.
             var numericTextBox = Html.Kendo().NumericTextBoxFor(m => m).HtmlAttributes(new { style = "width:100%" })
@@ -37,8 +37,8 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
 
             // Apply extra min/max HTML5 validation if it exists in the AdditionalValues
             object LocalMin = 0, LocalMax = 0;
-            ViewData.ModelMetadata.AdditionalValues.TryGetValue("Min", out LocalMin);
-            ViewData.ModelMetadata.AdditionalValues.TryGetValue("Max", out LocalMax);
+            if (!ViewData.ModelMetadata.AdditionalValues.TryGetValue("Min", out LocalMin) || LocalMin == null) { LocalMin = 0d; }
+            if (!ViewData.ModelMetadata.AdditionalValues.TryGetValue("Max", out LocalMax) || LocalMax == null) { LocalMax = 0d; }
 
             // Either non-zero limit applies both limits, each read as a double and converted to
             // decimal.
