@@ -113,15 +113,15 @@ namespace QuabeLor.Pages.HtmlHelpers
 
                     for (int i = 0; i < ss.Length; i++)
                     {
-                        // Enum members below -500 are never offered as choices. The cast to int
-                        // assumes the enum's underlying type is int.
-                        if ((int)valueArray.GetValue(i) < -500)
+                        // Enum members below -500 are never offered as choices. Any underlying
+                        // type is read as a long.
+                        if (Convert.ToInt64(valueArray.GetValue(i)) < -500)
                         {
                             continue;
                         }
 
                         lst.Add(new NamedItem<long?>(
-                                                (long)(int)valueArray.GetValue(i),
+                                                Convert.ToInt64(valueArray.GetValue(i)),
                                                 QuabeLor.Core.CommonServices.EnumTranslator.Invoke(fkDefined.Type, valueArray.GetValue(i))
                                                 ));
                     }
@@ -199,13 +199,13 @@ namespace QuabeLor.Pages.HtmlHelpers
 
             foreach (var item in valueArray)
             {
-                // Same rule as ForeignKey: members below -500 are skipped, and the underlying type
-                // must be int for the cast.
-                if ((int)item < -500)
+                // Same rule as ForeignKey: members below -500 are skipped, and the value is read
+                // as a long.
+                if (Convert.ToInt64(item) < -500)
                 {
                     continue;
                 }
-                lst.Add(new NamedItem<long?>((long)(int)item, QuabeLor.Core.CommonServices.EnumTranslator.Invoke(type, item)));
+                lst.Add(new NamedItem<long?>(Convert.ToInt64(item), QuabeLor.Core.CommonServices.EnumTranslator.Invoke(type, item)));
             }
 
             // The default selection is the first remaining member's value, or 0 when every member

@@ -134,7 +134,7 @@ WriteLiteral("\")\r\n</script>\r\n");
         var enumList = new List<SelectListItem>();
         for (var i = 0; i < names.Length; i++)
         {
-            if ((int)vals.GetValue(i) < -500)
+            if (Convert.ToInt64(vals.GetValue(i)) < -500)
             {
                 continue;
             }

@@ -212,10 +212,10 @@ WriteLiteral("\r\n\r\n");
             for (int i = 0; i < order.Length; i++)
             {
 
-                if (enumValues == null || enumValues.FirstOrDefault(p => (int)p == (int)values.GetValue(i)) != null)
+                if (enumValues == null || enumValues.FirstOrDefault(p => Convert.ToInt64(p) == Convert.ToInt64(values.GetValue(i))) != null)
                 {
 
-                    if ((int)values.GetValue(i) < -500)
+                    if (Convert.ToInt64(values.GetValue(i)) < -500)
                         continue;
 
                     if (enumFilter != null && !((Func<object, bool>)enumFilter)(values.GetValue(i)))
@@ -227,7 +227,7 @@ WriteLiteral("\r\n\r\n");
                             tipo == typeof(YesOrNo) ? (int)values.GetValue(i) == 1 && (bool)Model || (int)values.GetValue(i) == 0 && !(bool)Model :
                             values.GetValue(i).Equals(Model),
                         Text = ((Func<Type, object, string>)CommonServices.EnumTranslator)(tipo, values.GetValue(i)),
-                        Value = tipo == typeof(YesOrNo) ? (int)values.GetValue(i) == 1 ? "true" : "false" : ((int)values.GetValue(i)).ToString(),
+                        Value = tipo == typeof(YesOrNo) ? (int)values.GetValue(i) == 1 ? "true" : "false" : Convert.ToInt64(values.GetValue(i)).ToString(),
                     });
                 }
             }

@@ -49,7 +49,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
 
                 for (int n = 0; n < names.Length; n++)
                 {
-                    items.Add(new NamedItem((long)(int)values.GetValue(n), CommonServices.EnumTranslator(type, values.GetValue(n))));
+                    items.Add(new NamedItem(Convert.ToInt64(values.GetValue(n)), CommonServices.EnumTranslator(type, values.GetValue(n))));
                 }
 
                 items = items.OrderByIf((bool)(forceOrderByName ?? false), x => x.Name).ToList();

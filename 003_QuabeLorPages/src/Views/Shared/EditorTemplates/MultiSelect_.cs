@@ -51,7 +51,7 @@ List<NamedItem> names = null; var t = ViewData.ModelMetadata.AdditionalValues["T
                 var enumValues = Enum.GetValues(t);
                 for (var index = 0; index < enumNames.Length; index++)
                 {
-                    names.Add(new NamedItem((int)enumValues.GetValue(index), CommonServices.EnumTranslator(t, enumValues.GetValue(index))));
+                    names.Add(new NamedItem(Convert.ToInt64(enumValues.GetValue(index)), CommonServices.EnumTranslator(t, enumValues.GetValue(index))));
                 }
                 names = names.OrderByIf((bool)forceOrderByNameAsc, x => x.Name).ToList();
             }
