@@ -43,7 +43,7 @@ WriteLiteral("\r\n\r\n");
 
 List<NamedItem> names = null; var t = ViewData.ModelMetadata.AdditionalValues["Type"] as Type;
             object forceOrderByNameAsc = false;
-            ViewData.ModelMetadata.AdditionalValues.TryGetValue("ForceEnumOrderByNameAsc", out forceOrderByNameAsc);
+            if (!ViewData.ModelMetadata.AdditionalValues.TryGetValue("ForceEnumOrderByNameAsc", out forceOrderByNameAsc)) forceOrderByNameAsc = false;
             if (t.IsEnum)
             {
                 names = new List<NamedItem>();
