@@ -34,7 +34,7 @@ WriteLiteral("\r\n\r\n");
             #line 6 "..\..\Views\Shared\EditorTemplates\BooleanDynamic.cshtml"
   
     var enabled = (ViewBag.Security_CanEdit == true || ViewBag.Security_CanEdit == null) && (ViewData["ForceEnable"] == null || (bool)ViewData["ForceEnable"]);
-    var checkBox = Html.Kendo().CheckBox().Name(ViewData["Id"].ToString()).Checked((bool)Convert.ChangeType(ViewData["Value"], typeof(bool))).HtmlAttributes(new { id = ViewData["Id"].ToString(), tabindex = 1, name = ViewData["Name"]==null ? "" : ViewData["Name"].ToString(), @class="width90 k-checkbox"}).Label(ViewData["Label"].ToString()).Enable(enabled);
+    var checkBox = Html.Kendo().CheckBox().Name(ViewData["Id"].ToString()).Checked(ViewData["Value"] != null && (bool)Convert.ChangeType(ViewData["Value"], typeof(bool))).HtmlAttributes(new { id = ViewData["Id"].ToString(), tabindex = 1, name = ViewData["Name"]==null ? "" : ViewData["Name"].ToString(), @class="width90 k-checkbox"}).Label(ViewData["Label"].ToString()).Enable(enabled);
 
             
             #line default

@@ -37,7 +37,7 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
 
             
             #line 4 "..\..\Views\Shared\EditorTemplates\CurrencyDynamic.cshtml"
-           Write(Html.Kendo().CurrencyTextBox().HtmlAttributes(new { tabindex = 1, @name = ViewData["Name"]==null ? "" : ViewData["Name"].ToString(), @class= "width90" }).Name(ViewData["Id"].ToString()).Min(min).Value((decimal)Convert.ChangeType(ViewData["Value"], typeof(decimal))).Max(decimal.MaxValue).Events(ev => ev.Change("function(){ $('#" + ViewData["Id"].ToString() + "').attr('changed',true);}")));
+           Write(Html.Kendo().CurrencyTextBox().HtmlAttributes(new { tabindex = 1, @name = ViewData["Name"]==null ? "" : ViewData["Name"].ToString(), @class= "width90" }).Name(ViewData["Id"].ToString()).Min(min).Value(ViewData["Value"] == null ? (decimal?)null : (decimal)Convert.ChangeType(ViewData["Value"], typeof(decimal))).Max(decimal.MaxValue).Events(ev => ev.Change("function(){ $('#" + ViewData["Id"].ToString() + "').attr('changed',true);}")));
 
             
             #line default

@@ -39,7 +39,7 @@ WriteLiteral("\r\n\r\n");
 
             
             #line 6 "..\..\Views\Shared\EditorTemplates\NumberDynamic.cshtml"
-Write(Html.Kendo().IntegerTextBox().Name(ViewData["Id"].ToString()).Decimals(0).HtmlAttributes(new { tabindex = 1, name = ViewData["Name"]==null ? "" : ViewData["Name"].ToString(), @class="width90"}).Value((int)Convert.ChangeType(ViewData["Value"], typeof(int))).Max(int.MaxValue).Min(min).Events(ev => ev.Change("function(){ $('#" + ViewData["Id"].ToString() + "').attr('changed',true);}")));
+Write(Html.Kendo().IntegerTextBox().Name(ViewData["Id"].ToString()).Decimals(0).HtmlAttributes(new { tabindex = 1, name = ViewData["Name"]==null ? "" : ViewData["Name"].ToString(), @class="width90"}).Value(ViewData["Value"] == null ? (int?)null : (int)Convert.ChangeType(ViewData["Value"], typeof(int))).Max(int.MaxValue).Min(min).Events(ev => ev.Change("function(){ $('#" + ViewData["Id"].ToString() + "').attr('changed',true);}")));
 
             
             #line default
