@@ -51,7 +51,9 @@ namespace QuabeLor.Pages.Views.Shared.EditorTemplates
         }
         public override void Execute()
         {
-            Type enumType = ViewData.ModelMetadata.AdditionalValues["Type"] as Type;
+            object enumTypeValue;
+            ViewData.ModelMetadata.AdditionalValues.TryGetValue("Type", out enumTypeValue);
+            Type enumType = enumTypeValue as Type;
             var htmlAttr = ViewData["htmlAttr"];
             if (htmlAttr == null)
                 ViewData.ModelMetadata.AdditionalValues.TryGetValue("HtmlAttributes", out htmlAttr);
