@@ -86,7 +86,7 @@ WriteLiteral("\" width=\"20\" />\r\n                    # } else { #\r\n        
 "   &nbsp;\r\n                    # } #\r\n                </button>\r\n   " +
 "             <button class=\"key k-button\">0</button>\r\n               <butto" +
 "n class=\"btn k-button\" data-op=\"" +
-" #: isMacauNumkeypad ? \'del\' : \'\' #\">\r\n               # if (isMacauNumkeypad" +
+" #: isMacauNumkeypad ? \'clr\' : \'\' #\">\r\n               # if (isMacauNumkeypad" +
 ") { #\r\n                    <img src=\"");
 
             
