@@ -142,7 +142,7 @@ namespace QuabeLor.Pages.Views.Shared
                 "                <div>\r\n" +
                 "                    <input id=\"decimal-value-to-retrieve\" type=\"text\"\r\n" +
                 "                           value=\"#: startValueNumber #\"\r\n" +
-                "                           onkeypress=\"return quabelor.helpers.isNumber(event);\" />\r\n" +
+                "                           onkeypress=\"return quabelor.helpers.isNumberOrDot(event);\" />\r\n" +
                 "                </div>\r\n" +
                 "                <div class=\"clear\"></div>\r\n" +
                 "            </div>\r\n" +
