@@ -70,9 +70,10 @@ namespace QuabeLor.Tests
             {
                 var p = new DataViewParameter { Query = "SELECT ID, Nome AS Name FROM dt_grupo WHERE ID IN (@ids)" };
                 p.GetValues(new List<DataViewParameter> { new DataViewParameter { Name = "ids", Type = DataViewParameterTypes.MultiSelect, Value = new[] { 3, 7 } } });
+                p.GetValues(new List<DataViewParameter> { new DataViewParameter { Name = "ids", Type = DataViewParameterTypes.MultiSelect, Value = null } });
             }
             finally { CommonServices.GetObjectContext = previous; }
-            Assert.Equal("SELECT ID, Nome AS Name FROM dt_grupo WHERE ID IN (3,7)", conn.Commands.Single());
+            Assert.Equal(new[] { "SELECT ID, Nome AS Name FROM dt_grupo WHERE ID IN (3,7)", "SELECT ID, Nome AS Name FROM dt_grupo WHERE ID IN (null)" }, conn.Commands);
         }
     }
 }

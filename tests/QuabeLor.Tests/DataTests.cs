@@ -80,6 +80,8 @@ namespace QuabeLor.Tests
 
                 var q = db.Query<DtCliente>().In("ID", ids.Take(3)).Where(x => x.Idade > 1);
                 Assert.Equal(2, q.Count());
+                Assert.Equal(new[] { 1, 5 }, db.Query<DtCliente>().In("ID", ids).Where(x => x.Idade == 1 || x.Idade == 5).OrderBy("Idade").ToList().Select(x => x.Idade));
+                Assert.Equal(5, db.Query<DtCliente>().In("ID", ids).Where(new INBuilder<long>(new long[0], "ID", notIn: true).Where()).Count());
                 Assert.Equal(m + "2", db.Query<DtCliente>().ColumnFilter("ID", ids[1]).FirstOrDefault().Nome);
             }
         }
@@ -167,6 +169,18 @@ namespace QuabeLor.Tests
                 var grupo = db.FindByKey<DtGrupo>(g.ID);
                 Assert.Equal(new[] { c1.ID, c2.ID }, grupo.Clientes.Select(x => x.ID).OrderBy(x => x));
                 GC.KeepAlive(grupo); // the list holds its parent weakly
+
+                var cliente = db.FindByKey<DtCliente>(c1.ID);
+                var r = cliente.Grupo;
+                Assert.NotNull(r.Value);
+                r.Value = null;
+                Assert.Null(cliente.IDGrupo);
+                Assert.Null(r.Value);
+                cliente = db.FindByKey<DtCliente>(c2.ID);
+                r = cliente.Grupo;
+                Assert.NotNull(r.Value);
+                cliente.IDGrupo = null;
+                Assert.Null(r.Value);
             }
         }
 
@@ -185,6 +199,10 @@ namespace QuabeLor.Tests
                 Assert.Equal(new object[] { c.Nome }, db.ReadValues<string>("SELECT Nome FROM dt_cliente WHERE ID=@id", p));
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@id", p));
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@0 AND Nome=@1", new object[] { c.ID, c.Nome }));
+                Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@0", new long[] { c.ID }));
+                Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@0 AND @1 IS NULL", new object[] { c.ID, null }));
+                Assert.Equal(c.Nome, db.Read<DtCliente>("SELECT Nome, Idade, IDGrupo, ID, deleted, USR, PC, 1 AS Extra FROM dt_cliente WHERE ID=@id", p).Single().Nome);
+                Assert.Equal(3L, db.Scalar<long>("SELECT COUNT(*) FROM " + MySQLDbFunctions.DateSequenceTable(new DateTime(2021, 3, 1, 10, 0, 0), new DateTime(2021, 3, 3, 9, 0, 0), "d")));
                 Assert.Equal(14, db.Scalar<int>("SELECT" + MySQLDbFunctions.Hour("'2021-03-05 14:05:09'")));
                 Assert.True(db.Scalar<bool>("SELECT" + MySQLDbFunctions.HoraMaior(new DateTime(2021, 1, 1, 15, 0, 0), "'2021-03-05 14:05:09'")));
                 Assert.True(Math.Abs((db.NowUtc - DateTime.UtcNow).TotalMinutes) < 5);

@@ -192,14 +192,19 @@ namespace QuabeLor.Tests
                 {
                     var s = c.GetStream();
                     var buf = new byte[256];
-                    int n = s.Read(buf, 0, buf.Length);
-                    var reply = Encoding.ASCII.GetBytes("ACK " + Encoding.ASCII.GetString(buf, 0, n));
-                    s.Write(reply, 0, reply.Length);
+                    for (int i = 0; i < 2; i++)
+                    {
+                        int n = s.Read(buf, 0, buf.Length);
+                        var reply = Encoding.ASCII.GetBytes("ACK " + Encoding.ASCII.GetString(buf, 0, n) + (i == 0 ? new string('x', 1100) : ""));
+                        s.Write(reply, 0, reply.Length);
+                    }
                 }
             });
             using (var client = new CTcpClientSync(IPAddress.Loopback, port))
             {
                 Assert.True(client.Connect());
+                Assert.True(client.Send("LOG\r", out string log));
+                Assert.Equal("ACK LOG\r" + new string('x', 1100), log);
                 Assert.True(client.Send("STATUS 7\r", out string response));
                 Assert.Equal("ACK STATUS 7\r", response);
                 client.Close();
