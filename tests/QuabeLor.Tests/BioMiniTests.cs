@@ -52,6 +52,12 @@ namespace QuabeLor.Tests
 
             Assert.True(Wait.Until(() => found.Count == 1));
             Assert.Equal(5, found.Single());
+
+            // Stopped and started again, it identifies the next finger too.
+            bio.Stop();
+            bio.Start();
+            sensor.PutFinger(read, 80);
+            Assert.True(Wait.Until(() => found.Count == 2));
             bio.Stop();
         }
 

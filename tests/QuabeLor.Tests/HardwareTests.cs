@@ -221,6 +221,9 @@ namespace QuabeLor.Tests
                     Assert.Equal(SOF + "0001oc23F" + EOF, exchange("0001Oc2"));
                     Assert.Equal(SOF + "0002bc\x01" + "02" + EOF, exchange("0002b001"));
                     Assert.Equal(SOF + "0002Mc2C" + EOF, exchange("0002m"));
+                    // Mxs_K echoes a door frame with "o"; Mxs_M20 answers master with lower-case "m".
+                    Assert.Equal(SOF + "0002oc13F" + EOF, exchange("0002oc1"));
+                    Assert.Equal(SOF + "0004mc0A" + EOF, exchange("0004M"));
 
                     // Version request: a card read while it waits is answered too, and the board's reply is taken as the answer it waited for.
                     cards[1].SendVersaoFWRequest();
@@ -283,6 +286,11 @@ namespace QuabeLor.Tests
                     // An acknowledgement of another message (other index and length) is out of sync.
                     peer.Write("%9gsw03?");
                     Assert.True(Wait.Until(() => { lock (errors) return errors.Contains("Out of sync"); }));
+                    // The next post resends the queue head first; its ack lets the new message go.
+                    device.OpenDoor(new TerminalInfo { Leitor = 1, Sentido = AcessoTipos.Entrada });
+                    Assert.Equal("%4GSW02DV?", peer.ReadUntil(s => s.EndsWith("?")));
+                    peer.Write("%4gsw02?");
+                    Assert.Equal("%5GSW08AB110000?", peer.ReadUntil(s => s.EndsWith("?")));
                 }
                 finally
                 {
@@ -298,7 +306,6 @@ namespace QuabeLor.Tests
             {
                 var vending = new mXSRabbitVending(4, "127.0.0.1", peer.Port);
                 var log = new List<string>();
-                vending.OnDebug += (v, m) => { };
                 vending.OnCardReaded += (v, card, pass) => { lock (log) log.Add("card " + card + "/" + pass); return new VendingStartSession { UtilizadorID = 42, Saldo = card == "1234" ? 12.34m : 0m }; };
                 vending.OnProductSelect += (v, product, price) => { lock (log) log.Add("product " + product + " " + price); };
                 vending.OnBuy += (v, product, price, motor) => { lock (log) log.Add("buy " + product + " " + price + " " + motor); };

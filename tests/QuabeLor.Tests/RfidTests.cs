@@ -48,6 +48,13 @@ namespace QuabeLor.Tests
                 reader.Disconect();
                 Assert.True(Wait.Until(() => peer.Closed));
             }
+            // A reader that takes the link but never answers the read command is not left initialised.
+            using (var mute = new TcpPeer())
+            {
+                var reader = new UHFReader(2, "127.0.0.1", mute.Port, 0, AcessoTipos.Entrada);
+                reader.Connect();
+                Assert.False(reader.InitOk);
+            }
         }
 
         [Fact]
@@ -69,6 +76,13 @@ namespace QuabeLor.Tests
                 File.WriteAllBytes(device, new byte[] { 0x02, 0x10, 0, 0, 0xA1, 0xB2, 0xC3, 0xD4, 0, 0, 0, 0, 0, 0, 0, 0 });
                 Assert.True(Wait.Until(() => cards.Count == 2));
                 Assert.Equal("0000000000000000D4C3B2A1", cards.Last());
+
+                // Stopped and started again, it goes on polling.
+                rd200.Stop();
+                rd200.Start();
+                Thread.Sleep(500);
+                File.WriteAllBytes(device, new byte[] { 0x02, 0x10, 0, 0, 1, 2, 3, 4, 0, 0, 0, 0, 0, 0, 0, 0 });
+                Assert.True(Wait.Until(() => cards.Last() == "000000000000000004030201"));
             }
             finally
             {

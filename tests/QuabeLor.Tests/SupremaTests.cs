@@ -185,6 +185,13 @@ namespace QuabeLor.Tests
             v1.Disconnect();
             device.AddLog(EVENT.EVENT_IDENTIFY_SUCCESS, 44, TnaEvento.TNA_F1);
             Assert.False(Wait.Until(() => batches.Count == 4, 2500));
+
+            // Connected again it picks the log up; disposed, it polls no more.
+            v1.Connect();
+            Assert.True(Wait.Until(() => batches.Count == 4));
+            v1.Dispose();
+            device.AddLog(EVENT.EVENT_IDENTIFY_SUCCESS, 45, TnaEvento.TNA_F1);
+            Assert.False(Wait.Until(() => batches.Count == 5, 2500));
         }
 
         [Fact]
