@@ -41,7 +41,7 @@ namespace QuabeLor.Example
                 ID = produto.ID, Nome = produto.Nome, Preco = produto.Preco, Promocao = produto.Promocao, Desconto = produto.Desconto,
                 Observacoes = "Moído na hora", Email = "loja@exemplo.pt", Site = "http://exemplo.pt",
                 Quantidade = 12, Stock = 3000000000L, Minimo = 2, Peso = 0.25, Margem = 0.1, Iva = 23,
-                Disponivel = true, Tipo = TipoProduto.Servico,
+                Disponivel = true, Tipo = TipoProduto.Servico, Unidade = UnidadeStock.Caixa,
                 Validade = new DateTime(2030, 1, 31), Criado = new DateTime(2024, 5, 6, 7, 8, 0), Abertura = new DateTime(2024, 1, 1, 8, 30, 0),
                 Complementos = produtos.Take(1).Select(p => p.ID).ToList(),
                 Descricao = "<p>Lote <b>especial</b></p>", CodigoPostal = "1000-001",

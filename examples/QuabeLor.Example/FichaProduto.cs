@@ -13,6 +13,8 @@ namespace QuabeLor.Example
         [Description("Serviço")] Servico = 1,
     }
 
+    public enum UnidadeStock : long { Unidade = 1, Caixa = 12 }
+
     /// <summary>
     /// A ficha de edição de um produto: os campos de Produto e um campo por cada editor (template) das páginas.
     /// As listas são os produtos da base de dados.
@@ -104,6 +106,9 @@ namespace QuabeLor.Example
 
         [CMultiSelectAjax(typeof(Produto), "Produtos", "Ficha")]
         public List<long> ComplementosAjax { get; set; }
+
+        [UIHint("DropDownList"), AdditionalMetadata("Type", typeof(UnidadeStock))]
+        public UnidadeStock Unidade { get; set; }
 
         public TipoProduto TipoDinamico { get; set; }
 

@@ -80,6 +80,7 @@ namespace QuabeLor.Tests
 
             SitePost.FormString("ProdutosRepositorio/Update", "ID", ids[1].ToString(), "Nome", mark + "B", "Preco", "2.25");
             Assert.Equal(ids[0], (long)JArray.Parse(Site.GetString("ProdutosRepositorio/Delete?ID=" + ids[0]))[0]);
+            Assert.Equal(ids[0], (long)JArray.Parse(Site.GetString("ProdutosRepositorio/Delete?ID=" + ids[0]))[0]);   // no longer there
 
             var rest = JArray.Parse(Site.GetString("ProdutosRepositorio/All")).Where(t => ((string)t["Nome"]).StartsWith(mark)).ToList();
             Assert.Equal(new[] { mark + "B", mark + "c" }, rest.Select(t => (string)t["Nome"]).OrderBy(n => n, StringComparer.Ordinal));
@@ -100,7 +101,7 @@ namespace QuabeLor.Tests
             Assert.Equal(mark, (string)good["Data"][0]["Nome"]);
         }
 
-        static byte[] Workbook(IWorkbook workbook, string mark)
+        static byte[] Workbook(IWorkbook workbook, string mark, string formula = null)
         {
             var sheet = workbook.CreateSheet("produtos");
             var header = sheet.CreateRow(0);
@@ -108,7 +109,9 @@ namespace QuabeLor.Tests
             header.CreateCell(1).SetCellValue("preco");
             var row = sheet.CreateRow(1);
             row.CreateCell(0).SetCellValue(mark);
-            row.CreateCell(1).SetCellValue(2.5);
+            var preco = row.CreateCell(1);
+            if (formula == null) preco.SetCellValue(2.5);
+            else { preco.SetCellFormula(formula); workbook.GetCreationHelper().CreateFormulaEvaluator().EvaluateFormulaCell(preco); }
             using (var ms = new MemoryStream())
             {
                 workbook.Write(ms);
@@ -128,10 +131,11 @@ namespace QuabeLor.Tests
             Assert.True((bool)Import("p.csv", Encoding.UTF8.GetBytes("nome,preco\n" + mark + "1,0.25\n" + mark + "2,1.10\n"))["Ok"]);
             Assert.True((bool)Import("p.xls", Workbook(new HSSFWorkbook(), mark + "3"))["Ok"]);
             Assert.True((bool)Import("p.xlsx", Workbook(new XSSFWorkbook(), mark + "4"))["Ok"]);
+            Assert.True((bool)Import("p.xlsx", Workbook(new XSSFWorkbook(), mark + "5", "2*1.5"))["Ok"]);
 
             var rows = Rows(mark);
-            Assert.Equal(new[] { "1", "2", "3", "4" }.Select(n => mark + n), rows.Select(t => (string)t["Nome"]));
-            Assert.Equal(new[] { 0.25m, 1.10m, 2.5m, 2.5m }, rows.Select(t => (decimal)t["Preco"]));
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }.Select(n => mark + n), rows.Select(t => (string)t["Nome"]));
+            Assert.Equal(new[] { 0.25m, 1.10m, 2.5m, 2.5m, 3m }, rows.Select(t => (decimal)t["Preco"]));
         }
 
         [Fact]

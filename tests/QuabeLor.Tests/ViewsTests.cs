@@ -64,6 +64,7 @@ namespace QuabeLor.Tests
             Assert.Contains("\"format\":\"p2\"", Campo(html, "Margem"));
             Assert.Contains("\"format\":\"p0\",\"min\":0,\"max\":100", Campo(html, "Iva"));
             Assert.Contains("value=\"7\"", Campo(html, "NumeroDinamico"));
+            Assert.Contains("data-role=\"numerictextbox\" id=\"NumeroVazio\" name=\"NumeroVazio\" tabindex=\"1\" />", Campo(html, "NumeroVazio"));
             Assert.Contains("\"format\":\"c\"", Campo(html, "MoedaDinamica"));
             Assert.Contains("data-role=\"checkbox\" id=\"Promocao\" name=\"Promocao\" type=\"checkbox\" value=\"true\" />", Campo(html, "Promocao"));
             Assert.Contains("<input name=\"Promocao\" type=\"hidden\" value=\"false\" />", Campo(html, "Promocao"));
@@ -73,6 +74,7 @@ namespace QuabeLor.Tests
             Assert.Contains("<input Checked=\"checked\" class=\"k-radio\" id=\"Tipo1\" name=\"Tipo\" type=\"radio\" value=\"1\" />", tipo);
             Assert.Contains("for=\"Tipo1\">Servi&#231;o</label>", tipo);
             Assert.Contains("checked=\"checked\"", Campo(html, "BooleanoDinamico"));
+            Assert.Contains("\"dataSource\":[{\"Text\":\"Unidade\",\"Value\":\"1\"},{\"Text\":\"Caixa\",\"Value\":\"12\"}],\"value\":\"12\"", Campo(html, "Unidade"));
             Assert.Contains("data-role=\"datepicker\" id=\"Validade\"", Campo(html, "Validade"));
             Assert.Contains("2030", Campo(html, "Validade"));
             Assert.Contains("data-role=\"datetimepicker\" id=\"Criado\"", Campo(html, "Criado"));
@@ -177,6 +179,9 @@ namespace QuabeLor.Tests
             var fora = GetJson("api/Relatorios/ParametersDescription?reportName=../Vendas");
             Assert.False(fora.IsSuccessStatusCode);
             Assert.Contains("Invalid file path", fora.Content.ReadAsStringAsync().Result);
+            var raiz = GetJson("api/Relatorios/ParametersDescription?reportName=/Vendas");
+            Assert.False(raiz.IsSuccessStatusCode);
+            Assert.Contains("Invalid file path", raiz.Content.ReadAsStringAsync().Result);
             var semCliente = client.PostAsync("api/Relatorios/GetParameters?clientID=nenhum",
                 new StringContent("{\"report\":\"Vendas.trdx\"}", Encoding.UTF8, "application/json")).Result;
             Assert.Equal(410, (int)semCliente.StatusCode);

@@ -25,6 +25,7 @@ namespace QuabeLor.Tests
             Assert.Contains("<title>Teclado</title>", body);
             Assert.Contains("keyboard-container", body);
             Assert.Contains("<button class=\"letter color-border\" data-role=\"button\" id=\"letterA-lowercase\"", body);
+            Assert.Contains("<button class=\"number color-fill\" data-role=\"button\" id=\"numberrUm\"", body);
             Assert.EndsWith("</html>", body.Trim());
         }
     }

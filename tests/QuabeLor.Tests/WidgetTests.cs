@@ -26,7 +26,7 @@ namespace QuabeLor.Tests
             var body = Site.GetString("Widgets/Touch");
 
             AssertContainsAll(body,
-                "id='keyboard-container-kb1'", "id=\"numberUmkb1\"",
+                "id='keyboard-container-kb1'", "<button class=\"number color-fill k-button\" data-role=\"button\" id=\"numberUmkb1\"",
                 "id=\"teclado-numerico_container\"", "isNumberWithDecimals: true", "comVirgula: true",
                 "kendo.template($('#numeric-keypad-templateId').html())", "<script id=\"numeric-keypad-templateId\" type=\"text/x-kendo-template\">",
                 "id=\"teclado-moeda_container\"", "startValue: 2,", "<script id=\"currency-keypad-templateId\" type=\"text/x-kendo-template\">",
@@ -64,7 +64,7 @@ namespace QuabeLor.Tests
                         "id=\"produtos_grid\"", "\"format\":\"{0:C2}\"",
                         "id=\"visor_grid-ajax_grid\"", "id='turmas_container' class='widget-multiselect-checkbox",
                         "id=\"startWeek\"", "id=\"periodo_type-between-dates_start\"",
-                        "id=\"ficha_ajax-form\"", "id=\"formulario\"", "id=\"janela_context-menu\"", "<p>Menu do bloco</p>",
+                        "id=\"ficha_ajax-form\"", "id=\"formulario\"", "data-ajax-failure=\"falhou\"", "data-ajax-mode=\"after\"", "id=\"janela_context-menu\"", "<p>Menu do bloco</p>",
                         "class=\"find-content\"", "data-role=\"window\" id=\"popup\"", "id=\"grupos_dst_grid\"",
                         "data-widget-viewurl=\"/Widgets/Touch\"", "templateId:'vista-spa'", "data-content-url=\"/Widgets/Touch\"",
                         "id=\"spa\"", "id=\"documento_grid-ajax_grid\"", "btnRGPD",

@@ -418,6 +418,9 @@ Write(Html.Editor("NumeroDinamico", "NumberDynamic", new { Id = "NumeroDinamico"
             #line hidden
 WriteLiteral("</div>\r\n");
 
+WriteLiteral("    <div class=\"editor-field\" id=\"campo-Unidade\">"); Write(Html.EditorFor(m => m.Unidade)); WriteLiteral("</div>\r\n");
+WriteLiteral("    <div class=\"editor-field\" id=\"campo-NumeroVazio\">"); Write(Html.Editor("NumeroVazio", "NumberDynamic", new { Id = "NumeroVazio", Name = "NumeroVazio", Label = "NumeroVazio" })); WriteLiteral("</div>\r\n");
+
 WriteLiteral("    <div class=\"editor-field\" id=\"campo-MoedaDinamica\">");
 
             

@@ -57,7 +57,7 @@ namespace QuabeLor.Example.Widgets.Views
             {
                 Title = "Ficha", ModelIdName = "ID", UpdateControllerName = "Widgets", ShowRightMenu = true, Content = "<p>Conteúdo da ficha</p>", ExtraToolbarButtons = botoes
             }, "layout"));
-            Write(micro.AjaxFormItemViewerWrapper("formulario", "Guardar", "Widgets", "<p>Campos</p>", new AjaxOptions { HttpMethod = "POST" }, "Gravar"));
+            Write(micro.AjaxFormItemViewerWrapper("formulario", "Guardar", "Widgets", "<p>Campos</p>", new AjaxOptions { HttpMethod = "POST", InsertionMode = InsertionMode.InsertAfter, OnFailure = "falhou" }, "Gravar"));
             Write(micro.AjaxFormWindowWrapper("janela", "Guardar", "Widgets", "<p>Campos da janela</p>", new AjaxOptions { HttpMethod = "POST" }, "Gravar", menuItems: menu));
             Write(micro.BlockContainer("bloco", new BlockContainerViewModel { Title = "Bloco", Content = "<p>Conteúdo do bloco</p>", ShowRightMenu = true, RightMenuContent = "<p>Menu do bloco</p>" }));
             Write(micro.SearchableFormContent(new SearchableFormContentViewModel { PanelBarId = "painel-procura", Content = "<p>Texto a procurar</p>" }));
