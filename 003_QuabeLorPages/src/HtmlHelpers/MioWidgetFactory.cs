@@ -1,473 +1,572 @@
 using Kendo.Mvc.UI.Fluent;
-using QuabeLor.Core.Extensions;
-using QuabeLor.Pages.ViewModels;
-using QuabeLor.Pages.Resources;
+using Kendo.Mvc.UI;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Text;
-using System.Threading;
 using System.Web;
 using System.Web.Mvc;
 using System.Web.Mvc.Html;
+using System.Text;
+using System.Web.Mvc.Ajax;
+using QuabeLor.Core.Extensions;
 
 namespace QuabeLor.Pages.HtmlHelpers
 {
-	public partial class MioWidgetFactory
-	{
-		#region Public Methods
-
-		public MvcHtmlString TouchKeyboardQuiosque(string inputPlaceholder, string keyboardId, string callback)
-		{
-			// The current culture tag goes to the client as data-language, so the page culture
-			// decides the keyboard language.
-			var language = Thread.CurrentThread.CurrentCulture.IetfLanguageTag;
-			string result = "";
-
-			// Each row is { face text, name part, row break, kind }. Column 0 is the text shown on
-			// the key and also picks out the special keys. Column 1 goes into the button name.
-			// "br" in column 2 starts a new row. Column 3 chooses how a plain key is rendered.
-			// Array order is the on-screen order, so moving a row moves the key.
-			string[,] keys = { { "1", "Um", "", "number" }, { "2", "Dois", "", "number" }, { "3", "Tres", "", "number" },
-				{ "4", "Quatro", "", "number" }, { "5", "Cinco", "", "number" }, { "6", "Seis", "", "number" }, { "7", "Sete", "", "number" }, { "8", "Oito", "", "number" },
-				{ "9", "Nove", "", "number" }, { "0", "Zero", "", "number" }, { "CLEAR", "Clear","", "" }, { "Q", "Q", "br","letter" }, { "W", "W","", "letter" }, { "E", "E","", "letter" },
-				{ "R", "R","", "letter" }, { "T", "T","", "letter" }, { "Y", "Y","", "letter" }, { "U", "U","", "letter" }, { "I", "I","", "letter" }, { "O", "O","", "letter" }, { "P", "P","", "letter" }, { "OK", "Ok","", "" },
-				{ "A", "A", "br", "letter" }, { "S", "S", "", "letter" }, { "D", "D", "", "letter" }, { "F", "F", "", "letter" }, { "G", "G", "", "letter" }, { "H", "H", "", "letter" }, { "J", "J", "", "letter" }, { "K", "K", "", "letter" }, { "L", "L", "", "letter" }, { "Ç", "Ç","", "letter" }, { "^", "Circunflexo","", "accent" }, { "º", "OrdinalM", "", "symbol" },
-				{ "Z", "Z", "br", "letter" }, { "X", "X", "", "letter" }, { "C", "C", "", "letter" }, { "V", "V", "", "letter" }, { "B", "B", "", "letter" }, { "N", "N", "", "letter" }, { "M", "M", "", "letter" }, { "´", "Agudo","", "accent" }, { "`", "Grave","", "accent" }, { "~", "Til", "", "accent" }, { "ª", "OrdinalF", "", "symbol" },
-				{ "UPPER", "Upper", "br", "" }, {"SPACE", "Space", "", ""}, { ",", "Comma", "", "symbol" }, { ".", "Dot", "", "symbol" }, { "-", "Dash", "" , "symbol"},{ "¨", "Diaeresis","", "accent" }};
-			result += "<div id='keyboard-container-" + keyboardId + "' data-callback='" + callback + "' data-language='" + language + "' data-keyboardid='" + keyboardId + "' class='keyboard-container hidden'>";
-			result += "<div id='input-container-" + keyboardId + "' class='keyboard-input-container'><input id='textInput-" + keyboardId + "' placeholder='" + inputPlaceholder + "' /></div>";
-			// This opens the first row. Each "br" key closes a row and opens the next one, and the
-			// final close below ends the last row, so the divs stay balanced.
-			result += "<div>";
-
-			for (int i = 0; i < keys.GetLength(0); i++)
-			{
-				// The break is written before the key, so a "br" key is the first key of its new
-				// row.
-				if (keys[i, 2] == "br")
-				{
-					result += "</div>";
-					result += "<div>";
-				}
-
-				// Special keys are matched on their face text before the kind is checked. CLEAR,
-				// UPPER, SPACE and OK have an empty kind, so the kind branches below would render
-				// nothing for them.
-				if (keys[i, 0] == "CLEAR")
-				{
-					result += Kendo.Button().Name(keys[i, 0].ToLower() +"-"+ keyboardId).ImageUrl(Url.Content("~/Content/icons/limpar.svg")).HtmlAttributes(new { @class = "color-fill double-width k-button k-button-icon" })
-						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-				}
-				else if (keys[i, 0] == "UPPER")
-				{
-					result += Kendo.Button().Name(keys[i, 0].ToLower() + "-" + keyboardId).ImageUrl(Url.Content("~/Content/icons/seta.svg")).HtmlAttributes(new { @class = "color-fill k-button k-button-icon" })
-						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-				}
-				else if (keys[i, 0] == "SPACE")
-				{
-					result += Kendo.Button()
-						.Name(keys[i, 0].ToLower() +  "-" + keyboardId)
-
-						.HtmlAttributes(new { @class = "color-fill k-button keyboard-space-button" })
-						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-				}
-				else if (keys[i, 0] == "OK")
-				{
-					result += Kendo.Button().Name(keys[i, 0].ToLower() + "-" + keyboardId).Content(keys[i, 0]).HtmlAttributes(new { @class = "color-fill double-width k-button" })
-						.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-				}
-				else
-				{
-					// A key whose kind is none of number, letter, symbol or accent produces no
-					// button.
-					if (keys[i, 3] == "number")
-					{
-						// The name is the kind, then column 1, then the keyboard id, with no
-						// separator, for example "numberUm" + keyboardId. Client code that looks
-						// keys up by name depends on this format.
-						result += Kendo.Button().Name("number" + keys[i, 1] + keyboardId).Content(keys[i,0])
-							.HtmlAttributes(new { @class = "number color-fill k-button" })
-							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-					}
-					else if (keys[i, 3] == "letter")
-					{
-						// Letters start out lowercase, so both the name and the face carry the
-						// lowercase form. The UPPER key switches them on the client.
-						result += Kendo.Button().Name("letter" + keys[i, 1] + "-lowercase" + keyboardId).Content(keys[i, 0].ToLower() )
-							.HtmlAttributes(new { @class = "letter color-border k-button" })
-							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-					}
-					else if (keys[i, 3] == "symbol")
-					{
-						result += Kendo.Button().Name("symbol" + keys[i, 1] + keyboardId).Content(keys[i, 0])
-							.HtmlAttributes(new { @class = "color-fill k-button" })
-							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-					}
-					else if (keys[i, 3] == "accent")
-					{
-						// Accent names add a dash before the keyboard id. Number and symbol names
-						// don't.
-						result += Kendo.Button().Name("accent" + keys[i, 1] + "-" + keyboardId).Content(keys[i, 0])
-							.HtmlAttributes(new { @class = "color-fill k-button" })
-							.Events(ev => ev.Click("quabelor.widget.softKeyboard.padClick"));
-					}
-				}
-
-			}
-
-			// This closes the last row and then the container opened at the top.
-			result += "</div>";
-			result += "</div>";
-
-			return new MvcHtmlString(result);
-		}
-
-
-		public MvcHtmlString UserPersonalDetails(UserPersonalDetailsViewModel userInfo = null)
-		{
-			// With no model, the panel shows "-" in every field and the image for id 0, and hides
-			// the buttons.
-			if (userInfo == null)
-				userInfo = new UserPersonalDetailsViewModel()
-				{
-					Nome = "-",
-					Grupo = "-",
-					Turma = "-",
-					TipoDeConta = "-",
-					Saldo = "-",
-					Escalao = "-",
-					ImageUrl = Url.Action("View", "Imagem", new { id = 0 }),
-					ShowButtons = false
-				};
-
-			StringBuilder sb = new StringBuilder();
-			sb.Append(Helper.Partial("_UserPersonalDetails", userInfo));
-
-			return new MvcHtmlString(sb.ToString());
-
-		}
-
-
-		public MvcHtmlString UserPersonalDetailsFullWidth(UserPersonalDetailsFullWidthViewModel userInfo = null)
-		{
-			if (userInfo == null)
-				userInfo = new UserPersonalDetailsFullWidthViewModel();
-
-			// A null or empty image URL falls back to the image for id 0. Any other value is kept
-			// as given.
-			if (string.IsNullOrEmpty(userInfo.ImageUrl))
-				userInfo.ImageUrl = Url.Action("View", "Imagem", new { id = 0 });
-
-			StringBuilder sb = new StringBuilder();
-			sb.Append(Helper.Partial("_UserPersonalDetailsFullWidth", userInfo));
-
-			return new MvcHtmlString(sb.ToString());
-		}
-
-
-		public MvcHtmlString NumericKeypad(NumericKeypadViewModel model)
-		{
-			// The template is rendered into "<ContainerId>_container". The keypad widget is then
-			// bound to the element with ContainerId, which the template must produce.
-			string keypadContainerId = model.ContainerId + "_container";
-
-			var touchContainer2 = new TagBuilder("div");
-			touchContainer2.GenerateId(keypadContainerId);
-			touchContainer2.AddCssClass("height100");
-
-			StringBuilder sb = new StringBuilder();
-			// StartValue and MaxLength are written without quotes, so they must print as valid
-			// JavaScript numbers. The bool flags are written as true/false literals.
-			sb.AppendLine("<script type='text/javascript'>")
-				.AppendLine("$(function () {")
-				.AppendLine("var template = kendo.template($('#" + model.KeypadTemplateId + "').html());")
-				.AppendLine("var data = {")
-				.AppendLine("startValue: " + model.StartValue + ",")
-				.AppendLine("keypadId: '" + model.ContainerId + "',")
-				.AppendLine("extraClass: '" + model.ClassExtra + "',")
-				.AppendLine("keypadWidth: '" + model.ContainerWidth + "',")
-				.AppendLine("maxLength: " + model.MaxLength + ",")
-				.AppendLine("alwaysOpen: " + (model.AlwaysOpen == true ? "true" : "false") + ",")
-				.AppendLine("renderWindowButtons: false,")
-				.AppendLine("isCurrency: " + (model.IsCurrency == true ? "true" : "false") + ",")
-				.AppendLine("isNumberWithDecimals: " + (model.IsNumberWithDecimals == true ? "true" : "false") + ",")
-				.AppendLine("comVirgula: " + (model.ComVirgula == true ? "true" : "false") + ",")
-				.AppendLine("}; //A value in JavaScript/JSON")
-				.AppendLine("var result = template(data); //Pass the data to the compiled template")
-				.AppendLine("$('#" + keypadContainerId + "').html(result); //display the result")
-				.AppendLine("var keypadInit = quabelor.widget.keypad($('#" + model.ContainerId + "'), " + (model.AlwaysOpen == true ? "true" : "false") + ", " + (model.IsCurrency == true ? "true" : "false") + ", " + (model.IsNumberWithDecimals == true ? "true" : "false") + ", false, false, " + (model.ComVirgula == true ? "true" : "false") + ");")
-				.AppendLine("$('#" + model.ContainerId + "').data('quabelorKeypadTouch',keypadInit); //objecto para chamar métodos do widget noutro sitio")
-				.AppendLine("});")
-				.AppendLine("</script>");
-
-			// With ToClientTemplate set, the container and script are converted together so they
-			// can be embedded in a Kendo client template.
-			if (model.ToClientTemplate)
-				return MvcHtmlString.Create((touchContainer2.ToString(TagRenderMode.Normal) + sb.ToString()).ToKendoMvcClientTemplate());
-			else
-				return MvcHtmlString.Create(touchContainer2.ToString(TagRenderMode.Normal) + sb.ToString());
-		}
-
-
-		/// <summary>
-		/// This is the same pattern as NumericKeypad, but the keypad init call always passes fixed
-		/// flags after alwaysOpen: true, false, true.
-		/// </summary>
-		public MvcHtmlString CurrencyKeypad(CurrencyKeypadViewModel model)
-		{
-
-			string keypadContainerId = model.ContainerId + "_container";
-			
-			var touchContainer2 = new TagBuilder("div");
-			touchContainer2.GenerateId(keypadContainerId);
-			touchContainer2.AddCssClass("height100");
-
-			StringBuilder sb = new StringBuilder();
-			sb.AppendLine("<script type='text/javascript'>")
-				.AppendLine("$(function () {")
-				.AppendLine("var template = kendo.template($('#" + model.KeypadTemplateId + "').html());")
-				.AppendLine("var data = {")
-				.AppendLine("startValue: " + model.StartValue + ",")
-				.AppendLine("keypadId: '" + model.ContainerId + "',")
-				.AppendLine("extraClass: '" + model.ClassExtra + "',")
-				.AppendLine("keypadWidth: '" + model.ContainerWidth + "',")
-				.AppendLine("maxLength: " + model.MaxLength + ",")
-				.AppendLine("alwaysOpen: " + (model.AlwaysOpen == true ? "true" : "false") + ",")
-				.AppendLine("isMacauNumkeypad: " + (model.IsMacauNumkeypad == true ? "true" : "false") + ",")
-				.AppendLine("renderWindowButtons: false,")
-				.AppendLine("}; //A value in JavaScript/JSON")
-				.AppendLine("var result = template(data); //Pass the data to the compiled template")
-				.AppendLine("$('#" + keypadContainerId + "').html(result); //display the result")
-				.AppendLine("var keypadInit = quabelor.widget.keypad($('#" + model.ContainerId + "'), " + (model.AlwaysOpen == true ? "true" : "false") + ", true, false, true);")
-				.AppendLine("$('#" + model.ContainerId + "').data('quabelorKeypadTouch',keypadInit); //objecto para chamar métodos do widget noutro sitio")
-				.AppendLine("});")
-				.AppendLine("</script>");
-
-
-			if (model.ToClientTemplate)
-				return MvcHtmlString.Create((touchContainer2.ToString(TagRenderMode.Normal) + sb.ToString()).ToKendoMvcClientTemplate());
-			else
-				return MvcHtmlString.Create(touchContainer2.ToString(TagRenderMode.Normal) + sb.ToString());
-		}
-
-
-		public MvcHtmlString NumericUpDown(string containerId, string width, int maxValue = 10000, int minValue = 0, int? startValue = null, bool toClientTemplate = false)
-		{
-			StringBuilder sb = new StringBuilder();
-			ViewDataDictionary viewData = new ViewDataDictionary();
-			viewData.Add("ContainerId", containerId);
-			viewData.Add("ContainerWidth", width);
-			viewData.Add("MinValue", minValue);
-			viewData.Add("MaxValue", maxValue);
-			// A null start value is passed to the partial as an empty string rather than "0".
-			viewData.Add("StartValue", startValue == null ? "" : startValue.ToString());
-			if (toClientTemplate)
-				sb.Append(Helper.Partial("_NumericUpDown", viewData).ToHtmlString().ToKendoMvcClientTemplate());
-			else
-				sb.Append(Helper.Partial("_NumericUpDown", viewData).ToHtmlString());
-
-			return new MvcHtmlString(sb.ToString());
-		}
-
-
-		public MvcHtmlString ListViewTouch<T>(ListPagerOptionsViewModel options) where T : class
-		{
-			// A null or empty width becomes 100%.
-			string width = options.Width == null || options.Width == "" ? "100%" : options.Width;
-			string title = options.Title;
-			var dict = options.HtmlAttributes ?? new Dictionary<string, object>();
-
-			// Add throws if the caller's HtmlAttributes already holds data-container-id. When
-			// HtmlAttributes is given, that same dictionary is changed.
-			dict.Add("data-container-id", options.ContainerId);
-
-			StringBuilder sb = new StringBuilder();
-			sb.Append("<div id='" + options.ContainerId + "' class='quabelor-listview-touch-pager-container quabelor-widget-touch-vertical-pager-container' style='width:" + width + ";'>");
-			if (title != "") sb.Append("<h1>" + options.Title + "</h1>");
-
-			if (options.ToClientTemplate)
-			{
-				// ContasUtilizador picks both the pager partial here and the DataBound pager
-				// handler below. The two must stay matched.
-				sb.Append(Helper.Partial(options.ContasUtilizador ? "_ListPagerContasUtilizador" : "_ListPager", options).ToHtmlString().ToKendoMvcClientTemplate());
-
-			}
-			else
-			{
-				sb.Append(Helper.Partial(options.ContasUtilizador ? "_ListPagerContasUtilizador" : "_ListPager", options).ToHtmlString());
-
-			}
-
-			var l = Kendo.ListView<T>()
-				.Name(options.ListId)
-				.TagName("div")
-				.DataSource(dataSource =>
-				{
-					// With no read action, the data is paged and sorted on the client. With one,
-					// the data source does paging and sorting on the server through that action.
-					if (options.ReadActionName == null || options.ReadActionName == "")
-					{
-						dataSource
-						.PageSize(options.PageSize)
-						.ServerOperation(false)
-						.Model(m => m.Id(options.ModelId))
-						.Sort(sort =>
-						{
-							// A sort is added only for "asc" or "desc", in any case. Any other
-							// value, including null, leaves the data unsorted.
-							if (options.SortDir != null && options.SortDir.ToLower() == "asc")
-								sort.Add(options.SortField).Ascending();
-							else if (options.SortDir != null && options.SortDir.ToLower() == "desc")
-								sort.Add(options.SortField).Descending();
-						});
-					}
-					else
-					{
-						dataSource
-						.PageSize(options.PageSize)
-						.ServerOperation(true)
-						.Model(m => m.Id(options.ModelId))
-						.Sort(sort =>
-						{
-							if (options.SortDir != null && options.SortDir.ToLower() == "asc")
-								sort.Add(options.SortField).Ascending();
-							else if (options.SortDir != null && options.SortDir.ToLower() == "desc")
-								sort.Add(options.SortField).Descending();
-						})
-						.Read(read => read.Action(options.ReadActionName, options.ReadControllerName).Data(options.ReadActionDataParametersHandler));
-						if (options.BlockWidgetDuringRequest)
-							dataSource.Events(e => e.RequestStart("function(e){$('\\#" + options.ListId + "').block({ message: null });}").RequestEnd("function(e){$('\\#" + options.ListId + "').unblock();}"));
-					}
-				})
-				.AutoBind(options.AutoBind)
-				.ClientTemplateId(options.ClientTemplateId)
-				.Events(e => e.DataBound(options.ContasUtilizador == true ? "quabelor.kendo.listPagerHelperContasUtilizador.updatePager" : "quabelor.kendo.listPagerHelper.updatePager"))
-				.HtmlAttributes(dict);
-
-
-			if (options.Selectable)
-				l.Selectable();
-
-			string updatePagerHandler = options.ContasUtilizador == true ? "quabelor.kendo.listPagerHelperContasUtilizador.updatePager" : "quabelor.kendo.listPagerHelper.updatePager";
-			// When the caller supplies events, DataBound is set first and the caller's handlers
-			// are added in the same builder, so the pager update stays attached.
-			if (options.Events != null)
-			{
-				l.Events(a =>
-				{
-					a.DataBound(updatePagerHandler);
-					options.Events(a);
-
-				});
-			}
-			else
-
-				l.Events(e => e.DataBound(updatePagerHandler));
-
-
-			if (options.ToClientTemplate)
-			{
-				// This must match the partial above: both are converted together or neither is.
-				sb.Append(l.ToClientTemplate());
-			}
-			else
-			{
-				sb.Append(l);
-			}
-
-			// This clears floats so the container wraps the floated list items.
-			sb.Append("<div class='clear'></div>");
-
-
-			sb.Append("</div>");
-
-			return new MvcHtmlString(sb.ToString());
-
-		}
-
-
-		public MvcHtmlString ShoppingBasket<T>(Action<GridColumnFactory<T>> columns, ShoppingBasketViewModel options, bool canChangePrice = true, bool showSubsidiado = true, bool showAlterarPreco = true, bool modoRestaurante = false) where T : class
-		{
-			StringBuilder sb = new StringBuilder();
-			string width = options.Width == "" ? "100%" : options.Width;
-			string title = options.Title;
-
-			// The container gets the basket id. The init script below finds the grid and buttons
-			// through this id, so the id must be unique on the page.
-			sb.Append("<div id='" + options.BasketContainerId + "' class='shopping-basket-container'>");
-
-			// lista compras
-			sb.Append(GridTouch<T>(columns, options));
-
-			// botões
-			sb.Append("<div class='shopping-basket-button-container'>" +
-					"<div><button type='button' class='edit-quantity k-button'><div class='shopping-basket-button-icon'></div> <span class='shopping-basket-button-text'>" + QuabeLorPages.Alterar_quant + "</span></button></div>" +
-					"<div><button type='button' class='edit-price k-button'><div class='shopping-basket-button-icon'></div> <span class='shopping-basket-button-text'>" + QuabeLorPages.Alterar_preco + "</span></button></div>" +
-					"<div><button type='button' class='remove-item k-button'><div class='shopping-basket-button-icon'></div> <span class='shopping-basket-button-text'>" + QuabeLorPages.Remover + "</span></button></div>" +
-					"<div><button type='button' class='remove-all k-button'><div class='shopping-basket-button-icon'></div> <span class='shopping-basket-button-text'>" + QuabeLorPages.Limpar + "</span></button></div>" +
-					"</div>");
-
-			// totais
-			sb.Append("<div class='total-container'>" +
-					"<div class='total'><div class='nif-checkbox-container'> <input type='checkbox' id='documentocomnif' > " + QuabeLorPages.DocumentoComNIF + " </div>" + QuabeLorPages.Total + ": <span>0</span></div>" +
-					"<div class='total-sub'>" + QuabeLorPages.TotalSub_ + " <span>0</span></div>" +
-					"</div>");
-
-			// The container is closed before the script, so the element exists when the script
-			// runs. The totals start at 0 and are filled in on the client.
-			sb.Append("</div>");
-
-
-			if (options.ToClientTemplate)
-			{
-				// modoRestaurante picks the restaurant basket widget in this branch. The other
-				// branch always uses the standard basket.
-				string shoppingBasketWidgetContext = modoRestaurante ? "quabelor.widget.shoppingBasketRestaurant()" : "quabelor.widget.shoppingBasket()";
-
-				// canChangePrice, showSubsidiado and showAlterarPreco are passed as the quoted
-				// strings 'true' or 'false'. changeQuantityWithDecimals and comVirgula are bare
-				// booleans.
-				sb.Append(("<script type='text/javascript'>"
-					+ "$('#" + options.BasketContainerId + "').data('quabelorShoppingBasket', " + shoppingBasketWidgetContext + ")"
-					+ ";$('#" + options.BasketContainerId + "').data('quabelorShoppingBasket').init({"
-					+ "gridId: '#" + options.GridId + "'"
-					+ ",basketContainerId: '#" + options.BasketContainerId + "'"
-					+ ",canChangePrice: '" + (canChangePrice ? "true" : "false") + "'"
-					+ ",showSubsidiado: '" + (showSubsidiado ? "true" : "false") + "'"
-					+ ",showAlterarPreco: '" + (showAlterarPreco ? "true" : "false") + "'"
-					+ ",changeQuantityWithDecimals: " + (options.ChangeQuantityWithDecimals ? "true" : "false") + ""
-					+ ",comVirgula: " + (options.ComVirgula ? "true" : "false") + ""
-					+ "});")
-					.ToKendoMvcClientTemplate());
-
-				// The closing script tag is converted separately for the client template, the same
-				// way as the body.
-				sb.Append("</script>".ToKendoMvcClientTemplate());
-			}
-			else
-			{
-				sb.Append(("<script type='text/javascript'>"
-					+ "$('#" + options.BasketContainerId + "').data('quabelorShoppingBasket', quabelor.widget.shoppingBasket())"
-					+ ";$('#" + options.BasketContainerId + "').data('quabelorShoppingBasket').init({"
-					+ "gridId: '#" + options.GridId + "'"
-					+ ",basketContainerId: '#" + options.BasketContainerId + "'"
-					+ ",canChangePrice: '" + (canChangePrice ? "true" : "false") + "'"
-					+ ",showSubsidiado: '" + (showSubsidiado ? "true" : "false") + "'"
-					+ ",showAlterarPreco: '" + (showAlterarPreco ? "true" : "false") + "'"
-					+ ",changeQuantityWithDecimals: " + (options.ChangeQuantityWithDecimals ? "true" : "false") + ""
-					+ ",comVirgula: " + (options.ComVirgula ? "true" : "false") + ""
-					+ "});")
-					.ToKendoMvcClientTemplate());
-
-				sb.Append("</script>");
-
-			}
-
-			return new MvcHtmlString(sb.ToString());
-
-		}
-		#endregion
-
-	}
+    public partial class MioWidgetFactory
+    {
+        protected HtmlHelper Helper { get; private set; }
+        public object Model { get; set; }
+        public MioWidgetFactory(HtmlHelper helper)
+        {
+            this.Helper = helper;
+        }
+
+        protected WidgetFactory Kendo
+        {
+            get { return Helper.Kendo(); }
+        }
+
+        protected void Write(string format, params object[] vals)
+        {
+            Helper.ViewContext.Writer.Write(format, vals);
+        }
+
+        protected void Write(string val)
+        {
+            Helper.ViewContext.Writer.Write(val);
+        }
+
+        protected UrlHelper Url
+        {
+            get
+            {
+                // Views derived from ExtensibleView expose the UrlHelper through their Page. Any
+                // other view is expected to be a WebViewPage.
+                if (this.Helper.ViewContext.View is MVC.Views.ExtensibleView)
+                {
+                    return (this.Helper.ViewContext.View as MVC.Views.ExtensibleView).Page.Url;
+                }
+                else
+                {
+                    return (this.Helper.ViewContext.View as WebViewPage).Url;
+                }
+            }
+        }
+
+        public HtmlString FullCalendar(System.Action<HtmlHelpers.FullCalendar.Helper.CalendarProperties> settings) =>
+            this.Helper.Partial("_FullCalendar", settings);
+
+        /// <param name="layoutId">
+        /// Id do layout onde esta a popup dos destinatarios. Em uma aplicação Backoffice, passa-se o id da masterPage.
+        /// </param>>
+        public MvcHtmlString SelectReceiver(string name, ViewModels.SelectReceiverViewModel options, string layoutId)
+        {
+            // A null options argument is rejected up front, because
+            // options.ParentViewModelPropertyName is written into the init script.
+            SIGE.Business.Exceptions.CInvalideArgumentException.CheckNull(options, "SelectReceiver options");
+
+            // All element ids derive from name. For example, name "msg" gives "msg_container",
+            // "msgAnosDropDownList" and "msgTurmasMultiselectCheckbox", and the same ids are
+            // passed to the script below, so the two must stay in step.
+            string multiSelectId = name + "_container";
+
+            string anosDropDownListId = name + "AnosDropDownList";
+            string gruposDropDownListId = name + "GruposDropDownList";
+            string turmasMultiselectId = name + "TurmasMultiselectCheckbox";
+            string gruposMultiselectId = name + "GruposMultiselectCheckbox";
+            string userMultiselectId = name + "UtilizadoresMultiselectCheckbox";
+
+            string mvcHtml = "";
+            mvcHtml += "<h3 class='form-section'>" + Resources.QuabeLorPages.SeleccionarDestinatarios + "</h3>";
+            
+            mvcHtml += "<div id='" + name + "' class='selecionar-destinatario-container'>" +
+                        "<div class='row'>" +
+                            "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                "<div class='selecionar-destinatario-grupos'>" +
+                                    "<span name='Grupos'>" + Resources.QuabeLorPages.Grupos + "</span>" +
+                                "</div>" +
+                            "</div>" +
+                             "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                "<div class='selecionar-destinatario-grupos'>" +
+                                    "<span name='Turmas'>" + Resources.QuabeLorPages.Turmas + "</span>" +
+                                "</div>" +
+                            "</div>" +
+                            "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                "<div class='selecionar-destinatario-grupos'>" +
+                                    "<span name='Utilizadores'>" + Resources.QuabeLorPages.Utilizadores + "</span>" +
+                                "</div>" +
+                            "</div>" +
+                        "</div>" +// fim div row
+                         "<div class='row'>" +
+                            "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                "<div class='selecionar-grupos-multiselect-checkbox'>" +
+                                    MultiselectCheckbox(gruposMultiselectId,
+                                        new ViewModels.MultiselectCheckboxViewModel()
+                                        {
+                                            IdFieldName = "ID",
+                                            ReadController = "SelecionarDestinatario",
+                                            ReadAction = "GetGruposMultiSelect",
+                                            Columns = new List<ViewModels.MultiSelectColumn>()
+                                            {
+                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, MioResources.Strings.Nome, "90%", true)
+                                            }
+                                        }, "", false
+                                    ) +
+                                    "</div>" +
+                                "</div>" +//selecionar-destinatario-grupos-container col-md-4
+                                "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                    "<div class='selecionar-destinatarios-dropdown-ano'>" +
+                                        Kendo.DropDownList()
+                                            .Name(anosDropDownListId)
+                                            .OptionLabel(Resources.QuabeLorPages.Anos)
+                                            .DataTextField("Name")
+                                            .DataValueField("ID")
+                                            .AutoBind(false)
+                                            .DataSource(ds => ds.Read("GetAnos", "SelecionarDestinatario"))+
+                                    "</div>" +
+                                "</div>" +// selecionar-destinatario-grupos-container col-md-4
+                                 "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                    "<div class='selecionar-destinatarios-dropdown-grupos'>" +
+                                        Kendo.DropDownList()
+                                            .Name(gruposDropDownListId)
+                                            .OptionLabel(QuabeLor.Pages.Resources.QuabeLorPages.Grupos)
+                                            .DataTextField("Name")
+                                            .DataValueField("ID")
+                                            .AutoBind(false)
+                                            .DataSource(ds => ds.Read("GetGrupos", "SelecionarDestinatario"))+
+                                    "</div>" +
+                                "</div>" +// selecionar-destinatario-grupos-container col-md-4
+                            "</div>" +// fim div row
+                         "<div class='row'>" +
+                            "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+
+                            "</div>" +
+                            "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                "<div class='selecionar-turmas-multiselect-checkbox'>" +
+                                    MultiselectCheckbox(turmasMultiselectId,
+                                        new ViewModels.MultiselectCheckboxViewModel()
+                                        {
+                                            IdFieldName = "ID",
+                                            ReadController = "SelecionarDestinatario", ReadAction = "GetTurmasByAno",
+                                            ReadDataParametersHandler = "_onSelectReceiverTurmaDataParametersHandler",
+                                            Columns = new List<ViewModels.MultiSelectColumn>()
+                                            {
+                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, MioResources.Strings.Nome, "90%", true)
+                                            }
+                                        }, "", false
+                                    ) +
+                                    "</div>" +
+                                "</div>" +// selecionar-destinatario-grupos-container col-md-4
+                            "<div class='selecionar-destinatario-grupos-container col-md-4'>" +
+                                "<div class='selecionar-utilizadores-multiselect-checkbox'>" +
+                                    MultiselectCheckbox(userMultiselectId,
+                                        new ViewModels.MultiselectCheckboxViewModel()
+                                        {
+                                            IdFieldName = "ID",
+                                            ReadController = "SelecionarDestinatario",
+                                            ReadAction = "GetUtilizadoresByGrupo",
+                                            ReadDataParametersHandler = "_onSelectReceiverUtilizadorDataParametersHandler",
+                                            Columns = new List<ViewModels.MultiSelectColumn>()
+                                            {
+                                        new ViewModels.MultiSelectColumn("Name", ViewModels.FieldType.String, MioResources.Strings.Nome, "70%", true)
+                                            }
+                                        }, "", false
+                                    ) +
+                                    "</div>" +
+                                "</div>" +// selecionar-destinatario-grupos-container col-md-4
+                            "</div>" +// fim div row
+                        "</div>";// fim de selecionar destinatario container
+
+            mvcHtml += "<p></p><p></p>";
+
+            // The data-parameter handlers are global functions with fixed names. They read the
+            // currently selected year and group ids from the dropdowns, so the class list is
+            // requested with anoId and the user list with grupoId. The widget instance is then
+            // stored on the container's jQuery data under "quabelorSelectReceiver".
+            mvcHtml += "<script type='text/javascript'>" +
+                "function _onSelectReceiverTurmaDataParametersHandler(){ return { anoId: $('#" + anosDropDownListId + "').val() };}" +
+                "function _onSelectReceiverUtilizadorDataParametersHandler(){ return { grupoId: $('#" + gruposDropDownListId + "').val() };}" +
+                "$('#" + name + "').data('quabelorSelectReceiver', quabelor.widget.selectReceiver());" +
+                    "$('#" + name + "').data('quabelorSelectReceiver').init({" +
+                    "mainContainerId: '#" + name + "', " +
+                    "parentViewModelPropertyName: '" + options.ParentViewModelPropertyName + "'," +
+                    "anosDropDownListId: '#" + anosDropDownListId + "', " +
+                    "gruposDropDownListId: '#" + gruposDropDownListId + "', " +
+                    "turmasMultiselectCheckboxId: '#" + turmasMultiselectId + "'," +
+                    "utilizadoresMultiselectCheckboxId: '#" + userMultiselectId + "'," +
+                    "gruposMultiselectCheckboxId: '#" + gruposMultiselectId + "'," +
+                    "okButtonId: '#" + name + "-ok'" +
+                    "});" +
+                "</script>";
+
+            return new MvcHtmlString(mvcHtml);
+        }
+
+        public MvcHtmlString ProgressBar(string name, string labelText, string completeCallBack = "")
+        {
+            // The bar works in percent over a fixed range of 0 to 100, and its element id is name
+            // + "-pg", so the outer div can keep the bare name.
+            ProgressBarBuilder progressBarBuilder = Kendo.ProgressBar()
+            .Name(name + "-pg")
+            .Max(100)
+            .Min(0)
+            .Type(global::Kendo.Mvc.UI.ProgressBarType.Percent);
+
+            // The Complete event is wired only when a callback name is given. With an empty string
+            // the bar still renders but has no completion handler.
+            if (!string.IsNullOrEmpty(completeCallBack))
+            {
+                progressBarBuilder.Events(e =>
+                {
+                    e.Complete(completeCallBack);
+                });
+            }
+
+            return new MvcHtmlString(
+                this.Helper.Raw("<div class='form-group'>").ToHtmlString() +
+                    "<div id='" + name + "' class='widget-progress-bar'>" +
+                        "<div id='widget-progress-2'>" +
+                             Helper.Label("", labelText, new { @class = "progress-bar-label" }).ToHtmlString() +
+                             "<span id='doisPontos'>: </span><span class='progress-bar-text'></span>" +
+                        "</div>" +
+                        progressBarBuilder.ToHtmlString() +
+                     "</div>" +
+                     Helper.Hidden(name + "-pregress-state___", "0").ToHtmlString() +
+                     this.Helper.Raw("</div>")
+                );
+        }
+
+        public MvcHtmlString GridTouch<T>(Action<GridColumnFactory<T>> columns, ViewModels.GridPagerOptionsViewModel options) where T : class
+        {
+            // An empty Width falls back to "100%".
+            var containerWidth = options.Width?.Length == 0 ? "100%" : options.Width;
+            var title = options.Title;
+
+            if (options.HtmlAttributes == null)
+                options.HtmlAttributes = new Dictionary<string, object>();
+
+            // Dictionary.Add throws on a duplicate key, so the attributes passed in must not
+            // already contain "data-container-id". The value ties the grid element back to its
+            // container div.
+            options.HtmlAttributes.Add("data-container-id", options.ContainerId);
+
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append("<div id='" + options.ContainerId + "'" + " class='quabelor-pager-container quabelor-widget-touch-horizontal-pager-container' style='width:" + containerWidth + ";'>");
+            
+            if (title!="") stringBuilder.Append("<h1>" + EncodeText(options.Title, options.ToClientTemplate) + "</h1>");
+
+            var filterValuesFunctionName = options.GridId.Replace("-", "_") + "_GetFilterValues";
+            
+
+            // The grid is built over an empty list, so it renders with no rows and gets its data
+            // on the client side.
+            GridBuilder<T> gridBuilder = Kendo.Grid<T>(new List<T>()).Name(options.GridId)
+                .DataSource((DataSourceBuilder<T> ds) =>
+                {
+                })
+                .Columns(columns)
+                .Selectable(e =>
+                   e.Mode(options.GridSelectionMode == GridSelectionMode.Single ?
+                                    global::Kendo.Mvc.UI.GridSelectionMode.Single :
+                                    global::Kendo.Mvc.UI.GridSelectionMode.Multiple)
+                   .Type(options.GridSelectionMode == GridSelectionMode.Single ? GridSelectionType.Row : GridSelectionType.Cell)
+                 ).Sortable(sorting =>
+                 {
+                     if (options.BackendSorting)
+                         sorting.SortMode(GridSortMode.SingleColumn);
+                 })
+                 .HtmlAttributes(options.HtmlAttributes);
+            
+
+            // A caller-supplied Events object replaces the default DataBound handler, so the
+            // caller must wire pager updates itself if it still needs them. The client row
+            // template is applied only on this path, and an empty string is passed to Kendo as
+            // null, meaning no template.
+            if (options.Events != null)
+            {
+                gridBuilder.Events(options.Events).ClientRowTemplate(options.ClientRowTemplate == "" ? null : options.ClientRowTemplate);
+            }
+            else gridBuilder.Events(e => e.DataBound("quabelor.kendo.gridPagerHelper.onDataBound"));
+
+            // The filter bar is always emitted in client-template form, whatever the value of
+            // ToClientTemplate.
+            if (options.FilterItens != null)
+            {
+                var clientTemplate = GetFilterBarTagBuilderAsClientTemplate(options.FilterItens, options.GridId).ToKendoMvcClientTemplate();
+                stringBuilder.Append(clientTemplate);
+            }
+
+            // In client-template mode, both the grid and the pager partial are escaped so they can
+            // sit inside an outer Kendo template without their '#' characters being evaluated
+            // there.
+            if (options.ToClientTemplate)
+            {
+                stringBuilder.Append(gridBuilder.ToClientTemplate());
+                if (options.ShowPager)
+                    stringBuilder.Append(this.Helper.Partial("_GridPager", options).ToHtmlString().ToKendoMvcClientTemplate());
+            }
+            else
+            {
+                stringBuilder.Append(gridBuilder);
+                if (options.ShowPager)
+                    stringBuilder.Append(this.Helper.Partial("_GridPager", options).ToHtmlString());
+            }
+            stringBuilder.Append("</div>");
+            return new MvcHtmlString(stringBuilder.ToString());
+        }
+
+
+        public MvcHtmlString GridTouch<T>(Action<GridColumnFactory<T>> columns, ViewModels.GridPagerOptionsViewModel options, ViewModels.ButtonBuilder buttons) where T : class
+        {
+            string containerWidth = options.Width == "" ? "100%" : options.Width;
+            var title = options.Title;
+
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append(
+                "<div id='" + options.ContainerId + "'" +
+                " class='quabelor-extended-pager-container" + (options.GridButtonsOnTop ? "" : " bottom-butons") + (options.GridInFullPage ? " grid-with-buttons-full-page" : "") + "' style='width:" + containerWidth + ";'>");
+            // The outer container already carries the requested width, so blanking it here makes
+            // the inner GridTouch call fall back to "100%" and fill this container instead of
+            // applying the width a second time.
+            options.Width = "";
+
+            stringBuilder.Append("<div>");
+            if (options.GridButtonsOnTop)
+            {
+                stringBuilder.Append("<div class=\"float-right\">");
+                if(options.ToClientTemplate)
+                    stringBuilder.Append(ButtonListForGrid(options.GridId, buttons, true));
+                else
+                    stringBuilder.Append(ButtonListForGrid(options.GridId, buttons));
+                stringBuilder.Append("</div>");
+            }
+
+            stringBuilder.Append("<div class='quabelor-extended-pager-title-icon-container'>");
+            if (options.IconUrl != null && options.IconUrl != "")
+            {
+                stringBuilder.Append("<img src='" + EncodeAttribute(options.IconUrl, options.ToClientTemplate) + "' />");
+            }
+
+            if (title != "")
+            {
+                stringBuilder.Append("<h1>" + EncodeText(options.Title, options.ToClientTemplate) + "</h1>");
+                // The title is cleared after this block renders it, so the inner GridTouch call
+                // sees an empty title and does not emit a second <h1>.
+                options.Title = "";
+            }
+            stringBuilder.Append("</div>");
+
+            stringBuilder.Append("</div>");
+
+
+            // The nested call renders the grid, the filter bar and the pager. Width and Title were
+            // cleared above so it adds neither a width nor a heading of its own.
+            stringBuilder.Append(this.GridTouch(columns, options));
+
+            if (!options.GridButtonsOnTop)
+            {
+                // When the bar sits below the grid, the buttons are emitted in reverse order. The
+                // reversal is done on the ButtonBuilder passed in, so the caller's collection is
+                // left in the reversed order.
+                buttons.Reverse();
+                if(options.ToClientTemplate)
+                    stringBuilder.Append(ButtonListForGrid(options.GridId, buttons, true));
+                else
+                    stringBuilder.Append(ButtonListForGrid(options.GridId, buttons));
+            }
+
+            stringBuilder.Append("</div>");
+
+            return new MvcHtmlString(stringBuilder.ToString());
+        }
+        public MvcHtmlString ButtonListForGrid(string gridId, ViewModels.ButtonBuilder buttons, bool toClientTemplate = false)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append("<div class=\"button-container\">");
+
+            foreach (ViewModels.Button button in buttons)
+            {
+                // The "<br />" is prepended to button.Content itself, so rendering the same Button
+                // again adds another line break.
+                if (button.ImageUrl != "" && button.ImageOnTop)
+                    button.Content = "<br />" + button.Content;
+                var k = Kendo.Button()
+                                .Name(button.Name)
+                                .HtmlAttributes(new
+                                {
+                                    @class = "button",
+                                    data_ajax_url = button.Url,
+                                    data_itemId = gridId,
+                                    data_itemCommandConfirmBefore = button.ItemCommandConfirmBefore,
+                                    data_itemCommandConfirmMessage = button.ItemCommandConfirmMessage,
+                                    @class2 = button.ExtraClass,
+                                })
+                                .ImageUrl(button.ImageUrl)
+                                .Events(e =>
+                                {
+                                    // Item-command buttons all go to the shared
+                                    // gridPagerHelper.call handler and carry the grid id in
+                                    // data-itemId. Other buttons use their own ClickHandler.
+                                    if (button.ItemCommand)
+                                        e.Click("quabelor.kendo.gridPagerHelper.call");
+                                    else
+                                        e.Click(button.ClickHandler);
+                                })
+                                .Content(button.Content);
+                if(toClientTemplate)
+                    stringBuilder.Append(k.ToClientTemplate());
+                else
+                    stringBuilder.Append(k);
+            }
+            stringBuilder.Append("</div>");
+
+            MvcHtmlString htmlString = new MvcHtmlString(stringBuilder.ToString());
+            return htmlString;
+        }
+
+        /// <param name="parentClass"> 
+        /// se existirem mais q 3 botões os ultimos 2 tem q ter esta class própria
+        /// </param>
+        public MvcHtmlString ButtonList(ViewModels.ButtonBuilder buttons, bool toClientTemplate = false, bool parentClass = false)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append("<div class=\"button-container\">");
+
+            // The counter starts at 1, so with parentClass the wrappers get classes parent-btn-1,
+            // parent-btn-2 and so on, in button order.
+            int count = 1;
+            // The single-child class is added only when there is exactly one button.
+            string buttonsArr = buttons.Count == 1 ? " class='single-child'" : "";
+            foreach (ViewModels.Button button in buttons)
+            {
+                string incremental = "";
+                incremental = parentClass ? String.Format(" class='parent-btn-{0}'", count) : "";
+
+                count++;
+                // If parentClass is set, both the single-child and parent-btn class attributes can
+                // land on the same div.
+                stringBuilder.Append("<div" + buttonsArr + incremental + ">");
+
+                // A Url takes precedence, and the button is rendered as a plain anchor. A
+                // ClickHandler is used only when there is no Url. With neither, an empty wrapper
+                // div is emitted.
+                if (button.Url != null && button.Url != string.Empty)
+                {
+
+                    string anchorInnerContainer = "";
+                    anchorInnerContainer = button.ImageUrl != "" && button.ImageOnTop ? "<div class='anchor-inner-container image-on-top'>" : "<div class='anchor-inner-container'>";
+
+                    // The Url, Name and ImageUrl are attribute-encoded here, while Content is
+                    // inserted as markup.
+                    string anchor =
+                    "<a class=\"k-button " + button.ExtraClass + "\" " +
+                        "data-ajax-url=\"" + HttpUtility.HtmlAttributeEncode(button.Url) + "\" " +
+                        "href=\"" + HttpUtility.HtmlAttributeEncode(button.Url) + "\" " +
+                        "id=\"" + HttpUtility.HtmlAttributeEncode(button.Name) + "\" " +
+                        "type=\"button\" " +
+                        "data-role=\"button\" " +
+                        "role=\"button\" " +
+                        "aria-disabled=\"false\" " +
+                        "tabindex=\"0\"" + ">" + anchorInnerContainer +
+                        (button.ImageUrl != "" ? "<img class=\"\" src=\"" + HttpUtility.HtmlAttributeEncode(button.ImageUrl) + "\" />" + (button.ImageOnTop ? "<br />" : "") : "") +
+                        "<span>" + button.Content + "</span></div></a>";
+                    if (toClientTemplate)
+                        stringBuilder.Append(anchor.ToKendoMvcClientTemplate());
+                    else
+                        stringBuilder.Append(anchor);
+                }
+                else if (button.ClickHandler != null && button.ClickHandler != string.Empty)
+                {
+                    // As in ButtonListForGrid, this changes the Button's own Content, so repeated
+                    // rendering stacks line breaks.
+                    if (button.ImageUrl != "" && button.ImageOnTop) button.Content = "<br />" + button.Content;
+                    var k = Kendo.Button()
+                        .Name(button.Name)
+                        .ImageUrl(button.ImageUrl)
+                        .Content(button.Content)
+                        .Events(e => e.Click(button.ClickHandler))
+                        .HtmlAttributes(new
+                        {
+                            @class = "button",
+                            data_ajax_url = button.Url,
+                            @class2 = button.ExtraClass,
+                        });
+
+                    if (toClientTemplate)
+                        stringBuilder.Append(k.ToClientTemplate());
+                    else
+                        stringBuilder.Append(k);
+                }
+                stringBuilder.Append("</div>");
+            }
+
+            stringBuilder.Append("</div>");
+
+            MvcHtmlString htmlString = new MvcHtmlString(stringBuilder.ToString());
+            return htmlString;
+        }
+        public MvcHtmlString ButtonLinkList(ViewModels.ButtonBuilder buttons, bool toClientTemplate = false)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            stringBuilder.Append("<div class=\"button-container\">");
+            foreach (ViewModels.Button button in buttons)
+            {
+                // The image tag is written into button.Content, so each call on the same Button
+                // instance prepends another image.
+                if (button.ImageUrl != "")
+                {
+                    string br = button.ImageOnTop ? "<br />" : "";
+                    button.Content = string.Format("<img alt=\"icon\" class=\"k-image\" src=\"{0}\" />{1}{2}",
+                        HttpUtility.HtmlAttributeEncode(button.ImageUrl), br, button.Content);
+                }
+                stringBuilder.Append(string.Format("<a href=\"{0}\" class='k-button " + button.ExtraClass + "'>{1}</a>", HttpUtility.HtmlAttributeEncode(button.Url), button.Content));
+
+            }
+            stringBuilder.Append("</div>");
+
+            // The whole container is escaped in one pass when it is destined for a Kendo client
+            // template.
+            if (toClientTemplate)
+                return new MvcHtmlString(stringBuilder.ToString().ToKendoMvcClientTemplate());
+            else
+                return new MvcHtmlString(stringBuilder.ToString());
+        }
+        public MvcHtmlString UserConsole(string containerId, string width, ViewModels.UserPersonalDetailsViewModel infoPanel, string extraInfo, ViewModels.ButtonBuilder buttonList, bool toClientTemplate = false)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            ViewModels.UserConsoleViewModel model = new ViewModels.UserConsoleViewModel
+            {
+                ContainerId = containerId,
+                Width = width,
+                InfoPanel = infoPanel,
+                ExtraInfo = extraInfo,
+                ButtonList = buttonList,
+            };
+            // Both branches render the same _UserConsole partial from a model built out of the
+            // arguments. Template mode only adds escaping for use inside a Kendo template.
+            if (toClientTemplate)
+                stringBuilder.Append(this.Helper.Partial("_UserConsole", model).ToHtmlString().ToKendoMvcClientTemplate());
+            else
+                stringBuilder.Append(this.Helper.Partial("_UserConsole", model).ToHtmlString());
+
+            return new MvcHtmlString(stringBuilder.ToString());
+        }
+
+        private static string EncodeText(string value, bool toClientTemplate)
+        {
+            string encoded = HttpUtility.HtmlEncode(value);
+            // HTML encoding must run before the client-template escaping. HtmlEncode can emit
+            // entities such as "&#39;", and the '#' in them would otherwise be read as a Kendo
+            // template delimiter.
+            return toClientTemplate ? encoded.ToKendoMvcClientTemplate() : encoded;
+        }
+
+        private static string EncodeAttribute(string value, bool toClientTemplate)
+        {
+            string encoded = HttpUtility.HtmlAttributeEncode(value);
+            // Same order as EncodeText: attribute-encode first, then escape for the client
+            // template, so the '#' in any entity produced is escaped as well.
+            return toClientTemplate ? encoded.ToKendoMvcClientTemplate() : encoded;
+        }
+      
+    }
 }
