@@ -25,12 +25,12 @@ namespace QuabeLor.Core.SMS.Usendit
             _Sender = sender;
             // The proxy takes its address from the settings.
             _sms = new QuabeLor.Core.Usendit.api.RemoteUsendit();
-            var gg = _sms.AuthenticateUser(_User, _Pass);
+            _sms.AuthenticateUser(_User, _Pass);
         }
 
         public Result SendSms(string message, string phoneNumber, string extension = "+351")
         {
-            var k = new List<QuabeLor.Core.Usendit.api.Sms>();
+            var messages = new List<QuabeLor.Core.Usendit.api.Sms>();
             var sms = new QuabeLor.Core.Usendit.api.Sms()
             {
                 PartnerMsgId = "GalmelioSIGE",
@@ -46,15 +46,15 @@ namespace QuabeLor.Core.SMS.Usendit
                 WorkingDays = false,
                 IsFlash = false,
             };
-            k.Add(sms);
+            messages.Add(sms);
             // Credentials are sent again with each call, and the time zone tells the gateway how
             // to read schedule times.
-            var fggf = _sms.SendMessages(_User, _Pass, "", "Europe/Lisbon", k.ToArray());
+            var schedule = _sms.SendMessages(_User, _Pass, "", "Europe/Lisbon", messages.ToArray());
             // Any status other than SCHEDULE_OK becomes an error carrying the gateway's message.
-            if (fggf.ScheduleStatus == QuabeLor.Core.Usendit.api.ScheduleStatus.SCHEDULE_OK)
+            if (schedule.ScheduleStatus == QuabeLor.Core.Usendit.api.ScheduleStatus.SCHEDULE_OK)
                 return Result.NewOk("");
             else
-                return Result.Error(fggf.ScheduleMessage);
+                return Result.Error(schedule.ScheduleMessage);
 
         }
     }
