@@ -308,9 +308,7 @@ namespace QuabeLor.Core.Updates
                         client.PostAsJsonAsync(path, text).Result.EnsureSuccessStatusCode().Content.
                             ReadAsStringAsync().Result;
 
-                    var xx = JsonConvert.DeserializeObject<Result>(message);
-
-                    return xx;
+                    return JsonConvert.DeserializeObject<Result>(message);
                 }
             }
             catch (Exception ex)
