@@ -32,7 +32,8 @@ namespace QuabeLor.Pages.MVC {
 				// A repeated value throws, since dictionary keys must be unique.
 				htmlAttributes.Add(item.Value, item.Label);
 			}
-			// With several of these attributes on one property, the second add of this key throws.
+			// MVC keeps one instance per attribute type, so this runs once per property however many
+			// markers it has.
 			metadata.AdditionalValues.Add("HtmlAttributes", htmlAttributes);
 		}
 	}

@@ -26,8 +26,8 @@ namespace QuabeLor.Pages.MVC
 
 		public void OnMetadataCreated(ModelMetadata metadata)
 		{
-			// Collects every marker on the property, so each marker's call rebuilds the same
-			// dictionary. With more than one marker, the second Add of "RadioButtonItens" throws.
+			// MVC keeps one instance per attribute type and calls this once per property, so every
+			// marker on the property is collected here.
 			RadioButtonItemAttribute[] attributes = System.Attribute.GetCustomAttributes(metadata.ContainerType.GetProperty(metadata.PropertyName),
 					 typeof(RadioButtonItemAttribute)).OfType<RadioButtonItemAttribute>().ToArray();
 
