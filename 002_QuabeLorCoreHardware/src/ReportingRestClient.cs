@@ -127,20 +127,16 @@ namespace QuabeLor.Core.Hardware
         {
             var thread = new System.Threading.Thread(() =>
             {
-              try
-              {
-                LocalPrintServer ps = new LocalPrintServer();
-                PrintQueue queue = new PrintQueue(ps, printerName, PrintSystemDesiredAccess.UsePrinter);
-                var job = queue.AddJob();
-                // Bytes go to the spooler unchanged, so they must already be in a format the
-                // printer understands.
-                job.JobStream.Write(bytes, 0, bytes.Length);
-                job.JobStream.Close();
-              }
-              catch (Exception ex)
-              {
-                Log.ErrorException("SendToPrinter2", ex);
-              }
+                Core.Types.Execute.Try(() =>
+                {
+                    LocalPrintServer ps = new LocalPrintServer();
+                    PrintQueue queue = new PrintQueue(ps, printerName, PrintSystemDesiredAccess.UsePrinter);
+                    var job = queue.AddJob();
+                    // Bytes go to the spooler unchanged, so they must already be in a format the
+                    // printer understands.
+                    job.JobStream.Write(bytes, 0, bytes.Length);
+                    job.JobStream.Close();
+                }, null);
             });
             thread.SetApartmentState(System.Threading.ApartmentState.STA);
             // Unlike SendToPrinter, this thread is not joined: the method returns before the bytes

@@ -30,27 +30,19 @@ namespace QuabeLor.Core.DataViewers
 
 			foreach (var item in parameters)
 			{
-				if (item.Value == null)
-				{
-					if (item.Type != DataViewParameterTypes.MultiSelect)
-						values.Add(new SqlParameter { ParameterName = item.Name, DbType = item.GetDbType(), Value = DBNull.Value });
-					else
-						query = query.Replace("@" + item.Name, "null");
-					continue;
-				}
 				if (item.Type != DataViewParameterTypes.MultiSelect)
 				{
 					DbParameter value = new SqlParameter
 					{
 						ParameterName = item.Name,
 						DbType = item.GetDbType(),
-						Value = item.Value
+						Value = item.Value == null ? DBNull.Value : item.Value
 					};
 					values.Add(value);
 				}
 				else
 				{
-					query = query.Replace("@" + item.Name, string.Join(",", ((int[])item.Value)));
+					query = query.Replace("@" + item.Name, item.Value == null ? "null" : string.Join(",", ((int[])item.Value)));
 				}
 			}
 
