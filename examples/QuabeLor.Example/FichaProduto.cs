@@ -32,7 +32,7 @@ namespace QuabeLor.Example
         [CCurrency]
         public decimal? Desconto { get; set; }
 
-        [CTextArea]
+        [CTextArea, HtmlAttribute("placeholder", "Notas")]
         public string Observacoes { get; set; }
 
         [DataType(DataType.Password)]

@@ -1,4 +1,5 @@
 using QuabeLor.Core;
+using QuabeLor.Core.DataObjects;
 using QuabeLor.Core.DataViewers;
 using QuabeLor.Tests.Helpers.Data;
 using System;
@@ -74,6 +75,13 @@ namespace QuabeLor.Tests
             }
             finally { CommonServices.GetObjectContext = previous; }
             Assert.Equal(new[] { "SELECT ID, Nome AS Name FROM dt_grupo WHERE ID IN (3,7)", "SELECT ID, Nome AS Name FROM dt_grupo WHERE ID IN (null)" }, conn.Commands);
+        }
+
+        [Fact]
+        public void DiffMinutes_FromADateTimeCountsFromTheStartToTheEndColumn()
+        {
+            var start = new DateTime(2021, 3, 5, 13, 0, 0);
+            Assert.Equal(DbFunctions.DiffMinutes(DbFunctions.DateAndTime(start), "fim"), DbFunctions.DiffMinutes(start, "fim"));
         }
     }
 }

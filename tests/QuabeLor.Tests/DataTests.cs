@@ -21,6 +21,13 @@ namespace QuabeLor.Tests
     {
         static string Mark() { return "t" + Guid.NewGuid().ToString("N").Substring(0, 10); }
 
+        class ErrorRecorder : ILogger
+        {
+            public readonly System.Collections.Generic.List<string> Logged = new System.Collections.Generic.List<string>();
+            public void LogDebug(string msg) { }
+            public void LogError(string error) { Logged.Add(error); }
+        }
+
         [Fact]
         public void Crud_InsertsFindsUpdatesAndDeletesAnEntity()
         {
@@ -43,6 +50,8 @@ namespace QuabeLor.Tests
                 Assert.Equal(c.Nome + "x", read.Nome);
                 Assert.Equal(7L, read.USR);
                 Assert.Equal(3L, read.PC);
+                Assert.True(db.UpdateProperties<DtCliente>(new System.Collections.Generic.Dictionary<string, ParameterValue> { ["ID"] = new ParameterValue(typeof(long), c.ID), ["Idade"] = new ParameterValue(typeof(int), 32) }).Ok);
+                Assert.Equal(32, db.FindByKey<DtCliente>(c.ID).Idade);   // the key comes from the map
 
                 Assert.True(db.Delete(read).Ok);
                 Assert.Null(db.FindByKey<DtCliente>(c.ID));
@@ -197,6 +206,11 @@ namespace QuabeLor.Tests
                 Assert.Equal(9, (int)db.ReadDynamic("SELECT Idade FROM dt_cliente WHERE ID=@id", p).Single().Idade);
                 Assert.Equal(c.Nome, db.ReadAsDataTable("SELECT Nome FROM dt_cliente WHERE ID=@id", p).Rows[0]["Nome"]);
                 Assert.Equal(new object[] { c.Nome }, db.ReadValues<string>("SELECT Nome FROM dt_cliente WHERE ID=@id", p));
+                var errors = new ErrorRecorder();
+                db.DB.Logger = errors;
+                Assert.ThrowsAny<Exception>(() => db.ReadValues<int>("SELECT Nome FROM dt_cliente WHERE ID=@id", p));   // a failed read is no empty read
+                Assert.NotEmpty(errors.Logged);
+                Assert.DoesNotContain(errors.Logged, e => e.Contains(db.DB.ConnectionString));
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@id", p));
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@0 AND Nome=@1", new object[] { c.ID, c.Nome }));
                 Assert.Equal(9, db.Scalar<int>("SELECT Idade FROM dt_cliente WHERE ID=@0", new long[] { c.ID }));
@@ -205,6 +219,7 @@ namespace QuabeLor.Tests
                 Assert.Equal(3L, db.Scalar<long>("SELECT COUNT(*) FROM " + MySQLDbFunctions.DateSequenceTable(new DateTime(2021, 3, 1, 10, 0, 0), new DateTime(2021, 3, 3, 9, 0, 0), "d")));
                 Assert.Equal(14, db.Scalar<int>("SELECT" + MySQLDbFunctions.Hour("'2021-03-05 14:05:09'")));
                 Assert.True(db.Scalar<bool>("SELECT" + MySQLDbFunctions.HoraMaior(new DateTime(2021, 1, 1, 15, 0, 0), "'2021-03-05 14:05:09'")));
+                Assert.Equal(65, db.Scalar<int>("SELECT" + MySQLDbFunctions.DiffMinutes(new DateTime(2021, 3, 5, 13, 0, 0), "'2021-03-05 14:05:09'")));
                 Assert.True(Math.Abs((db.NowUtc - DateTime.UtcNow).TotalMinutes) < 5);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Text;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -79,8 +80,9 @@ namespace QuabeLor.Tests
             Assert.Equal(new[] { mark + "c", mark + "b" }, page["Data"].Select(t => (string)t["Nome"]));
 
             SitePost.FormString("ProdutosRepositorio/Update", "ID", ids[1].ToString(), "Nome", mark + "B", "Preco", "2.25");
-            Assert.Equal(ids[0], (long)JArray.Parse(Site.GetString("ProdutosRepositorio/Delete?ID=" + ids[0]))[0]);
-            Assert.Equal(ids[0], (long)JArray.Parse(Site.GetString("ProdutosRepositorio/Delete?ID=" + ids[0]))[0]);   // no longer there
+            Assert.Equal(HttpStatusCode.NotFound, Site.Get("ProdutosRepositorio/Delete?ID=" + ids[2]).StatusCode);   // a link can't delete
+            Assert.Equal(ids[0], (long)JArray.Parse(SitePost.FormString("ProdutosRepositorio/Delete", "ID", ids[0].ToString()))[0]);
+            Assert.Equal(ids[0], (long)JArray.Parse(SitePost.FormString("ProdutosRepositorio/Delete", "ID", ids[0].ToString()))[0]);   // no longer there
 
             var rest = JArray.Parse(Site.GetString("ProdutosRepositorio/All")).Where(t => ((string)t["Nome"]).StartsWith(mark)).ToList();
             Assert.Equal(new[] { mark + "B", mark + "c" }, rest.Select(t => (string)t["Nome"]).OrderBy(n => n, StringComparer.Ordinal));

@@ -121,6 +121,7 @@ namespace QuabeLor.Tests
             Assert.True(v2.SetDoor().Ok);
             Assert.True(v2.DoorOperator(new List<int> { 1 }, true).Ok);
             Assert.True(device.IsDoorUnlocked(1));
+            Assert.False(v2.DoorOperator(new List<int> { 99 }, true).Dados);   // no such door
 
             ushort seq = device.RequestServerMatching("42");
             v2.ResponseServerMatching(0, new UserBlob { v2UserID = "42", name = "Ana" }, seq);
@@ -128,6 +129,8 @@ namespace QuabeLor.Tests
 
             Assert.True(v2.UpdateUsers(Enumerable.Range(42, 1025).Select(i => new UserBlob { v2UserID = i.ToString() }).ToList()).All(r => r.Ok));
             Assert.Equal(1025, v2.UsersFromDevice().Dados.Select(b => string.Join(",", b.user.userID)).Distinct().Count());
+            Assert.False(v2.UserToEnroll(new UserBlob { v2UserID = "9", accessGroupId = Enumerable.Range(1, 17).Select(i => (uint)i).ToList() }).Ok);   // over the 16 groups a user holds
+            Assert.Null(device.GetUser("9"));
             Assert.True(v2.RemoveUser(42).Ok);
             Assert.Null(device.GetUser("42"));
             Assert.False(v2.RemoveUser(42).Ok);

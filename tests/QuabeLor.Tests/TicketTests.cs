@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 using QuabeLor.Core.Enums;
 using QuabeLor.Core.Impressao;
 using QuabeLor.Core.Impressao.Grafic;
@@ -36,6 +38,7 @@ namespace QuabeLor.Tests
                               + "Total" + new string(' ', 14) + "2" + nl
                               + "\u001dV\u0000";
             Assert.Equal(expected, ticket);
+            Assert.Equal("\u001dP\u00b4\u0000", QuabeLor.Core.Impressao.PrinterEscCommandsExtensions.PSetDefaultHorizontalAndVerticalMotionUnits(""));
         }
 
         [Fact]
@@ -72,6 +75,11 @@ namespace QuabeLor.Tests
             }
             using (var test = TicketRenderer.Render(TesteDocumento.GetLinhas()))
                 Assert.Equal("qrcode", new ZXing.BarcodeReader().Decode(test)?.Text);
+
+            int narrowY = 0;
+            var narrow = Receipt(20).GetLinhasDraw(ref narrowY, 72).Where(i => i.Type == "DrawText").Select(i => JObject.Parse(i.Object)).ToList();
+            Assert.Equal(68, narrow.Max(t => (int)t["X"] + (int)t["Width"]));   // 14 + 5 of 20 characters across 72
+            using (TicketRenderer.Render(new List<ItemDraw> { new DrawText(null, 0, 0, 20, 4, AlignTipos.Right, "Arial", 8, FontStyle.Regular).ToDraw() })) { }
         }
     }
 }

@@ -48,7 +48,7 @@ namespace QuabeLor.Tests
         {
             var html = ficha.Value;
             Assert.Contains("<input class=\"k-textbox\" id=\"Nome\" name=\"Nome\" type=\"text\" value=\"Café\" />", Campo(html, "Nome"));
-            Assert.Contains("<textarea class=\"k-textbox\" cols=\"20\" id=\"Observacoes\" name=\"Observacoes\"", Campo(html, "Observacoes"));
+            Assert.Contains("<textarea class=\"k-textbox\" cols=\"20\" id=\"Observacoes\" name=\"Observacoes\" placeholder=\"Notas\"", Campo(html, "Observacoes"));
             Assert.Contains("type=\"password\" value=\"\"", Campo(html, "Senha"));
             Assert.Contains("type=\"email\" value=\"loja@exemplo.pt\"", Campo(html, "Email"));
             Assert.Contains("type=\"url\" value=\"http://exemplo.pt\"", Campo(html, "Site"));

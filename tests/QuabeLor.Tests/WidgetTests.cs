@@ -34,7 +34,7 @@ namespace QuabeLor.Tests
                 "class=\"quabelor-numeric-up-down\"", "value=\"3\" data-min=\"1\" data-max=\"20\"",
                 "<h1>Produtos</h1><div class=\"quabelor-list-pager\" data-list-id=\"lista\">", "id=\"lista\"",
                 "id='cesto' class='shopping-basket-container'", "data-grid-id=\"cesto-grid\"",
-                "<div class=\"quabelor-grid-pager\" data-grid-id=\"grelha\" data-page-size=\"5\">", "class=\"k-button pager-last\"",
+                "<div class=\"quabelor-grid-pager\" data-grid-id=\"grelha\" data-page-size=\"5\">", "class=\"k-button pager-last\"", "jQuery(\"#grelha\").kendoGrid({\"dataSource\":{\"data\":{\"Data\":[],\"Total\":0}},\"selectable\":\"multiple, row\"",
                 "class=\"quabelor-overflow-container-pager\"", "<p>Conteúdo a deslizar</p>",
                 "data-scheduler-id=\"agenda\"", "id=\"agenda-dia\"",
                 "id=\"consola\" class=\"quabelor-user-console\"", "<span class=\"bold\">Ana Lima</span>", "<b>Cartão activo</b>",

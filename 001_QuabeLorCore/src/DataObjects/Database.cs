@@ -143,8 +143,8 @@ namespace QuabeLor.Core.DataObjects
             bool option = true,
             int commandTimeout = -1)
         {
-            // Errors are reported and logged but not rethrown, so the caller cannot tell a failure
-            // from an empty read.
+            // Errors are reported and logged, then rethrown, so the caller can tell a failure from
+            // an empty read.
             try
             {
                 lock (Key)
@@ -160,6 +160,7 @@ namespace QuabeLor.Core.DataObjects
                 SendError(eX);
                 Debug.WriteLine("Connection Error");
                 LogError(eX.ToString());
+                throw;
             }
         }
 
@@ -191,6 +192,7 @@ namespace QuabeLor.Core.DataObjects
                 SendError(eX);
                 Debug.WriteLine("Connection Error");
                 LogError(eX.ToString());
+                throw;
             }
         }
 

@@ -424,9 +424,7 @@ namespace QuabeLor.Core.DataObjects
 
         public static string DiffMinutes(DateTime inicio, string fim)
         {
-            // The arguments are in the reverse order to the first overload: fim comes first, so
-            // the sign is the opposite of DiffMinutes(string, string).
-            return string.Format(" datediff(mi,{0},{1}) ", fim, DateAndTime(inicio));
+            return string.Format(" datediff(mi,{0},{1}) ", DateAndTime(inicio), fim);
         }
 
         public static string DiffDays(string inicio, string fim)

@@ -59,7 +59,7 @@ namespace QuabeLor.Core.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                    DB.Logger.LogError(ex.ToString());
                     throw;
                 }
             }, query, parameters, Option, commandTImeout);
@@ -82,7 +82,7 @@ namespace QuabeLor.Core.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                    DB.Logger.LogError(ex.ToString());
                     throw;
                 }
             }, query, parameters, Option, commandTImeout);
@@ -126,7 +126,7 @@ namespace QuabeLor.Core.DataObjects
                 }
                 catch (Exception ex)
                 {
-                    DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                    DB.Logger.LogError(ex.ToString());
                     throw;
                 }
 
@@ -173,7 +173,7 @@ namespace QuabeLor.Core.DataObjects
                     }
                     catch (Exception ex)
                     {
-                        DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                        DB.Logger.LogError(ex.ToString());
                         throw;
                     }
 
@@ -281,7 +281,7 @@ namespace QuabeLor.Core.DataObjects
             }
             catch (System.Exception ex)
             {
-                DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                DB.Logger.LogError(ex.ToString());
                 throw;
             }
         }
@@ -307,7 +307,7 @@ namespace QuabeLor.Core.DataObjects
             }
             catch (System.Exception ex)
             {
-                DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                DB.Logger.LogError(ex.ToString());
                 throw;
             }
         }
@@ -330,7 +330,7 @@ namespace QuabeLor.Core.DataObjects
             }
             catch (System.Exception ex)
             {
-                DB.Logger.LogError(ex.ToString() + " " + DB.ConnectionString);
+                DB.Logger.LogError(ex.ToString());
                 throw;
             }
         }
@@ -384,6 +384,10 @@ namespace QuabeLor.Core.DataObjects
 
         public Result UpdateProperties<T>(Dictionary<string, ParameterValue> item, long ID = -1) where T : class, new()
         {
+            // With the default of -1, the key is read from the item's entry for the key column.
+            if (ID == -1)
+                ID = Convert.ToInt64(item[AdapterCache.Instance.Get<T>().KeyColumnName].Value);
+
             return UpdateProperties<T>(item, new long[] { ID });
 
         }

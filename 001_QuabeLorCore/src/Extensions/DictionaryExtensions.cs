@@ -34,6 +34,15 @@ namespace QuabeLor.Core.Extensions
 
             if (o == null) return dictionary;
 
+            // A map, such as the one HtmlAttribute markers leave in the metadata, gives its own
+            // entries.
+            if (o is System.Collections.IDictionary map)
+            {
+                foreach (System.Collections.DictionaryEntry entry in map)
+                    dictionary.Add(entry.Key.ToString(), entry.Value);
+                return dictionary;
+            }
+
             var runtimePropertyInfo = o.GetType().GetProperties();
 
             foreach (var info in runtimePropertyInfo)

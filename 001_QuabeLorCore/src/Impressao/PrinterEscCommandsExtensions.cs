@@ -820,8 +820,9 @@ namespace QuabeLor.Core.Impressao
         /// </returns>
         public static string PSetDefaultHorizontalAndVerticalMotionUnits(this string source)
         {
-            // The 360 value does not fit in one byte when sent as a single char.
-            return Command.GS + Command.Esc_P + (char)180 + (char)360 + source;
+            // The default vertical unit, 1/360 inch, does not fit in one byte, so y is sent as 0,
+            // which makes the printer use its default.
+            return Command.GS + Command.Esc_P + (char)180 + (char)0 + source;
         }
 
         /// <summary>

@@ -314,10 +314,10 @@ namespace QuabeLor.Core.Impressao
             {
                 if (linha.TipoLine == TipoLinha.Header)
                 {
-                    // Column widths in characters become a share of the paper width, always
-                    // reckoned against 42 characters whatever width was set. Width 13 on paper of
-                    // 210 gives 65.
-                    var tamanhoTotal = (int)Math.Round(((double)(TamanhosMaximos[i]) / 42.0) * (double)largura, 0);
+                    // Column widths in characters become a share of the paper width, reckoned
+                    // against the table's width in characters. Width 13 of 42 on paper of 210
+                    // gives 65.
+                    var tamanhoTotal = (int)Math.Round(((double)(TamanhosMaximos[i]) / (double)TotalNumberOfChars) * (double)largura, 0);
 
                     var texto = new DrawText(
                         linha.CamposLinha[i],
@@ -358,7 +358,7 @@ namespace QuabeLor.Core.Impressao
                         return items;
                     }
 
-                    var tamanhoTotalPorCaracteres = (int)Math.Round(((double)(TamanhosMaximos[i]) / 42.0) * (double)largura);
+                    var tamanhoTotalPorCaracteres = (int)Math.Round(((double)(TamanhosMaximos[i]) / (double)TotalNumberOfChars) * (double)largura);
 
                     var texto1 = new DrawText(
                          linha.CamposLinha[i],

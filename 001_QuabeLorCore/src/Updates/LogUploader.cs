@@ -213,7 +213,7 @@ namespace QuabeLor.Core.Updates
             string msg = "";
             bool bContinue = false;
 
-            using (StreamReader reader = File.OpenText(p))
+            using (StreamReader reader = new StreamReader(File.Open(p, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
             {
                 // Every line, the first included, is read in the loop and compared.
                 string text = "";

@@ -54,7 +54,7 @@ namespace QuabeLor.Pages.Controllers
             return Json(new[] { item }.ToDataSourceResult(request, ModelState));
         }
 
-        [HttpGet]
+        [HttpPost]
         public virtual ActionResult Delete(long ID)
         {
             var item = Repo.GetByID(ID);

@@ -268,7 +268,7 @@ namespace QuabeLor.Pages.HtmlHelpers
                    e.Mode(options.GridSelectionMode == GridSelectionMode.Single ?
                                     global::Kendo.Mvc.UI.GridSelectionMode.Single :
                                     global::Kendo.Mvc.UI.GridSelectionMode.Multiple)
-                   .Type(options.GridSelectionMode == GridSelectionMode.Single ? GridSelectionType.Row : GridSelectionType.Cell)
+                   .Type(GridSelectionType.Row)
                  ).Sortable(sorting =>
                  {
                      if (options.BackendSorting)

@@ -22,15 +22,14 @@ namespace QuabeLor.Pages.MVC {
 		}
 
 		/// <summary>
-		/// Name and Value of this attribute are not used. The map is built from the property's
-		/// RadioButtonItem attributes, value to label.
+		/// The map is built from the property's HtmlAttribute markers, name to value.
 		/// </summary>
 		public void OnMetadataCreated(ModelMetadata metadata) {
-			var radioItems = Attribute.GetCustomAttributes(metadata.ContainerType.GetProperty(metadata.PropertyName), typeof(RadioButtonItemAttribute)).OfType<RadioButtonItemAttribute>().ToArray();
+			var htmlItems = Attribute.GetCustomAttributes(metadata.ContainerType.GetProperty(metadata.PropertyName), typeof(HtmlAttributeAttribute)).OfType<HtmlAttributeAttribute>().ToArray();
 			Dictionary<object, object> htmlAttributes = new Dictionary<object, object>();
-			foreach (RadioButtonItemAttribute item in radioItems) {
-				// A repeated value throws, since dictionary keys must be unique.
-				htmlAttributes.Add(item.Value, item.Label);
+			foreach (HtmlAttributeAttribute item in htmlItems) {
+				// A repeated name throws, since dictionary keys must be unique.
+				htmlAttributes.Add(item.Name, item.Value);
 			}
 			// MVC keeps one instance per attribute type, so this runs once per property however many
 			// markers it has.

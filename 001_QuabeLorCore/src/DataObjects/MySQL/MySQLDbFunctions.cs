@@ -115,8 +115,8 @@ namespace QuabeLor.Core.DataObjects.MySQL
         }
         public static string DateAndTime(DateTime date)
         {
-            // Date and time as one quoted literal, e.g. '20210305 14:05:09'.
-            return " '" + date.ToString("yyyyMMdd HH:mm:ss") + "' ";
+            // Date and time as one quoted literal, e.g. '2021-03-05 14:05:09'.
+            return " '" + date.ToString("yyyy-MM-dd HH:mm:ss") + "' ";
         }
 
         public static string Data(DateTime date)
@@ -278,7 +278,7 @@ namespace QuabeLor.Core.DataObjects.MySQL
         }
         public static string DiffMinutes(DateTime inicio, string fim)
         {
-            return string.Format(" TIMESTAMPDIFF(MINUTE,{0},{1}) ", Data(inicio), fim);
+            return string.Format(" TIMESTAMPDIFF(MINUTE,{0},{1}) ", DateAndTime(inicio), fim);
         }
 
         /// <summary>

@@ -179,6 +179,8 @@ namespace QuabeLor.Core.Impressao.Grafic
         {
             if (xx - 2 <= 0)
                 return;
+            if (s == null)
+                s = "";
             float w = XX(xx);
             if (measure)
                 for (; s.Length > 0; s = s.Substring(0, s.Length - 1))

@@ -92,10 +92,14 @@ namespace QuabeLor.Core.Impressao.Grafic
         public int Print(Drawing dr, ref int yadd)
         {
             Bitmap q;
+            // GDI+ reads the image from the stream while drawing, so the stream stays open until
+            // then.
             using (var str = new MemoryStream(System.Convert.FromBase64String(this.BitmapString)))
+            {
                 q = (Bitmap)global::System.Drawing.Image.FromStream(str);
 
-            dr.Bitmap(X, Y + yadd, Width, Height, q);
+                dr.Bitmap(X, Y + yadd, Width, Height, q);
+            }
             return Y + yadd + Height;
         }
     }

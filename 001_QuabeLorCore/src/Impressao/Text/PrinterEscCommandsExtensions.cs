@@ -363,7 +363,9 @@ namespace QuabeLor.Core.Impressao.Text
 
         public static String PSetDefaultHorizontalAndVerticalMotionUnits(this String source)
         {
-            return (char)29 + "P" + (char)180 + (char)360 + source;
+            // y = 0 makes the printer use its default vertical unit, 1/360 inch, which does not
+            // fit in one byte.
+            return (char)29 + "P" + (char)180 + (char)0 + source;
         }
 
         public static String PPrintAndReturnToStandardMode(this String source)

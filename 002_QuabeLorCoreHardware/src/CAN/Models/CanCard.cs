@@ -388,6 +388,8 @@ namespace QuabeLor.Core.Hardware.CAN.Models
         private void SendRequestWaitResponse(CanFrame frameToSend, QuabeLor.Core.Hardware.CAN.Enums.CommandTypes tipoFrameSent)
         {
             Log.Debug($"{CanCardIdentification()}SendRequestWaitResponse - frameToSend= {frameToSend.ToString()}");
+            IsWaitingResponse = true;
+            WaitingResponseType = tipoFrameSent;
             CanConv.SendCmd(frameToSend);
             WaitCommandResponse(frameToSend, tipoFrameSent);
         }
@@ -418,13 +420,11 @@ namespace QuabeLor.Core.Hardware.CAN.Models
 
 
         /// <summary>
-        /// Sets the flags before polling so that the receive loop holds back the matching reply.
-        /// Polls every 10 ms, so 2000 / 10 gives 200 tries, about 2 s.
+        /// The flags, set before the frame was sent, make the receive loop hold back the matching
+        /// reply. Polls every 10 ms, so 2000 / 10 gives 200 tries, about 2 s.
         /// </summary>
         public void WaitCommandResponse(CanFrame frameSent, CommandTypes tipoFrameSent)
         {
-            IsWaitingResponse = true;
-            WaitingResponseType = tipoFrameSent;
             Log.Debug($"{CanCardIdentification()}WaitCommandResponse - frameSent= {frameSent.ToString()}");
 
             int waitInterval = 10;

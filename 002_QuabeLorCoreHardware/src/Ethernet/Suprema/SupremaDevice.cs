@@ -6,6 +6,7 @@ using Suprema;
 using System;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Net;
 using System.Diagnostics;
@@ -685,10 +686,21 @@ namespace QuabeLor.Core.Hardware.Ethernet.Suprema
                 Array.Clear(card.data, 0, 32);
                 Marshal.Copy(data, card.data, 0, (int)dataLen);
 
-                BS2ErrorCode result = BS2ErrorCode.BS_SDK_SUCCESS;
+                // The card is looked up among the service's users, whose cards are the hex text of
+                // the number the card data holds, most significant byte first.
+                ulong presented = 0;
+                for (int i = 0; i < (int)dataLen; i++)
+                    presented = (presented << 8) | card.data[i];
+                UserBlob found = serviceUserBlobs.Values.FirstOrDefault(u => u.cards != null && u.cards.Any(c => UInt64.Parse(c, System.Globalization.NumberStyles.HexNumber) == presented));
+
+                BS2ErrorCode result = found.cards != null ? BS2ErrorCode.BS_SDK_SUCCESS : BS2ErrorCode.BS_SDK_ERROR_NOT_FOUND;
 
                 BS2UserBlob userBlob = Util.AllocateStructure<BS2UserBlob>();
-                // The callback is answered with success for every card, without any lookup.
+                if (found.cards != null)
+                {
+                    byte[] userID = Encoding.UTF8.GetBytes(found.userID);
+                    Array.Copy(userID, userBlob.user.userID, userID.Length);
+                }
                 BS2ErrorCode errorCode = (BS2ErrorCode)API.BS2_VerifyUser(sdkContext, deviceID, seq, (int)result, ref userBlob);
                 if (errorCode != BS2ErrorCode.BS_SDK_SUCCESS)
                 {

@@ -1894,6 +1894,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
                 if (userBlob.cardObjs != IntPtr.Zero) Marshal.FreeHGlobal(userBlob.cardObjs);
                 if (userBlob.fingerObjs != IntPtr.Zero) Marshal.FreeHGlobal(userBlob.fingerObjs);
                 if (userBlob.faceObjs != IntPtr.Zero) Marshal.FreeHGlobal(userBlob.faceObjs);
+                userBlob.cardObjs = userBlob.fingerObjs = userBlob.faceObjs = IntPtr.Zero;
 
                 return false;
             }
@@ -1907,14 +1908,16 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
         /// <summary>
         /// Converts and enrols one user, overwriting the copy on the device. The native buffers are
         /// always freed in the finally block, whether the enrol succeeds or fails. In
-        /// ControloPresenca mode, an error while reading the device's groups stops the enrol.
+        /// ControloPresenca mode, an error while reading the device's groups stops the enrol, and a
+        /// user that can't be converted is not enrolled.
         /// </summary>
         public ResultBIO<bool> UserToEnroll(UserBlob ut)
         {
             BS2UserBlob[] utt = Util.AllocateStructureArray<BS2UserBlob>(1);
             try
             {
-                CastToBS2UserBlob(ut, ref utt[0]);
+                if (!CastToBS2UserBlob(ut, ref utt[0]))
+                    return new ResultBIO<bool>(false, "CastToBS2UserBlob", false);
 
 
                 if (Terminal.Modo == CanCardModes.ControloPresenca)
@@ -2217,7 +2220,7 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
 
             Marshal.FreeHGlobal(buf);
 
-            return new ResultBIO<bool>(true, err);
+            return new ResultBIO<bool>(err == BS2ErrorCode.BS_SDK_SUCCESS, err);
         }
 
 

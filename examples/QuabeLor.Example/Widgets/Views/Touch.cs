@@ -44,7 +44,7 @@ namespace QuabeLor.Example.Widgets.Views
             }));
             Write(micro.GridTouch<WidgetRow>(c => c.Bound(r => r.Nome), new GridPagerOptionsViewModel
             {
-                GridId = "grelha", ContainerId = "grelha-container", Width = "", Title = "Grelha", PageSize = 5, DrawInfo = true, DrawExtraButtons = true
+                GridId = "grelha", ContainerId = "grelha-container", Width = "", Title = "Grelha", PageSize = 5, DrawInfo = true, DrawExtraButtons = true, GridSelectionMode = GridSelectionMode.Multiple
             }, buttons));
             Write(micro.ContainerOverFlowTouch(new ContainerOverflowViewModel { Id = "deslizar", HtmlContent = "<p>Conteúdo a deslizar</p>" }));
             Write(micro.SchedulerTouch<WidgetEvento>(new SchedulerPagerOptionViewModel
