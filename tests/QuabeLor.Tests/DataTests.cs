@@ -7,6 +7,7 @@ using QuabeLor.Core.Utils;
 using QuabeLor.Core.DataObjects.MySQL;
 using QuabeLor.Tests.Helpers.Data;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -23,7 +24,7 @@ namespace QuabeLor.Tests
 
         class ErrorRecorder : ILogger
         {
-            public readonly System.Collections.Generic.List<string> Logged = new System.Collections.Generic.List<string>();
+            public readonly List<string> Logged = new List<string>();
             public void LogDebug(string msg) { }
             public void LogError(string error) { Logged.Add(error); }
         }
@@ -50,7 +51,7 @@ namespace QuabeLor.Tests
                 Assert.Equal(c.Nome + "x", read.Nome);
                 Assert.Equal(7L, read.USR);
                 Assert.Equal(3L, read.PC);
-                Assert.True(db.UpdateProperties<DtCliente>(new System.Collections.Generic.Dictionary<string, ParameterValue> { ["ID"] = new ParameterValue(typeof(long), c.ID), ["Idade"] = new ParameterValue(typeof(int), 32) }).Ok);
+                Assert.True(db.UpdateProperties<DtCliente>(new Dictionary<string, ParameterValue> { ["ID"] = new ParameterValue(typeof(long), c.ID), ["Idade"] = new ParameterValue(typeof(int), 32) }).Ok);
                 Assert.Equal(32, db.FindByKey<DtCliente>(c.ID).Idade);   // the key comes from the map
 
                 Assert.True(db.Delete(read).Ok);
