@@ -89,12 +89,13 @@ namespace Suprema
             }
         }
 
+        /// <summary>A device this context is connected to but that has gone offline is answered with success and 0.</summary>
         public static int BS2_IsConnected(IntPtr context, UInt32 deviceId, out Int32 connected)
         {
             VirtualDevice d;
             int err = Device(context, deviceId, out d);
             connected = err == (int)BS2ErrorCode.BS_SDK_SUCCESS ? 1 : 0;
-            return err;
+            return d != null ? (int)BS2ErrorCode.BS_SDK_SUCCESS : err;
         }
 
         /// <summary>The device the context is connected to, or the error a call to it gets.</summary>

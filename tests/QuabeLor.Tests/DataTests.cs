@@ -221,6 +221,7 @@ namespace QuabeLor.Tests
                 Assert.Equal(14, db.Scalar<int>("SELECT" + MySQLDbFunctions.Hour("'2021-03-05 14:05:09'")));
                 Assert.True(db.Scalar<bool>("SELECT" + MySQLDbFunctions.HoraMaior(new DateTime(2021, 1, 1, 15, 0, 0), "'2021-03-05 14:05:09'")));
                 Assert.Equal(65, db.Scalar<int>("SELECT" + MySQLDbFunctions.DiffMinutes(new DateTime(2021, 3, 5, 13, 0, 0), "'2021-03-05 14:05:09'")));
+                Assert.True(db.Scalar<bool>("SELECT " + MySQLDbFunctions.DataTimeMenorOuIgual("'2021-03-05 14:05:09'")));
                 Assert.True(Math.Abs((db.NowUtc - DateTime.UtcNow).TotalMinutes) < 5);
             }
         }

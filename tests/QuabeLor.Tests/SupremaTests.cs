@@ -112,7 +112,8 @@ namespace QuabeLor.Tests
         {
             var device = VirtualDevice.Add("127.0.0.1", 51213, 541000003);
             var terminal = new SupremaModel { ID = 3, IP = "127.0.0.1", Porto = 51213, Modo = CanCardModes.Acessos, ValidacaoNoServidor = true };
-            var v2 = new SupremaDeviceV2(NewContext(), terminal);
+            IntPtr ctx = NewContext();
+            var v2 = new SupremaDeviceV2(ctx, terminal);
 
             Assert.True(v2.Connect());
             Assert.Equal(1, device.AuthConfig.useServerMatching);
@@ -134,6 +135,10 @@ namespace QuabeLor.Tests
             Assert.True(v2.RemoveUser(42).Ok);
             Assert.Null(device.GetUser("42"));
             Assert.False(v2.RemoveUser(42).Ok);
+            int connected;
+            device.Online = false;   // the link drops: the SDK answers success with the device not connected
+            Assert.True(Wait.Until(() => API.BS2_IsConnected(ctx, device.DeviceID, out connected) != (int)BS2ErrorCode.BS_SDK_SUCCESS));   // the tick disconnected
+            device.Online = true;
             v2.Disconnect();
         }
 

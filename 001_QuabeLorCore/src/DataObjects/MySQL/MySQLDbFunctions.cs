@@ -81,7 +81,8 @@ namespace QuabeLor.Core.DataObjects.MySQL
         public static string DataTimeMenorOuIgual(string str1, string str2 = "")
         {
             // No DATE() wrapping here, so both sides keep their time part; the default empty str2
-            // leaves nothing on the right of "<=".
+            // compares against NOW().
+            if (str2 == "") str2 = "NOW()";
             return str1 + " <= " + str2;
         }
         public static string DataMaiorOuIgual(string str1, string str2 = "")

@@ -323,16 +323,16 @@ namespace QuabeLor.Core.Hardware.Suprema.SDKv2
             Log.Trace(this.Terminal.IP + " | TimerPooling_Elapsed");
             try
             {
-                // In server-validation mode the tick only checks the link. On an error it returns
-                // without restarting this timer, because a successful ConnectViaIP restarts it and
-                // a failed one arms the reconnect timer instead.
+                // In server-validation mode the tick only checks the link. On an error or a dropped
+                // link it returns without restarting this timer, because a successful ConnectViaIP
+                // restarts it and a failed one arms the reconnect timer instead.
                 if (this.Terminal.ValidacaoNoServidor)
                 {
                     Int32 isConnected;
                     /* Check Status */
                     BS2ErrorCode err = (BS2ErrorCode)API.BS2_IsConnected(sdkContext, this.deviceID, out isConnected);
 
-                    if (err != BS2ErrorCode.BS_SDK_SUCCESS)
+                    if (err != BS2ErrorCode.BS_SDK_SUCCESS || isConnected == 0)
                     {
                         this.Disconnect();
                         this.ConnectViaIP();
